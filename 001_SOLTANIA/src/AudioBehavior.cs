@@ -1,0 +1,8 @@
+using UnityEngine;
+using Fabric;
+using ValnoVia.Core;
+
+public class AudioBehavior
+{
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class CardADPage : GetNewCardView {
+    public CardADPage() {
+    }
+
+    public override void OpenBox()
+    {
+        OnLight();
+    }
+}

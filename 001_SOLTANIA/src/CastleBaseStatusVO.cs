@@ -1,0 +1,4 @@
+public class CastleBaseStatusVO : BaseVO
+{
+    public CastleInfoVO[] castles;  // 城堡信息
+}

@@ -1,0 +1,8 @@
+public class CastleBaseVO : BaseVO
+{
+    public enum StatusCode {
+        DEFAULT	 = 0,	//读入
+		COMMON		//活动
+    }
+    public int baseStatus;       // 状态
+}

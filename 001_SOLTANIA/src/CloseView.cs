@@ -1,0 +1,21 @@
+using UnityEngine;
+using System;
+
+public class CloseView : MonoBehaviour
+{
+    public event EventHandler<EventArgs> clickHandler;
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    void OnClick()
+    {
+        clickHandler(this, new EventArgs());
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Empty Unity component with no-op Start and Update.
+ */
+using UnityEngine;
+
+public class EventPage : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public class EvolveResultVO : BaseVO
+{
+    public DeckItemVO newCard;
+}

@@ -1,0 +1,4 @@
+public class GalleryVO : BaseVO
+{
+	public DeckItemVO[] gallery;
+}

@@ -1,0 +1,7 @@
+public class GameCenterInfoVO : BaseVO
+{
+	public string current_gcid;
+	public string gcid;
+	public string access_token;
+	public string naid;
+}

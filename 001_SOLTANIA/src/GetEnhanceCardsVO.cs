@@ -1,0 +1,5 @@
+public class GetEnhanceCardsVO : BaseVO  
+{
+	public DeckItemVO[]	cards;
+	public int[]		deck;
+}

@@ -1,0 +1,5 @@
+public class GiftBoxResultVO : BaseVO
+{
+	public int[] gifts;
+	public GiftBoxItemVO[] chest;
+}

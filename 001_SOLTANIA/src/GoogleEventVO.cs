@@ -1,0 +1,5 @@
+public class GoogleEventVO
+{
+	public string eventId;
+	public int count;
+}

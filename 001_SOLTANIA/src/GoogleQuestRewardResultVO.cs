@@ -1,0 +1,5 @@
+public class GoogleQuestRewardResultVO : BaseVO
+{
+	public string questId;
+	public int status;
+}

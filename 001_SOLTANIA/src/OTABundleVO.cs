@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class OTABundleVO
+{
+    public string url;
+    public int version;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public  class OpenIdType{
+	 public const string GAMECENTER="gamecenter";
+	 public const string FACEBOOK="facebook";
+	 public const string GOOGLEPLAY="googleplay";
+
+}

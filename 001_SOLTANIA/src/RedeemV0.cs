@@ -1,0 +1,4 @@
+public class RedeemV0 : BaseVO
+{
+    public bool redemptionSucccess;
+}

@@ -1,0 +1,5 @@
+public class ServerTipMsg
+{
+    public string key;
+    public string[] est;
+}

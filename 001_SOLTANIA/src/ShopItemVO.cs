@@ -1,0 +1,5 @@
+public class ShopItemVO
+{
+    public ItemVO itemManifest;
+    public UserItem userItem;
+}

@@ -1,0 +1,5 @@
+public class SocketData
+{
+	public int type;
+	public string data;
+}

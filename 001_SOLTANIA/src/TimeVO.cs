@@ -1,0 +1,7 @@
+using System;
+
+public class TimeVO : URLVO
+{
+    public Int64 time;
+    public int seed;
+}

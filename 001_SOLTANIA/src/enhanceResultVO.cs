@@ -1,0 +1,5 @@
+public class EnhanceResultVO : BaseVO
+{
+	public DeckItemVO		newCard;
+	public DeckItemVO		oldCard;
+}
