@@ -6,7 +6,6 @@
  * Resume does nothing.
  */
 using System;
-using LuaInterface;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

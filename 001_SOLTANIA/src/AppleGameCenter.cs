@@ -3,7 +3,6 @@
  * is read.
  */
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 public class AppleGameCenter : GameCenterBase
 {
     private static AppleGameCenter instance;

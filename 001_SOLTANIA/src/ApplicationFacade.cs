@@ -13,7 +13,6 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using SOLTANIA;
-using Fabric.Core;
 public class ApplicationFacade : Facade
 {
 	/// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PrideRo;
 using System.Collections.Generic;
 
 public class Army : MonoBehaviour 
@@ -145,7 +146,7 @@ public class Army : MonoBehaviour
         Soldier sd = GetSoldierById(id);
         if (sd != null)
         {
-            sd.HighLight();
+            sd.HighLight(true);
             sd.Move(manager.GetActor(), quickMove);
         }
     }

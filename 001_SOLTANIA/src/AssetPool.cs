@@ -63,7 +63,7 @@ public class AssetPool
         }
     }
 
-    public void Release(AssetPoolId poolId, string url, int version, bool releaseResource)
+    public void Release(AssetPoolId poolId, string url, int version, bool releaseResource = true)
     {
         if (poolId < AssetPoolId.MAX)
         {

@@ -3,7 +3,6 @@
  * fields, and the two merge hooks do nothing unless overridden.
  */
 using System;
-using fastJSON;
 
 public class BaseVO
 {

@@ -1,10 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mahjong;
-using Mahjong.Call;
-using Mahjong.Cards;
-using Mahjong.Operation;
-using MaterialHand;
 using ValnoVia.Util;
 using PrideRo;
 

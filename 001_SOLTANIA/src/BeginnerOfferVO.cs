@@ -2,7 +2,6 @@
  * Starter purchase offer reply, extending PVPBaseVO with an end time, a reward bundle of
  * currencies, cards and items, and string settings.
  */
-using fastJSON;
 
 public class BeginnerOfferVO : PVPBaseVO
 {

@@ -1,5 +1,3 @@
-using Privetor.Core;
-using PrivetorNova.EntityModel;
 using UnityEngine;
 
 public class BossFightingPanelView : BaseFighting

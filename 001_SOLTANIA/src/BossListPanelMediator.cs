@@ -56,10 +56,10 @@ public class BossListPanelMediator : ModuleMediator
 				switch (bossListVO.logicCode)
 				{
 				case ELogicCode.CITY_EVENT_END_ERROR:
-					CityEventCityDetailsView.ShowTimeOutAlert(isDestroyed: false);
+					CityEventCityDetailsView.ShowTimeOutAlert(false, false);
 					return;
 				case ELogicCode.CITY_EVENT_HIDE_ERROR:
-					CityEventCityDetailsView.ShowTimeOutAlert(isDestroyed: true);
+					CityEventCityDetailsView.ShowTimeOutAlert(true, false);
 					return;
 				}
 			}

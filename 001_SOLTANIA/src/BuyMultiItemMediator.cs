@@ -1,4 +1,3 @@
-using ValnoVia.Karma;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using PureMVC.Interfaces;

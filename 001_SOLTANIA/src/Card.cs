@@ -399,7 +399,7 @@ public class Card : MonoBehaviour
 			{
 				cardImg = image.gameObject.AddComponent<OTA_UITexture>() as OTA_UITexture;
 			}
-			int version = GDSProxy.Instance.GetOTAResVersion(mCardImgID);
+			int version = GDSProxy.Instance.GetOTAResVersion(mCardImgID, "0");
 			AssetPoolId assetPool = AssetPoolId.DEFAULT;
 			
 			switch(mSize)

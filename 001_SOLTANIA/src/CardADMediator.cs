@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using System.Collections.Generic;
-using ValnoVia.UI;
 
 public class CardADMediator : ModuleMediator
 { 

@@ -4,7 +4,6 @@ using PrideRo;
 
 using UnityEngine;
 
-using PROJECT.Common;
 
 public class CardEvolveView : MonoBehaviour {
 
@@ -326,7 +325,7 @@ public class CardEvolveView : MonoBehaviour {
         StorageItem slot = list[0] as StorageItem;
         DeckItemVO itemvo = list[1] as DeckItemVO;
         if(itemvo != null) {
-            picker.CancelItemMarked(itemvo);
+            picker.CancelItemMarked(itemvo, false);
         }
     }
 

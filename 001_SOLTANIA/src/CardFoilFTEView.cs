@@ -1,4 +1,3 @@
-using PROJECT.Common;
 
 using UnityEngine;
 

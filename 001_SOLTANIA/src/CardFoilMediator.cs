@@ -7,9 +7,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PureMVC.Core;
 
-using BraviTix;
-using BraviTix.Log;
-using BraviTix.Constant;
 
 public class CardFoilMediator : GameModuleMediator
 {
@@ -150,7 +147,7 @@ public class CardFoilMediator : GameModuleMediator
 	{
 		base.OnModuleSwitchedIn();
 
-		this.MainContainer.SetBackground("bg/bg_deck");
+		MainContainer.SetBackground("bg/bg_deck");
 
         // @Tutorial // @Newbie @FTE
         var playerPrefabProxy = ApplicationFacade.Instance.RetrieveProxy("PlayerPrefsProxy") as PlayerPrefsProxy;

@@ -7,9 +7,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PureMVC.Core;
 
-using BraviTix;
-using BraviTix.Log;
-using BraviTix.Constant;
 
 public class CardMergeResultMediator : ModuleMediator
 {

@@ -152,7 +152,7 @@ public class CardMultiLayer : MonoBehaviour
         yield return null;
 
         string url = GetCardMultiLayerURL(cardImgID_, cardSize_, mFoil);
-        int version = GDSProxy.Instance.GetOTAResVersion(cardImgID_);
+        int version = GDSProxy.Instance.GetOTAResVersion(cardImgID_, "0");
         currDownloadingTime = TimeoutForOneFile;
         www = WWW.LoadFromCacheOrDownload(url, version);
         while (!www.isDone)

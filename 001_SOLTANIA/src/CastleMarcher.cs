@@ -35,6 +35,7 @@ public class CastleMarcher : MonoBehaviour
 		MAX,
 	}
 	public MarcherMode  marchMode = MarcherMode.IN_WORLDMAP;
+	public enum DefenseItemTypeEnum { WALL = 0, GUARDS, GARRISON }
 	private string curWayPointID = string.Empty;
 	
 	#endregion

@@ -36,7 +36,7 @@ public class ChestRewardsDialog : MonoBehaviour
 	{
 		string chestName = String.Empty, infoPic = String.Empty, iconPic = String.Empty;
 		// Chest name and icon come from the item path config for chestId.
-		ResourcePathConfig.ItemPathConfig((GoodsType)((int)TPShopItemType.ITEM), chestId, out chestName, out infoPic, out iconPic);
+		ResourcePathConfig.ItemPathConfig((int)TPShopItemType.ITEM, chestId, ref chestName, ref infoPic, ref iconPic);
 		// IsOTAItem picks the texture widget, so only one of the two icons is set.
 		if (ResourcePathConfig.IsOTAItem(chestId)) {
 			OTAIconTex.SetMiscRes(iconPic, false, AssetPoolId.DEFAULT);

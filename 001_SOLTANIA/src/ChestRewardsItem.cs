@@ -43,7 +43,7 @@ public class ChestRewardsItem : MonoBehaviour
 			break;
 		case ((int)TPShopItemType.ITEM):
 			string iteName = String.Empty, itemInfo = String.Empty, itemPic = String.Empty;
-			ResourcePathConfig.ItemPathConfig((GoodsType)((int)TPShopItemType.ITEM), item.subtype, out iteName, out itemInfo, out itemPic);
+			ResourcePathConfig.ItemPathConfig((int)TPShopItemType.ITEM, item.subtype, ref iteName, ref itemInfo, ref itemPic);
 			// OTA items load into ota_icon, all others into itemIcon.
 			if (!ResourcePathConfig.IsOTAItem(item.subtype)) {
 				itemIcon.setTexturePath(itemPic);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zoom2NET;
 
 [AddComponentMenu("CardGame/PVP/PVPRewardDialog")]
 public class CityEventResultDialogNew : MonoBehaviour

@@ -3,6 +3,7 @@ using PureMVC.Patterns;
 
 public class DailyQuestProxy : Proxy {
     public static string NAME = "DaliyQuestProxy";
+    public const int REWARD_STATE_NOFINISH = DailyQuestRewardVO.PROGRESS, REWARD_STATE_FINISH = DailyQuestRewardVO.FINISH, REWARD_STATE_CLAIMED = DailyQuestRewardVO.CLAIM;
 
     public DailyQuestProxy()
         : base(NAME) { }

@@ -25,7 +25,7 @@ public class DailyRewardDetailMediator : GameModuleMediator, IActionHandler
     {
         IList<string>  vl = base.ListNotificationInterests();
         vl.Add("module_daily_quest_detail");
-        vl.Add(NotificationList.NOTIFICATION_GET_DAILYREWARD_COMPLETE);
+        vl.Add(ApplicationFacade.NOTIFICATION_GET_REWARD_COMPLETE);
         return vl;
     }
 
@@ -40,7 +40,7 @@ public class DailyRewardDetailMediator : GameModuleMediator, IActionHandler
                 DailyQuestRewardVO rewardVO = notification.Body as DailyQuestRewardVO;
                 innerView.SetContent(rewardVO);
                 break;
-            case NotificationList.NOTIFICATION_GET_DAILYREWARD_COMPLETE:
+            case ApplicationFacade.NOTIFICATION_GET_REWARD_COMPLETE:
                 BaseVO baseVO = notification.Body as BaseVO;
                 innerView.SetClaimButtonActive(!baseVO.success);
                 break;

@@ -131,7 +131,7 @@ public class DeckManagerPanelMediator : ModuleMediator
 					else
 					{
 						string text = DataStr.getString("deck.saveTip.exceed");
-						ConfirmationVO cfvo = new ConfirmationVO(text, "Failed", Confirmation.STYLE_OK, delegate(bool ok)
+						ConfirmationVO cfvo = new ConfirmationVO(text, "Failed", ConfirmationVO.BUTTON_OK, delegate(bool ok)
 						{
 							return;
 					});
@@ -167,7 +167,7 @@ public class DeckManagerPanelMediator : ModuleMediator
 				{
 					
 					ConfirmationVO cfvo = new ConfirmationVO("error:"+vo.message+'!', "Failed", 
-						Confirmation.STYLE_OK, delegate(bool ok){return ;});
+						ConfirmationVO.BUTTON_OK, delegate(bool ok){return ;});
 					ApplicationFacade.Instance.SendNotification("showConfirmation", cfvo);
 				}
 				break;

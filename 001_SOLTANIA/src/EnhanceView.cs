@@ -415,7 +415,7 @@ public class EnhanceView : MonoBehaviour
             {
                 bMaxLevelTip = true;
                 string strTip = DataStr.getString("enhance.level.max");
-                ConfirmationVO vo = new ConfirmationVO(strTip, "Tip", ConfirmationStyle.YesOnly, null, false);
+                ConfirmationVO vo = new ConfirmationVO(strTip, "Tip", ConfirmationVO.BUTTON_OK, null, false);
                 ApplicationFacade.Instance.SendNotification("showConfirmation", vo);
             }
         }
@@ -803,7 +803,7 @@ public class EnhanceView : MonoBehaviour
     {
         float value = GetEvolveAdditionValue();
         string content = DataStr.getString("dfte.evolve.bonusdesc",(int)(value*100));
-        ConfirmationVO vo = new ConfirmationVO(content,string.Empty,ConfirmationStyle.YesOnly,null, false);
+        ConfirmationVO vo = new ConfirmationVO(content,string.Empty,ConfirmationVO.BUTTON_OK,null, false);
         ApplicationFacade.Instance.SendNotification("showConfirmation", vo);
     }
 }

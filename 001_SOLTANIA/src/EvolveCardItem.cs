@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ValnoVia.GUI;
 using ValnoVia.Core;
 using System.Collections.Generic;
 

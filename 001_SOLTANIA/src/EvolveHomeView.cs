@@ -1,5 +1,4 @@
 using UnityEngine;
-using ValnoVia.GUI;
 using ValnoVia.Core;
 
 [AddComponentMenu("CardGame/Evolve/EvolveHomeView")]

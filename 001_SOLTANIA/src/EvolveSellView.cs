@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ValnoVia.GUI;
 using ValnoVia.Core;
 
 [AddComponentMenu("CardGame/Evolve/EvolveSellView")]

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 using UnityEngine;
 
-using ValnoVia.Karma;
 using PrideRo;
-using Kingdoms.Types;
 public class GachaAniMediator : ModuleMediator
 {
 	public new const string NAME = "GachaAniMediator";

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameDataStore;
 
 public class GachaAniView : MonoBehaviour
 {

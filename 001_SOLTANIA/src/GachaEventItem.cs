@@ -1,5 +1,4 @@
 using System;
-using ValnoVia.Karma;
 using UnityEngine;
 using PrideRo;
 

@@ -425,7 +425,7 @@ public class GachaItemView : MonoBehaviour
             {
                 if (currentPayType == "item:4")
                 {
-                    BuyMultiItemMessageVO vo = new BuyMultiItemMessageVO(4);
+                    BuyMultiItemMessageVO vo = new BuyMultiItemMessageVO(4, 1);
                     ApplicationFacade.Instance.SendNotification("show_buy_multi_item", vo);
                 }
                 else

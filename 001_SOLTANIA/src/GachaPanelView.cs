@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Privetor.Marvel.Social;
 using UnityEngine;
 
 public class GachaPanelView : MonoBehaviour

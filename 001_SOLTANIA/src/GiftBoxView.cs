@@ -138,7 +138,7 @@ public class GiftBoxView : MonoBehaviour
             giftItem.transform.localPosition = new Vector3(0, 0, 0);
             giftItem.transform.localScale = new Vector3(1, 1, 1);
             giftVO.from = formChestName; 
-            giftItem.SetContent(giftVO);
+            giftItem.SetContent(giftVO, null);
             itemList.Add(giftItem.gameObject);
             giftItem.SetDisable();
             do

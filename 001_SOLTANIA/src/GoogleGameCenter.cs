@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DataLookup;
 using ValnoVia.Social;
 using ValnoVia.Core;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DataLookup;
 
 public class GoogleQuestToast : MonoBehaviour
 {

@@ -7,6 +7,7 @@ public class GuildScroll
 
 public class GuildBossVO
 {
+	public enum BattleCmd { NEW_FIGHT = 0, CONTINUE_FIGHT = 1 }
 	public int 		memberType;			// 工会成员类型
 	public string 	bossName;			// Boss名字
 	public int		bossId;				// Boss配置ID

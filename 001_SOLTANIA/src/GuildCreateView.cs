@@ -1,7 +1,6 @@
 using UnityEngine;
 using ValnoVia.Core;
 using PrideRo;
-using DataLookup;
 
 public class GuildCreateView : MonoBehaviour
 {

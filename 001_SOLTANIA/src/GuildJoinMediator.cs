@@ -28,8 +28,8 @@ public class GuildJoinMediator : GuildModuleMediator
 	{
         var result = base.ListNotificationInterests();
 
-        result.Add(ApplicationFacade.notification_lookup_guild_response);
-        result.Add(ApplicationFacade.notification_lookup_guild_refresh_response);
+        result.Add(ApplicationFacade.NOTIFICATION_LOOKUP_GUILD_RESPONSE);
+        result.Add(ApplicationFacade.NOTIFICATION_LOOKUP_GUILD_REFRESH_RESPONSE);
 
 		return result;
 	}
@@ -41,7 +41,7 @@ public class GuildJoinMediator : GuildModuleMediator
 
         switch (notification.Name)
 		{
-            case ApplicationFacade.notification_lookup_guild_response:
+            case ApplicationFacade.NOTIFICATION_LOOKUP_GUILD_RESPONSE:
                 {
                     GuildLookupVO vo = aBody as GuildLookupVO;
 
@@ -51,14 +51,14 @@ public class GuildJoinMediator : GuildModuleMediator
                     break;
                 }
 
-            case ApplicationFacade.notification_lookup_guild_refresh_response:
+            case ApplicationFacade.NOTIFICATION_LOOKUP_GUILD_REFRESH_RESPONSE:
                 {
                     GuildLookupVO vo = aBody as GuildLookupVO;
                     guildJoinView.SetContent(vo);
                     break;
                 }
 
-            case ApplicationFacade.notification_join_guild_response:
+            case ApplicationFacade.NOTIFICATION_JOIN_GUILD_RESPONSE:
                 {
                     GuildJoinVO vo = aBody as GuildJoinVO;
                     break;

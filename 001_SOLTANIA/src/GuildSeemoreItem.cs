@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataLookup;
 using PrideRo;
 
 public class GuildSeemoreItem : MonoBehaviour

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataLookup;
 
 public class GuildTabManager : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PrideRo;
-using ProgressBar;
 using System.Security.Cryptography;
 
 public class InterstitialAdsProxy : Proxy

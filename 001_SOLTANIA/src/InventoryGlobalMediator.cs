@@ -5,7 +5,6 @@ using PureMVC.Patterns;
 
 using UnityEngine;
 
-using com.nucleus;
 using com.ralvimex.proxy;
 
 public class InventoryGlobalMediator : ModuleMediator

@@ -124,7 +124,7 @@ public class InventoryGlobalView : MonoBehaviour
         bool success = false;
         if (CurrentPage != null)
         {
-            success = CurrentPage.SelectNextValidItem();
+            success = CurrentPage.SelectNextValidItem(null);
         }
 
         if (!success)

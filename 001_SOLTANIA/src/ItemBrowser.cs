@@ -106,7 +106,7 @@ public class ItemBrowser : MonoBehaviour
             cardTxr = image.gameObject.AddComponent<OTA_UITexture>();
         }
 
-        int ver = GDSProxy.Instance.GetOTAResVersion(mCardImgID);
+        int ver = GDSProxy.Instance.GetOTAResVersion(mCardImgID, "0");
         AssetPoolId poolId = AssetPoolId.DEFAULT;
 
         switch (mSize)

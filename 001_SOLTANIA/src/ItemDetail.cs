@@ -1,4 +1,5 @@
 using UnityEngine;
+using PrideRo;
 using ValnoVia.Core;
 
 public class ItemDetail : MonoBehaviour

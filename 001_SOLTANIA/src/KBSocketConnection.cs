@@ -155,7 +155,7 @@ public class KBSocketConnection
 				StartRead();
 			}
 		} catch (Exception e) {
-            ValnoVia.Util.KDebug.Log("===== Chat Connect callBack:{0}\n{1]", e.Message, e.StackTrace);
+            ValnoVia.Util.KDebug.Log("===== Chat Connect callBack:{0}\n{1}", e.Message, e.StackTrace);
 			Close();
 		}
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PrideRo;
 
 public class LangOption : UICheckbox
 {

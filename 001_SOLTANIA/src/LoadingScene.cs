@@ -15,11 +15,8 @@ using System.Collections.Generic;
 using ValnoVia.Core;
 using ValnoVia.Sys;
 using ValnoVia.OL;
-using ValnoVia.OL.Slot;
-using ValnoVia.Response;
 using ValnoVia.ADS;
 using ValnoVia.Adx;
-using MiniJSON;
 using ValnoVia.Util;
 
 public class LoadingScene : MonoBehaviour

@@ -1,7 +1,6 @@
 using System;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
-using ValnoVia.UI;
 using ValnoVia.Util;
 using ValnoVia.Core;
 using ValnoVia.ADS;
@@ -259,7 +258,7 @@ public class MainMediator : GameModuleMediator, IActionHandler
 
     protected void initServer()
     {
-        var server = ApplicationVO.serverDict[ApplicationVO.serverSelected];
+        var server = System.Environment.GetEnvironmentVariable("SOLTANIA_SERVER") ?? ApplicationVO.serverDict[ApplicationVO.serverSelected];
         appProxy.initServer(server);
     }
 

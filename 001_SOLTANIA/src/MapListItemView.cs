@@ -248,7 +248,7 @@ public class MapListItemView : MonoBehaviour
 
             string url = OTA_UITexture.GetQuestCityStatusURL(iconName);
             int version = GDSProxy.Instance.GetOTAResVersion(iconName, "4");
-            this.cityStatusOTATexture.SetCityIconOnMap(url, version, false);
+            this.cityStatusOTATexture.SetCityIconOnMap(url, version, false, null);
 
 			// True when the hide phase is longer than the time left, so the event is already past
 			// its active part at setup; for example, 300 seconds left against a 600-second hide

@@ -165,7 +165,7 @@ public class OfferToolMediator : GameModuleMediator
 	{
 		if (base.isActive)
 		{
-			Pop(withAnim: true);
+			Pop(true);
 			otVO = null;
 			offerId = 0;
 		}

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Privetor.Core;
 using ValnoVia.Core;
 using PrideRo;
 using UnityEngine;
@@ -43,7 +42,7 @@ public class OfferToolView : UIPanel
 	public void DoEnable(string bgname)
 	{
 		leftTexutre.texture.material = null;
-		leftTexutre.SetMiscRes(bgname, isExpires: true);
+		leftTexutre.SetMiscRes(bgname, true);
 	}
 
 	public void setContent(OfferToolVO otvo)

@@ -1,4 +1,3 @@
-using PrivetorNova.EntityModel;
 using UnityEngine;
 
 public class PVEResultItem : MonoBehaviour

@@ -7,7 +7,6 @@
  * throttled by the time of the last big-arena reply.
  */
 using System.Collections.Generic;
-using com.ootii.Messages;
 using PureMVC.Patterns;
 using UnityEngine;
 

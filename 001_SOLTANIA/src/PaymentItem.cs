@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ValnoVia.KPay;
-using GDataDefine;
 using PrideRo;
 
 public class PaymentItem : MonoBehaviour

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Security.Cryptography;
-using GameFramework;
-using Spine;
 using ValnoVia.KPay;
 using PureMVC.Interfaces;
 using PrideRo;

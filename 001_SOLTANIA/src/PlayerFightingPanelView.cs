@@ -1,6 +1,4 @@
 using UnityEngine;
-using CardGame.PVP.Core;
-using CardGame;
 
 public class PlayerFightingPanelView : BaseFighting 
 {

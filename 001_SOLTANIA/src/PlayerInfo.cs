@@ -5,7 +5,6 @@
  * and isNew 1.
  */
 using System.Collections.Generic;
-using LitJson;
 
 public class PlayerInfo
 {    

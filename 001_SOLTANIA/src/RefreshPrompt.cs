@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using ValnoVia.Core;
-using CardGame;
 
 public class RefreshPrompt : MonoBehaviour 
 {

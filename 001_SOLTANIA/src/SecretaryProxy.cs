@@ -55,7 +55,7 @@ public class SecretaryProxy : Proxy
         if( !string.IsNullOrEmpty( storyTipID ) )
             return DataStr.getString( "tips." + storyTipID );
 
-        PlayerInfoVO info = PlayerInfoProxy.GetPlayerInfo();
+        PlayerInfo info = PlayerInfoProxy.GetPlayerInfo();
 
         int totalweight = 0;
         foreach( SecretarySpeechVO vo in gds_tips )

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using PureMVC.Interfaces;
-using DataVO;
 
 public class SettingLangMediator : GameModuleMediator
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using DataVO;
 using JsonFx.Json;
 using ValnoVia.Core;
 using UnityEngine;
-using UIWidgets;
 
 public class SettingLangView : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using PureMVC.Interfaces;
-using DataVO;
 using UnityEngine;
 using JsonFx.Json;
 

@@ -98,6 +98,8 @@ public class ConfirmationVO
     public const int BUTTON_OK = 1;
     public const int BUTTON_CANCEL = 2;
     public const int BUTTON_OK_CANCEL = 3;
+    public enum ChoiceState { OK = BUTTON_OK, YESNO = BUTTON_OK_CANCEL }
+    public static class ButtonLayoutT { public const int OK = BUTTON_OK; }
     private bool bIngoreMask;
     public string title;
     public string description;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using ValnoVia.Core;
-using CardGame;
 
 public class SmallArenaMediator : ModuleMediator, IActionHandler
 {

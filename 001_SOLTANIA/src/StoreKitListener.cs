@@ -10,7 +10,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using HuntersSagaHook;
 using ValnoVia.Adx;
 using ValnoVia.KPay;
 using ValnoVia.Util;

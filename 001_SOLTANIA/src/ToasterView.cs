@@ -34,7 +34,7 @@ public class ToasterView : MonoBehaviour
 	{
 		List<GDS_CardVO> cards = new List<GDS_CardVO> ();
 		List<RewardBaseVO> rewards = new List<RewardBaseVO> ();
-		vo.GetRewards (out cards, out rewards);
+		vo.GetRewards (ref cards, ref rewards);
 		foreach (RewardBaseVO r in rewards) {
 			AddItem (r);
 		}

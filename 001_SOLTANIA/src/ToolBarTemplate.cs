@@ -186,7 +186,7 @@ public class ToolBarTemplate : MonoBehaviour
     {
         if (tip != null)
         {
-            if (vo.type == SideButtonTipVO.Type.Score)
+            if (vo.type == SideButtonTipVO.Type.Point)
             {
                 tip.SetContent(vo.points);
             }

@@ -101,14 +101,14 @@ public class TopStatusBar : MonoBehaviour
 	
 	public void OnClick1(GameObject obj)
 	{
-		ConfirmationVO data = new ConfirmationVO(DataStr.getString("chrome.gold.confirmation"), string.Empty, ConfirmationType.OK, null, false);
+		ConfirmationVO data = new ConfirmationVO(DataStr.getString("chrome.gold.confirmation"), string.Empty, ConfirmationVO.BUTTON_OK, null, false);
 		ApplicationFacade.Instance.SendNotification("showConfirmation", data);
 
 	}
 	
 	public void OnClick2(GameObject obj)
 	{
-		ConfirmationVO data = new ConfirmationVO(DataStr.getString("chrome.card.confirmation"), string.Empty, ConfirmationType.OK, null, false);
+		ConfirmationVO data = new ConfirmationVO(DataStr.getString("chrome.card.confirmation"), string.Empty, ConfirmationVO.BUTTON_OK, null, false);
 		ApplicationFacade.Instance.SendNotification("showConfirmation", data);
 	}
 

@@ -33,7 +33,7 @@ public class VIPPack : MonoBehaviour
 		string name = string.Empty;
 		string desc = string.Empty;
 		string iconPath = string.Empty;
-		ResourcePathConfig.ItemPathConfig(1, item.itemId, out name, out desc, out iconPath);
+		ResourcePathConfig.ItemPathConfig(1, item.itemId, ref name, ref desc, ref iconPath);
 		Name.text = name;
 		OTAIcon.SetMiscRes(iconPath);
 		DescStr = desc;

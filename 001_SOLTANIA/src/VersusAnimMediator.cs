@@ -10,11 +10,6 @@ using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
-using Holoville.HOTween.Core.Easing;
-using Holoville.HOTween.Plugins;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public class VersusAnimMediator : ModuleMediator 
 {

@@ -1,0 +1,4 @@
+/*
+ * Called with the decoded reply of a server request.
+ */
+public delegate void CompleteCallBack<T>(T data);

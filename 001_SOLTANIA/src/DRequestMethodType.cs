@@ -1,0 +1,10 @@
+/*
+ * HTTP method of a DServerConnection request.
+ */
+public enum DRequestMethodType
+{
+	GET,
+	POST,
+	PUT,
+	DELETE,
+}

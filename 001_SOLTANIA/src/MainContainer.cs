@@ -1,0 +1,518 @@
+/*
+ * Root behaviour of MainScene. It holds one view per module (InitViewCommand hands each to its
+ * mediator) and the screen-wide parts every module shares: background, screen mask, connecting
+ * overlay, touch blocker, AP/BP gauge, hint line and toasts. Start hands the container to
+ * ApplicationFacade.RunMainScene; from then on MainMediator is the actionHandler and gets a
+ * second tick, pause, resume and quit. The statics let any module reach the shared parts; the
+ * side-bar ones go to ToolBarPanelMediator as notifications. While LoadingScene is up,
+ * setLoadPercent drives its bar; at 101 it finishes, and once it has gone (loadingCleared) the
+ * start-up goes on with "pre_loading_finished".
+ */
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using ValnoVia.Core;
+
+public class MainContainer : MonoBehaviour
+{
+	/// <summary>
+	/// Seconds a request may wait for its answer before the player is asked to retry.
+	/// </summary>
+	public const float CONNECT_TIMEOUT = 30f;
+	public const float HINT_TIME = 3f;
+
+	public static MainContainer _instance;
+	public static LoadingScene loadingScene;
+	/// <summary>
+	/// While set (during loading) requests run without the connecting overlay.
+	/// </summary>
+	public static bool ignoreConnecting;
+	/// <summary>
+	/// The background asked for last; a downloaded background that arrives later than another
+	/// request is dropped by OTA_UITexture.
+	/// </summary>
+	public static string lastBGPath = string.Empty;
+	public static readonly TargetPlatform BuildTargetPlatform = new TargetPlatform();
+
+	public IActionHandler actionHandler;
+
+	public Camera rootCamera;
+	public UIPanel RootPanel;
+	public OTA_UITexture background;
+	public UISprite screenMask;
+	public GameObject connecting;
+	public GameObject touchBlocker;
+	public ABP2 apBp;
+	public UILabel hintLabel;
+	public GoogleQuestToast toastPrefab;
+	public TierGachaRewardDialog cityEventRewardDialog;
+
+	public HomePanelView homePanel;
+	public GachaPanelView gachaPanel;
+	public PVPResultViewNew pvpResultView;
+	public QuestPanelView questPanel;
+	public QuestingView questingPanel;
+	public GachaSummary gachaSummary;
+	public BossListPanelView bossListPanel;
+	public DeckManagerPanelView deckManagerPanel;
+	public ToolBarPanelView toolBarPanel;
+	public EnhanceView EnhanceViewObj;
+	public GalleryView GallaryViewObj;
+	public CollectionPanelView CollectionPanelViewObj;
+	public BoxGachaDialog boxGachaCardView;
+	public ShopView shopPanel;
+	public SettingView settingView;
+	public PaymentPanelView paymentPanel;
+	public BossFightingPanelView bossFightingPanel;
+	public CardBrowser cardBrowserPanel;
+	public DeckEditPanelView deckEditPanel;
+	public NewDeckEditPanelView newDeckEditPanelView;
+	public CardMergeResultView cardMergeResultPanel;
+	public GetNewCardView getNewCardPanel;
+	public CardADPage cardADPanel;
+	public GachaAniView gachaAniPanel;
+	public FTEContextView ftePanel;
+	public FactionView factionPanel;
+	public FactionDescView factionDescPanel;
+	public StoryBoardView storyBoardPanel;
+	public UseItemPromptView useItemPromptPanel;
+	public ConfirmationDialogBase confirmDialogPanel;
+	public PlayerInfoView playerInfoPanel;
+	public SingleInputView singleInputPanel;
+	public CardDetailView cardDetailPanel;
+	public LevelUpAnimView levelUpAnimPanel;
+	public PointDispatchView pointDispatchPanel;
+	public PointDispatchView pointDispatchPopUpPanel;
+	public GiftBoxView giftBoxPanel;
+	public PvEResult pvEResultPanel;
+	public ItemBrowser itemBrowserView;
+	public KBChatPanel chatPanel;
+	public EvolveSellView evolveSellView;
+	public SellCardView sellCardView;
+	public CardEvolveView CardEvolveView;
+	public CardFoilView CardFoilView;
+	public EvolveResultView evolveResultView;
+	public EvolveResultView foilResultView;
+	public PlayerFightingPanelView playerFightingPanel;
+	public BeginnerOfferView beginnerView;
+	public UpgradeCardAnimView upgradeCardAnimPanel;
+	public VersusAnimView versusAnimPanel;
+	public OTADownloadingView otaDownloadingPanel;
+	public ArenaLobby arenaLobby;
+	public SmallArenaView smallArenaView;
+	public KIDView kidView;
+	public SettingSignUpView settingSignUpView;
+	public KIDReLogin kidRelogin;
+	public HelpView helpView;
+	public SettingLangView settingLangView;
+	public AppIRaterView appIRaterView;
+	public CardFoilFTEView cardFoilFTEView;
+	public LoginRewardView loginRewardView;
+	public EventCenterPanel eventCenterView;
+	public UserBanDialogView userBanDialog;
+	public MiniGameView miniGameView;
+	public InboxPanelView inboxPanelView;
+	public ComposeMailView composeMailView;
+	public ReadMailView readMailView;
+	public ReadAttachMentView readAttachMent;
+	public GuildGateView guildGateView;
+	public GuildJoinView guildJoinView;
+	public GuildCreateView guildCreateView;
+	public GuildMainView guildMainView;
+	public GuildEditCrestView guildEditCrestView;
+	public GuildBossView guildBossView;
+	public GuildBossResultView guildBossResultView;
+	public GuildChestGiftView chestGiftView;
+	public CommonInfoView commonInfoView;
+	public CastleWorldMapView castleWorldMapView;
+	public CastleMarchingView castleMarchingView;
+	public CastleEnterStateView castleEnterStateView;
+	public CastleBossView castleBossView;
+	public CastleSelectDifficultView castleSelectDifficultView;
+	public AchievementView achievementView;
+	public DailyQuestView dailyQuestView;
+	public CastleStoryView CastleStoryViewObj;
+	public OfferToolView OfferToolViewObj;
+	public BuyMultiItemView buyMultiItemPanel;
+	public FriendRewardsView FriendRewardsViewObj;
+	public FriendRewardsIntroduceView FriendRewardsIntroduceViewObj;
+	public InventoryView InventoryViewObj;
+	public InventoryGlobalView InventoryGlobalViewObj;
+	public SubscriptionRewardView SubscriptionRewardViewObj;
+	public InterstitialAdsView InterstitialAdsViewObj;
+	public AchievementDetailView achievementDetailView;
+	public DailyQuestRewardDetailView dailyQuestRewardDetailView;
+	public ToasterView toasterView;
+	public GuildDetailInfo guildDetailPanel;
+
+	private bool touchDisabled;
+	private List<ConfirmationVO.ConfirmCallback> pendingRequests = new List<ConfirmationVO.ConfirmCallback>();
+	private bool connectingShown;
+	private bool waitingRetry;
+
+	void Awake()
+	{
+		_instance = this;
+		// The shared overlays and templates start hidden; modules show them when needed.
+		foreach (GameObject go in new GameObject[] { cityEventRewardDialog.gameObject, screenMask.gameObject, connecting, touchBlocker, hintLabel.gameObject, toastPrefab.gameObject })
+			go.SetActive(false);
+	}
+
+	void Start()
+	{
+		ApplicationFacade.Instance.RunMainScene(this);
+	}
+
+	void OnDestroy()
+	{
+		if (_instance == this)
+			_instance = null;
+	}
+
+	void onSecondTick()
+	{
+		SendAction("ac_second_tick", null);
+	}
+
+	void OnApplicationPause(bool pause)
+	{
+		SendAction("ac_pause", pause);
+		if (!pause)
+			SendAction("ac_sync_time", null);
+	}
+
+	void OnApplicationQuit()
+	{
+		SendAction("ac_quit_op", null);
+	}
+
+	private void SendAction(string action, object data)
+	{
+		if (actionHandler != null)
+			actionHandler.handleAction(action, data, this);
+	}
+
+	#region loading
+
+	/// <summary>
+	/// Moves LoadingScene's bar to percent; 101 means everything is loaded.
+	/// </summary>
+	public void setLoadPercent(int percent)
+	{
+		if (loadingScene == null)
+		{
+			if (percent > 100)
+				loadingCleared();
+			return;
+		}
+		loadingScene.setPercent(percent);
+		if (percent > 100)
+			loadingScene.finishLoading();
+	}
+
+	/// <summary>
+	/// LoadingScene calls this when its bar has reached the end and it goes away.
+	/// </summary>
+	public static void loadingCleared()
+	{
+		loadingScene = null;
+		ignoreConnecting = false;
+		// Sent on the container's next frame, so that LoadingScene has gone whatever the start-up does.
+		_instance.Invoke("OnLoadingFinished", 0f);
+	}
+
+	void OnLoadingFinished()
+	{
+		ApplicationFacade.Instance.SendNotification("pre_loading_finished");
+	}
+
+	#endregion
+
+	#region connecting
+
+	/// <summary>
+	/// show: a request starts (retry re-sends it) or, without retry, the overlay is asked for;
+	/// answers false while a timed-out request waits for the player's retry. Not show: the request
+	/// whose retry this is got its answer; answers false when it had already timed out. Without
+	/// retry the overlay and all waiting requests are dropped.
+	/// </summary>
+	public static bool ShowConnecting(bool show, ConfirmationVO.ConfirmCallback retry = null, IDictionary<string, string> request = null)
+	{
+		return _instance == null || _instance.UpdateConnecting(show, retry);
+	}
+
+	private bool UpdateConnecting(bool show, ConfirmationVO.ConfirmCallback retry)
+	{
+		if (show)
+		{
+			if (waitingRetry)
+				return false;
+			if (retry != null)
+				pendingRequests.Add(retry);
+			else
+				connectingShown = true;
+		}
+		else if (retry == null)
+		{
+			pendingRequests.Clear();
+			connectingShown = false;
+		}
+		else if (!pendingRequests.Remove(retry))
+		{
+			return false;
+		}
+		RefreshConnecting();
+		return true;
+	}
+
+	private void RefreshConnecting()
+	{
+		connecting.SetActive((connectingShown || pendingRequests.Count > 0) && !ignoreConnecting);
+		CancelInvoke("OnConnectTimeout");
+		if (pendingRequests.Count > 0)
+			Invoke("OnConnectTimeout", CONNECT_TIMEOUT);
+	}
+
+	void OnConnectTimeout()
+	{
+		List<ConfirmationVO.ConfirmCallback> retries = new List<ConfirmationVO.ConfirmCallback>(pendingRequests);
+		pendingRequests.Clear();
+		waitingRetry = true;
+		RefreshConnecting();
+		ConfirmationVO vo = new ConfirmationVO(DataStr.getLocalString("common.network.retry"), "Error", ConfirmationVO.BUTTON_OK, delegate(bool ok)
+		{
+			waitingRetry = false;
+			foreach (ConfirmationVO.ConfirmCallback retry in retries)
+				retry(ok);
+		});
+		ApplicationFacade.Instance.SendNotification("showConfirmation", vo);
+	}
+
+	#endregion
+
+	#region screen mask and touch
+
+	/// <summary>
+	/// Shows or hides the dark mask behind a dialog. A click on the mask calls onClick and, with
+	/// hideOnClick, hides it; owner puts the mask beside that object, just behind it.
+	/// </summary>
+	public static void ShowScreenMask(bool show, bool hideOnClick = false, bool fade = false, UIEventListener.VoidDelegate onClick = null, GameObject owner = null, float alpha = 0.6f)
+	{
+		if (_instance == null)
+			return;
+		UISprite mask = _instance.screenMask;
+		mask.gameObject.SetActive(show);
+		if (!show)
+			return;
+		mask.transform.parent = owner != null ? owner.transform.parent : _instance.transform;
+		if (fade)
+		{
+			TweenAlpha tween = UITweener.Begin<TweenAlpha>(mask.gameObject, 0.3f);
+			tween.from = 0f;
+			tween.to = alpha;
+		}
+		else
+		{
+			mask.alpha = alpha;
+		}
+		UIEventListener.Get(mask.gameObject).onClick = delegate(GameObject go)
+		{
+			if (hideOnClick)
+				mask.gameObject.SetActive(false);
+			if (onClick != null)
+				onClick(go);
+		};
+	}
+
+	/// <summary>
+	/// Turns touch off (disable) or on. With time, touch is off for that long first.
+	/// </summary>
+	public static void DisableTouch(bool disable, float time = 0f)
+	{
+		if (_instance == null)
+			return;
+		_instance.CancelInvoke("RestoreTouch");
+		_instance.touchDisabled = disable;
+		if (time > 0f)
+		{
+			_instance.EnableTouch(false);
+			_instance.Invoke("RestoreTouch", time);
+		}
+		else
+		{
+			_instance.RestoreTouch();
+		}
+	}
+
+	public static void DisableTouchForAWhile(float time = 0.5f)
+	{
+		DisableTouch(false, time);
+	}
+
+	void RestoreTouch()
+	{
+		EnableTouch(!touchDisabled);
+	}
+
+	private void EnableTouch(bool on)
+	{
+		touchBlocker.SetActive(!on);
+		SendAction("ac_touch_enabled", on);
+	}
+
+	#endregion
+
+	#region background and camera
+
+	/// <summary>
+	/// Shows a background from Resources (e.g. "Bg/bg_deck"); null or empty clears it.
+	/// </summary>
+	public static void SetBackground(string path)
+	{
+		if (_instance == null)
+			return;
+		lastBGPath = path;
+		UITexture texture = _instance.background.GetComponent<UITexture>();
+		TextureHelper.UnloadTexture(texture);
+		if (!string.IsNullOrEmpty(path))
+			TextureHelper.SetTexture(texture, TextureManager.Instance.GetTexture(path));
+	}
+
+	/// <summary>
+	/// Shows a downloaded background (OTA bundle named name).
+	/// </summary>
+	public static void SetOTABackground(string name, bool needActive = false)
+	{
+		if (_instance == null)
+			return;
+		lastBGPath = name;
+		_instance.background.SetMainBackgroundRes(name, needActive);
+	}
+
+	public static void SetCameraBackGround(Color color)
+	{
+		if (_instance != null)
+			_instance.rootCamera.backgroundColor = color;
+	}
+
+	public static void SetCameraClearFlags(CameraClearFlags flags)
+	{
+		if (_instance != null)
+			_instance.rootCamera.clearFlags = flags;
+	}
+
+	/// <summary>
+	/// The castle map behind the UI shows again: the UI camera stops clearing the screen.
+	/// </summary>
+	public void MapFocusIn()
+	{
+		rootCamera.clearFlags = CameraClearFlags.Depth;
+	}
+
+	public void MapFocusOut()
+	{
+		rootCamera.clearFlags = CameraClearFlags.SolidColor;
+	}
+
+	#endregion
+
+	#region side bar
+
+	/// <summary>
+	/// Hides the side bar, at once when isHide or else sliding down; cb runs when it has slid.
+	/// </summary>
+	public static void HideSideBar(bool isHide = true, UIEventListener.VoidDelegate cb = null)
+	{
+		HideSideBarParam param = new HideSideBarParam();
+		param.bNow = isHide;
+		param.bHideBuyMore = true;
+		param.cb = cb;
+		ApplicationFacade.Instance.SendNotification("hideSideToolBar", param);
+	}
+
+	public static void MoveDownSidebar(UIEventListener.VoidDelegate cb)
+	{
+		HideSideBar(false, cb);
+	}
+
+	/// <summary>
+	/// Slides the side bar up with the buttons of the menu named menuName (Resources/Menu).
+	/// </summary>
+	public static void MoveUpSideBar(string menuName)
+	{
+		ApplicationFacade.Instance.SendNotification("showSideToolBar", menuName);
+	}
+
+	public static void EnableSideButtonByTag(string tag, bool enable)
+	{
+		ApplicationFacade.Instance.SendNotification("enable_side_bar", new SideButtonActionVO(tag, enable));
+	}
+
+	public static void ActiveApBp(bool active)
+	{
+		if (_instance == null)
+			return;
+		_instance.apBp.gameObject.SetActive(active);
+		if (active)
+			_instance.apBp.SetContent();
+	}
+
+	#endregion
+
+	#region messages
+
+	/// <summary>
+	/// Shows a message the server sent (a string key with its values) on the hint line for a while.
+	/// </summary>
+	public void ShowHintMsg(ServerTipMsg msg)
+	{
+		hintLabel.text = DataStr.getString(msg.key, msg.est);
+		hintLabel.gameObject.SetActive(true);
+		CancelInvoke("HideHint");
+		Invoke("HideHint", HINT_TIME);
+	}
+
+	void HideHint()
+	{
+		hintLabel.gameObject.SetActive(false);
+	}
+
+	public void ShowGoogleQuestToast(string msg)
+	{
+		GoogleQuestToast item = Instantiate(toastPrefab) as GoogleQuestToast;
+		item.transform.parent = RootPanel.transform;
+		item.transform.localPosition = Vector3.zero;
+		item.transform.localScale = Vector3.one;
+		item.SetContent(msg);
+	}
+
+	/// <summary>
+	/// Shows the reward of a city-event score grade in front of parent; onClosed runs when the
+	/// player closes it.
+	/// </summary>
+	public static void ShowCityEventScoreReward(QuestRewardNewVO rewards, int score, int itemId, Transform parent, Action onClosed = null)
+	{
+		if (_instance == null)
+			return;
+		TierGachaRewardDialog dialog = _instance.cityEventRewardDialog;
+		dialog.transform.parent = parent;
+		dialog.show(true);
+		dialog.setRewards(new QuestRewardNewVO[] { rewards }, score, itemId);
+		dialog.closeCallback = onClosed;
+	}
+
+	#endregion
+
+	/// <summary>
+	/// Where this build keeps its streaming assets (effect bundles shipped with the game).
+	/// </summary>
+	public class TargetPlatform
+	{
+		public string GetStreamingPath()
+		{
+			if (Application.platform == RuntimePlatform.Android)
+				return "jar:file://" + Application.dataPath + "!/assets/";
+			return "file://" + Application.streamingAssetsPath + "/";
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace ValnoVia.Util {
+	public enum Endian {
+		BIG_ENDIAN,
+		LITTLE_ENDIAN
+	}
+}

@@ -1,0 +1,205 @@
+// Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
+// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}} and "{{@name}}" = <data>/include/name.json filled in),
+// serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
+// Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+public static class Program
+{
+	static readonly Regex ActionPath = new Regex(@"(^|/)(gateway\.php|api/[^/]+/[^/]+\.php)$");
+	static readonly Regex ActionName = new Regex(@"^[A-Za-z0-9_.]+$");
+	static readonly Regex Include = new Regex("\"\\{\\{@([A-Za-z0-9_]+)\\}\\}\"");
+
+	static string dataDir;
+	static Dictionary<string, string> vars = new Dictionary<string, string>();
+
+	public static void Main()
+	{
+		int port = EnvInt("GAMESERVER_PORT", 8642);
+		int chatPort = EnvInt("GAMESERVER_CHAT_PORT", 8643);
+		dataDir = FindDataDir();
+		vars["SERVER"] = "http://127.0.0.1:" + port + "/";
+		vars["CHAT_PORT"] = chatPort.ToString();
+
+		new ChatRelay(chatPort).Start();
+		HttpListener listener = new HttpListener();
+		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		listener.Start();
+		Console.WriteLine("GameServer: http://127.0.0.1:" + port + "/ chat 127.0.0.1:" + chatPort + " data " + dataDir);
+		while (true)
+		{
+			HttpListenerContext ctx = listener.GetContext();
+			ThreadPool.QueueUserWorkItem(_ => Handle(ctx));
+		}
+	}
+
+	static int EnvInt(string name, int def)
+	{
+		int v;
+		return int.TryParse(Environment.GetEnvironmentVariable(name), out v) ? v : def;
+	}
+
+	static string FindDataDir()
+	{
+		string env = Environment.GetEnvironmentVariable("GAMESERVER_DATA");
+		if (!string.IsNullOrEmpty(env))
+			return Path.GetFullPath(env);
+		string exeDir = AppDomain.CurrentDomain.BaseDirectory;
+		string[] tries = {
+			Path.Combine(exeDir, "../../../data"),
+			Path.Combine(exeDir, "data"),
+			"stubs/GameServer/data",
+			"data"
+		};
+		foreach (string t in tries)
+		{
+			if (Directory.Exists(t))
+				return Path.GetFullPath(t);
+		}
+		return Path.GetFullPath(tries[0]);
+	}
+
+	static void Handle(HttpListenerContext ctx)
+	{
+		HttpListenerRequest req = ctx.Request;
+		string path = req.Url.AbsolutePath;
+		try
+		{
+			string body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
+			if (req.HttpMethod == "POST" && path.TrimEnd('/').EndsWith("/push") && body.Contains("\"jsonrpc\""))
+			{
+				Console.WriteLine("PUSH " + OneLine(body));
+				JToken id = JObject.Parse(body)["id"];
+				Reply(ctx, 200, "application/json", "{\"jsonrpc\":\"2.0\",\"id\":" + (id == null ? "null" : id.ToString(Formatting.None)) + ",\"result\":{}}");
+			}
+			else if (ActionPath.IsMatch(path))
+			{
+				Dictionary<string, string> fields = ParseForm(req.Url.Query.TrimStart('?'));
+				foreach (KeyValuePair<string, string> kv in ParseForm(body))
+					fields[kv.Key] = kv.Value;
+				string action;
+				fields.TryGetValue("action", out action);
+				action = action ?? "";
+				Console.WriteLine((req.HttpMethod + " " + path + " action=" + action + " " + LogFields(fields)).TrimEnd());
+				Reply(ctx, 200, "application/json", Answer(action));
+			}
+			else
+			{
+				string file = Path.GetFullPath(Path.Combine(dataDir, "cdn", Uri.UnescapeDataString(path).TrimStart('/')));
+				bool found = req.HttpMethod == "GET" && file.StartsWith(Path.Combine(dataDir, "cdn")) && File.Exists(file);
+				Console.WriteLine(req.HttpMethod + " " + path + (found ? " cdn" : " 404"));
+				if (found)
+					Reply(ctx, 200, "application/octet-stream", File.ReadAllBytes(file));
+				else
+					Reply(ctx, 404, "text/plain", "not found: " + path);
+			}
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine("ERROR " + path + ": " + OneLine(e.Message));
+			try { Reply(ctx, 500, "text/plain", e.Message); } catch (Exception) {}
+		}
+	}
+
+	// The file's JSON with the placeholders filled in and "action" added if the file leaves it out;
+	// the error shape the client parses (code 15, no such action) if there is no file.
+	static string Answer(string action)
+	{
+		string file = Path.Combine(dataDir, action + ".json");
+		if (!ActionName.IsMatch(action) || !File.Exists(file))
+		{
+			JObject err = new JObject();
+			err["action"] = action;
+			err["success"] = false;
+			err["code"] = 15;
+			err["message"] = "No such action: " + action;
+			return err.ToString(Formatting.None);
+		}
+		string text = Fill(File.ReadAllText(file, Encoding.UTF8));
+		JsonTextReader reader = new JsonTextReader(new StringReader(text));
+		reader.DateParseHandling = DateParseHandling.None;
+		reader.FloatParseHandling = FloatParseHandling.Decimal;
+		JToken json = JToken.ReadFrom(reader);
+		JObject obj = json as JObject;
+		if (obj != null && obj["action"] == null)
+			obj.AddFirst(new JProperty("action", action));
+		return json.ToString(Formatting.None);
+	}
+
+	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json;
+	// "{{NAME}}" as a whole JSON string becomes a bare number when the value is a number;
+	// {{NAME}} inside a string becomes the value's text.
+	static string Fill(string text)
+	{
+		text = Include.Replace(text, m => File.ReadAllText(Path.Combine(dataDir, "include", m.Groups[1].Value + ".json"), Encoding.UTF8));
+		Dictionary<string, string> now = new Dictionary<string, string>(vars);
+		now["NOW"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+		foreach (KeyValuePair<string, string> kv in now)
+		{
+			long n;
+			if (long.TryParse(kv.Value, out n))
+				text = text.Replace("\"{{" + kv.Key + "}}\"", kv.Value);
+			text = text.Replace("{{" + kv.Key + "}}", kv.Value);
+		}
+		return text;
+	}
+
+	static Dictionary<string, string> ParseForm(string s)
+	{
+		Dictionary<string, string> d = new Dictionary<string, string>();
+		foreach (string pair in s.Split('&'))
+		{
+			if (pair.Length == 0)
+				continue;
+			int eq = pair.IndexOf('=');
+			string k = eq < 0 ? pair : pair.Substring(0, eq);
+			string v = eq < 0 ? "" : pair.Substring(eq + 1);
+			d[Unescape(k)] = Unescape(v);
+		}
+		return d;
+	}
+
+	static string Unescape(string s)
+	{
+		return Uri.UnescapeDataString(s.Replace('+', ' '));
+	}
+
+	static string LogFields(Dictionary<string, string> fields)
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (KeyValuePair<string, string> kv in fields)
+		{
+			if (kv.Key != "action")
+				sb.Append(kv.Key).Append('=').Append(OneLine(kv.Value)).Append(' ');
+		}
+		return sb.ToString();
+	}
+
+	static string OneLine(string s)
+	{
+		return s.Replace("\r", "\\r").Replace("\n", "\\n");
+	}
+
+	static void Reply(HttpListenerContext ctx, int status, string type, string text)
+	{
+		Reply(ctx, status, type + "; charset=utf-8", Encoding.UTF8.GetBytes(text));
+	}
+
+	static void Reply(HttpListenerContext ctx, int status, string type, byte[] bytes)
+	{
+		HttpListenerResponse res = ctx.Response;
+		res.StatusCode = status;
+		res.ContentType = type;
+		res.ContentLength64 = bytes.Length;
+		res.OutputStream.Write(bytes, 0, bytes.Length);
+		res.OutputStream.Close();
+	}
+}
