@@ -23,6 +23,13 @@ public class BigArenaView : MonoBehaviour
 	public PVPRankingDialog rankingDlg;
 	public DummyRankingDialog dummyDlg;
 
+	void Awake()
+	{
+		rewardDlg.gameObject.SetActive(false);
+		rankingDlg.gameObject.SetActive(false);
+		dummyDlg.gameObject.SetActive(false);
+	}
+
 	public void SetContent(BigArenaVO vo)
 	{
 		PrideRo.Utils.SetLabel(lb_name, vo.bigArenaName);

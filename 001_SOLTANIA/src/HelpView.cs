@@ -1,57 +1,78 @@
 /*
- * The help screen: one HelpButton per entry of topicIds in the side list (99 opens the support
- * page, 100 the feedback page, any other id is a topic) and the chosen topic's text beside it,
- * one HelpLabel per paragraph. Titles are the strings "help.title.<id>", texts
- * "help.content.<id>" with paragraphs separated by line breaks.
+ * The help screen, from the help table of the game data (GDSVO.help, groups of GDS_HelpItem). The
+ * side list holds, per group, a HelpLabel with the group's label and a HelpButton per entry (its
+ * buttonId; 99 opens the support page and 100 the feedback page, the others are topics).
+ * UpdateContent shows the topic with that buttonId: its title, and its content with one HelpLabel
+ * per paragraph (paragraphs separated by line breaks). The table's texts are string keys.
  */
 using System.Collections.Generic;
 using UnityEngine;
 
 public class HelpView : MonoBehaviour
 {
-	public int[] topicIds = { 1, 2, 3, 4, 5, 99, 100 };
 	public HelpSideList sideList;
+	public HelpLabel groupPrefab;
 	public HelpButton buttonPrefab;
 	public UILabel titleLabel;
 	public DScrollList contentList;
-	public HelpLabel labelPrefab;
+	public HelpLabel paragraphPrefab;
 
 	private List<HelpButton> buttons = new List<HelpButton>();
+	private Dictionary<int, GDS_HelpItem> topics = new Dictionary<int, GDS_HelpItem>();
+	private int firstTopic = -1;
 
 	/// <summary>
-	/// Builds the topic buttons once and shows the first topic.
+	/// Builds the side list once and shows the first topic.
 	/// </summary>
 	public void SetContent()
 	{
-		if (buttons.Count == 0)
+		Dictionary<string, GDS_HelpItem[]> help = GDSProxy.Instance.gdsVO != null ? GDSProxy.Instance.gdsVO.help : null;
+		if (buttons.Count == 0 && help != null)
 		{
-			foreach (int id in topicIds)
+			foreach (GDS_HelpItem[] group in help.Values)
 			{
-				HelpButton button = Instantiate(buttonPrefab) as HelpButton;
-				button.gameObject.name = "topic_" + id;
-				button.setID(id);
-				button.setName(DataStr.getString("help.title." + id));
-				sideList.AddItem(button.gameObject);
-				buttons.Add(button);
+				if (group == null || group.Length == 0)
+				{
+					continue;
+				}
+				HelpLabel label = Instantiate(groupPrefab) as HelpLabel;
+				label.setName(DataStr.getString(group[0].label));
+				sideList.AddItem(label.gameObject);
+				foreach (GDS_HelpItem item in group)
+				{
+					HelpButton button = Instantiate(buttonPrefab) as HelpButton;
+					button.gameObject.name = "topic_" + item.buttonId;
+					button.setID(item.buttonId);
+					button.setName(DataStr.getString(item.button));
+					sideList.AddItem(button.gameObject);
+					buttons.Add(button);
+					topics[item.buttonId] = item;
+					if (firstTopic < 0 && item.buttonId != 99 && item.buttonId != 100)
+					{
+						firstTopic = item.buttonId;
+					}
+				}
 			}
 		}
-		if (topicIds.Length > 0)
-		{
-			UpdateContent(topicIds[0]);
-		}
+		UpdateContent(firstTopic);
 	}
 
 	public void UpdateContent(int id)
 	{
+		GDS_HelpItem topic;
+		if (!topics.TryGetValue(id, out topic))
+		{
+			return;
+		}
 		foreach (HelpButton button in buttons)
 		{
 			button.MarkAsSelected(id);
 		}
-		titleLabel.text = DataStr.getString("help.title." + id);
+		titleLabel.text = DataStr.getString(topic.title);
 		contentList.RemoveAll();
-		foreach (string paragraph in DataStr.getString("help.content." + id).Split('\n'))
+		foreach (string paragraph in DataStr.getString(topic.content).Split('\n'))
 		{
-			HelpLabel label = Instantiate(labelPrefab) as HelpLabel;
+			HelpLabel label = Instantiate(paragraphPrefab) as HelpLabel;
 			label.setName(paragraph);
 			contentList.AddItem(label.gameObject);
 		}

@@ -92,7 +92,7 @@ public class KBSocketConnection
 			}
 			try{
 			    if(client.Connected){			       
-                    return client.Connected && client.Client.Poll(1000, SelectMode.SelectRead) && !(client.Client.Poll(1000, SelectMode.SelectWrite));
+                    return client.Connected && !(client.Client.Poll(1000, SelectMode.SelectRead) && client.Client.Available == 0);
 			    }
 		    }catch(Exception e){
 				HDebug.Log("===Chat=== Ready:\n"+e.Message+"\n"+e.StackTrace);

@@ -46,6 +46,9 @@ public class MainContainer : MonoBehaviour
 	public UILabel hintLabel;
 	public GoogleQuestToast toastPrefab;
 	public TierGachaRewardDialog cityEventRewardDialog;
+	// Scene objects the code reaches through their statics.
+	public AniBackground aniBackground;
+	public KbUICursor uiCursor;
 
 	public HomePanelView homePanel;
 	public GachaPanelView gachaPanel;
@@ -156,6 +159,16 @@ public class MainContainer : MonoBehaviour
 		// The shared overlays and templates start hidden; modules show them when needed.
 		foreach (GameObject go in new GameObject[] { cityEventRewardDialog.gameObject, screenMask.gameObject, connecting, touchBlocker, hintLabel.gameObject, toastPrefab.gameObject })
 			go.SetActive(false);
+		// So do the views, from homePanel on: each mediator shows its own. The tool bar stays, as
+		// nothing shows it.
+		bool view = false;
+		foreach (System.Reflection.FieldInfo f in typeof(MainContainer).GetFields())
+		{
+			view |= f.Name == "homePanel";
+			Component c = f.GetValue(this) as Component;
+			if (view && c != null && c != toolBarPanel)
+				c.gameObject.SetActive(false);
+		}
 	}
 
 	void Start()

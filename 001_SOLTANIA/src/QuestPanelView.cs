@@ -56,6 +56,8 @@ public class QuestPanelView : MonoBehaviour
 
 	void Awake()
 	{
+		rankingDialog.gameObject.SetActive(false);
+		resultDialog.gameObject.SetActive(false);
 		areaListView.listItemClickHandler += OnAreaClick;
 		UIEventListener.Get(claimButton).onClick = OnClaimClick;
 		UIEventListener.Get(guildBossCloseButton).onClick = OnCloseGuildBoss;

@@ -47,9 +47,12 @@ namespace UnityEngine
 				Debug.Log("[Application] loading scene " + l.name + (l.additive ? " (additive)" : ""));
 				GameObject root = new GameObject(l.name);
 				root.m_placeholder = true;
+				// Built inactive, then woken root first: the root's Awake runs before those of its filled children.
+				root.SetActive(false);
 				Type t;
 				if (s_scenes.TryGetValue(l.name, out t)) root.AddComponent(t);
 				else Debug.LogWarning("[Application] no root component registered for scene " + l.name);
+				root.SetActive(true);
 				l.op.m_done = true;
 			}
 		}

@@ -322,6 +322,22 @@ namespace UnityEngine
 	// Scenes and prefabs are not written: null serialized GameObject/Component fields get blank child objects named after the field.
 	static class Placeholders
 	{
+		static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>();
+
+		// A field of an abstract component type gets the first concrete subtype (by name) of its assembly.
+		static Type Concrete(Type abstractType)
+		{
+			Type found;
+			if (!s_concrete.TryGetValue(abstractType, out found))
+			{
+				foreach (Type t in abstractType.Assembly.GetTypes())
+					if (!t.IsAbstract && abstractType.IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null && (found == null || string.CompareOrdinal(t.Name, found.Name) < 0))
+						found = t;
+				s_concrete[abstractType] = found;
+			}
+			return found;
+		}
+
 		const int MaxDepth = 4;	// bounds the fan-out of nested placeholder fields
 
 		internal static bool Serialized(FieldInfo f)
@@ -339,7 +355,13 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					Type ft = f.FieldType;
-					if (!Serialized(f) || f.IsInitOnly || ft.IsAbstract || path.Contains(ft)) continue;
+					if (Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+					{
+						f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+						continue;
+					}
+					if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
+					if (ft == null || !Serialized(f) || f.IsInitOnly || ft.IsAbstract || path.Contains(ft)) continue;
 					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
 					GameObject child = new GameObject(f.Name);

@@ -51,7 +51,7 @@ namespace UnityEngine
 			catch (WebException ex)
 			{
 				HttpWebResponse resp = ex.Response as HttpWebResponse;
-				if (resp != null) { using (resp) Read(resp); m_error = (int)resp.StatusCode + " " + resp.StatusDescription; }
+				if (resp != null) { m_error = (int)resp.StatusCode + " " + resp.StatusDescription; using (resp) Read(resp); }
 				else m_error = ex.Message;
 			}
 			catch (Exception ex) { m_error = ex.Message; }

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using JsonFx.Json;
+using Xunit;
+
+namespace Tests
+{
+	// J1: the string table the server sends in GameService.upgrade, as DataStr reads it.
+	public class StringTableTests
+	{
+		[Fact]
+		public void NestedKeysResolveAndMissingKeysAreMarked()
+		{
+			DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
+				"{\"common\":{\"ok\":\"OK\",\"level\":\"Level {0}\"}}"));
+
+			Assert.Equal("OK", DataStr.getString("Common.OK"));
+			Assert.Equal("Level 5", DataStr.getString("common.level", 5));
+			Assert.Equal("@_common.missing", DataStr.getString("common.missing"));
+			Assert.Equal("@_common", DataStr.getString("common"));
+		}
+	}
+}
