@@ -78,12 +78,12 @@ public static class Player
 			Frame();
 	}
 
-	// Runs frames until no request has been in flight for a second of game time (two minutes at most).
+	// Runs frames until no request has been in flight for three seconds of game time (two minutes at most).
 	static void Settle()
 	{
 		DateTime limit = DateTime.Now.AddMinutes(2);
 		float idle = 0f;
-		while (idle < 1f && DateTime.Now < limit && !Application.QuitRequested)
+		while (idle < 3f && DateTime.Now < limit && !Application.QuitRequested)
 		{
 			Frame();
 			idle = PlayerLoop.PendingRequests > 0 ? 0f : idle + FrameTime;
