@@ -33,8 +33,11 @@ public class ModuleStackProxy : PureMVC.Patterns.Proxy
                 ClearBottomModuleStat();
             }
       
-            cachedPopModule = moduleStack_.Peek();
-			SendNotification("moduleStackHide" , cachedPopModule);
+            if (moduleStack_.Count > 0)
+            {
+                cachedPopModule = moduleStack_.Peek();
+                SendNotification("moduleStackHide" , cachedPopModule);
+            }
 		}
 		moduleStack_.Push(module);
 		SendNotification("moduleStackShow",module);
