@@ -106,10 +106,23 @@ public static class Player
 				continue;
 			Transform t = root.transform;
 			for (int i = 1; t != null && i < names.Length; i++)
-				t = t.Find(names[i]);
+				t = Child(t, names[i]);
 			if (t != null && t.gameObject.activeInHierarchy)
 				return t.gameObject;
 		}
+		return null;
+	}
+
+	// "name#n" is the n-th active child of that name (list items share their template's name).
+	static Transform Child(Transform parent, string part)
+	{
+		int hash = part.LastIndexOf('#'), n;
+		if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n))
+			return parent.Find(part);
+		string name = part.Substring(0, hash);
+		foreach (Transform c in parent)
+			if (c.name == name && c.gameObject.activeSelf && --n == 0)
+				return c;
 		return null;
 	}
 
