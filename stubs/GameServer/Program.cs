@@ -1,7 +1,8 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
 // (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}} and "{{@name}}" = <data>/include/name.json filled in),
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
-// Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data).
+// Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
+// folders joined by ':' are looked through in order, so a folder of other answers can stand before the sample).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,14 +19,14 @@ public static class Program
 	static readonly Regex ActionName = new Regex(@"^[A-Za-z0-9_.]+$");
 	static readonly Regex Include = new Regex("\"\\{\\{@([A-Za-z0-9_]+)\\}\\}\"");
 
-	static string dataDir;
+	static string[] dataDirs;
 	static Dictionary<string, string> vars = new Dictionary<string, string>();
 
 	public static void Main()
 	{
 		int port = EnvInt("GAMESERVER_PORT", 8642);
 		int chatPort = EnvInt("GAMESERVER_CHAT_PORT", 8643);
-		dataDir = FindDataDir();
+		dataDirs = FindDataDirs();
 		vars["SERVER"] = "http://127.0.0.1:" + port + "/";
 		vars["CHAT_PORT"] = chatPort.ToString();
 
@@ -33,7 +34,7 @@ public static class Program
 		HttpListener listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
-		Console.WriteLine("GameServer: http://127.0.0.1:" + port + "/ chat 127.0.0.1:" + chatPort + " data " + dataDir);
+		Console.WriteLine("GameServer: http://127.0.0.1:" + port + "/ chat 127.0.0.1:" + chatPort + " data " + string.Join(":", dataDirs));
 		while (true)
 		{
 			HttpListenerContext ctx = listener.GetContext();
@@ -47,11 +48,11 @@ public static class Program
 		return int.TryParse(Environment.GetEnvironmentVariable(name), out v) ? v : def;
 	}
 
-	static string FindDataDir()
+	static string[] FindDataDirs()
 	{
 		string env = Environment.GetEnvironmentVariable("GAMESERVER_DATA");
 		if (!string.IsNullOrEmpty(env))
-			return Path.GetFullPath(env);
+			return Array.ConvertAll(env.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries), Path.GetFullPath);
 		string exeDir = AppDomain.CurrentDomain.BaseDirectory;
 		string[] tries = {
 			Path.Combine(exeDir, "../../../data"),
@@ -62,9 +63,21 @@ public static class Program
 		foreach (string t in tries)
 		{
 			if (Directory.Exists(t))
-				return Path.GetFullPath(t);
+				return new[] { Path.GetFullPath(t) };
 		}
-		return Path.GetFullPath(tries[0]);
+		return new[] { Path.GetFullPath(tries[0]) };
+	}
+
+	// The first data folder's file at that relative path, or null.
+	static string Locate(string relative)
+	{
+		foreach (string dir in dataDirs)
+		{
+			string file = Path.GetFullPath(Path.Combine(dir, relative));
+			if (file.StartsWith(dir) && File.Exists(file))
+				return file;
+		}
+		return null;
 	}
 
 	static void Handle(HttpListenerContext ctx)
@@ -93,8 +106,8 @@ public static class Program
 			}
 			else
 			{
-				string file = Path.GetFullPath(Path.Combine(dataDir, "cdn", Uri.UnescapeDataString(path).TrimStart('/')));
-				bool found = req.HttpMethod == "GET" && file.StartsWith(Path.Combine(dataDir, "cdn")) && File.Exists(file);
+				string file = req.HttpMethod == "GET" ? Locate(Path.Combine("cdn", Uri.UnescapeDataString(path).TrimStart('/'))) : null;
+				bool found = file != null;
 				Console.WriteLine(req.HttpMethod + " " + path + (found ? " cdn" : " 404"));
 				if (found)
 					Reply(ctx, 200, "application/octet-stream", File.ReadAllBytes(file));
@@ -113,8 +126,8 @@ public static class Program
 	// the error shape the client parses (code 15, no such action) if there is no file.
 	static string Answer(string action)
 	{
-		string file = Path.Combine(dataDir, action + ".json");
-		if (!ActionName.IsMatch(action) || !File.Exists(file))
+		string file = ActionName.IsMatch(action) ? Locate(action + ".json") : null;
+		if (file == null)
 		{
 			JObject err = new JObject();
 			err["action"] = action;
@@ -139,7 +152,7 @@ public static class Program
 	// {{NAME}} inside a string becomes the value's text.
 	static string Fill(string text)
 	{
-		text = Include.Replace(text, m => File.ReadAllText(Path.Combine(dataDir, "include", m.Groups[1].Value + ".json"), Encoding.UTF8));
+		text = Include.Replace(text, m => File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8));
 		Dictionary<string, string> now = new Dictionary<string, string>(vars);
 		now["NOW"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
 		foreach (KeyValuePair<string, string> kv in now)

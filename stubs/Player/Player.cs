@@ -2,6 +2,7 @@
 // code's request, runs the frame loop and takes the player's input as lines on stdin:
 //   click PATH | type PATH TEXT | screen | wait SECONDS | quit
 // PATH is the hierarchy path of a GameObject, root first, parts joined by '/'.
+// Tests drive the game through the same members (Start, Click, Type, Settle, Run, Find, Screen).
 using System;
 using System.Text;
 using System.Threading;
@@ -13,10 +14,7 @@ public static class Player
 
 	public static int Main(string[] args)
 	{
-		Application.RegisterScene("LoadingScene", typeof(LoadingScene));
-		Application.RegisterScene("MainScene", typeof(MainContainer));
-		Application.LoadLevel("LoadingScene");
-		Settle();
+		Start();
 		string line;
 		while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -35,21 +33,12 @@ public static class Player
 				Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			case "click":
-				Act(parts, 2, go => {
-					// As NGUI's camera, a click reaches only objects whose collider (if any) is on.
-					Collider collider = Get<Collider>(go.transform);
-					if (collider != null && !collider.enabled)
-						Console.WriteLine("? disabled: " + parts[1]);
-					else
-						go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-				});
+				if (parts.Length >= 2)
+					Click(parts[1]);
 				break;
 			case "type":
-				Act(parts, 3, go => {
-					UIInput input = go.GetComponent<UIInput>();
-					input.text = parts[2];
-					input.Submit();
-				});
+				if (parts.Length >= 3)
+					Type(parts[1], parts[2]);
 				break;
 			default:
 				Console.WriteLine("? unknown command: " + parts[0]);
@@ -59,27 +48,62 @@ public static class Player
 		return 0;
 	}
 
-	static void Act(string[] parts, int count, Action<GameObject> action)
+	// Opens LoadingScene, as the player does, and runs it until it settles.
+	public static void Start()
 	{
-		GameObject go = parts.Length >= count ? Find(parts[1]) : null;
-		if (go == null)
-		{
-			Console.WriteLine("? no active object at " + (parts.Length > 1 ? parts[1] : ""));
-			return;
-		}
-		action(go);
+		Application.RegisterScene("LoadingScene", typeof(LoadingScene));
+		Application.RegisterScene("MainScene", typeof(MainContainer));
+		Application.LoadLevel("LoadingScene");
 		Settle();
 	}
 
+	// As NGUI's camera, a click reaches only objects whose collider (if any) is on. False if nothing was clicked.
+	public static bool Click(string path)
+	{
+		return Act(path, go => {
+			Collider collider = Get<Collider>(go.transform);
+			if (collider != null && !collider.enabled)
+			{
+				Console.WriteLine("? disabled: " + path);
+				return false;
+			}
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			return true;
+		});
+	}
+
+	public static bool Type(string path, string text)
+	{
+		return Act(path, go => {
+			UIInput input = go.GetComponent<UIInput>();
+			input.text = text;
+			input.Submit();
+			return true;
+		});
+	}
+
+	static bool Act(string path, Func<GameObject, bool> action)
+	{
+		GameObject go = Find(path);
+		if (go == null)
+		{
+			Console.WriteLine("? no active object at " + path);
+			return false;
+		}
+		bool done = action(go);
+		Settle();
+		return done;
+	}
+
 	// Runs game time, waiting in real time while requests to the server are in flight.
-	static void Run(float seconds)
+	public static void Run(float seconds)
 	{
 		for (float t = 0f; t < seconds; t += FrameTime)
 			Frame();
 	}
 
 	// Runs frames until no request has been in flight for three seconds of game time (two minutes at most).
-	static void Settle()
+	public static void Settle()
 	{
 		DateTime limit = DateTime.Now.AddMinutes(2);
 		float idle = 0f;
@@ -97,7 +121,7 @@ public static class Player
 		PlayerLoop.RunFrame(FrameTime);
 	}
 
-	static GameObject Find(string path)
+	public static GameObject Find(string path)
 	{
 		string[] names = path.Split('/');
 		foreach (GameObject root in PlayerLoop.Roots)
@@ -126,7 +150,7 @@ public static class Player
 		return null;
 	}
 
-	static string Screen()
+	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
 		foreach (GameObject root in PlayerLoop.Roots)
