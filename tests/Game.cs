@@ -61,6 +61,13 @@ namespace Tests
 			return port;
 		}
 
+		// Back to the home screen, as the tool bar's home button does (sideBarClick module_home).
+		public static void Home()
+		{
+			ApplicationFacade.Instance.SendNotification(ApplicationFacade.SIDE_BAR_CLICK, ApplicationFacade.MODULE_HOME);
+			Player.Settle();
+		}
+
 		// From now on the stand-in answers the action with this JSON instead of its sample.
 		public static void Answer(string action, string json)
 		{
