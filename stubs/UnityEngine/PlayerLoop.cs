@@ -241,9 +241,20 @@ namespace UnityEngine
 			root.m_name = src.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields((Component)p.Key, (Component)p.Value, map);
+			Refill(root, 0);
 			PlayerLoop.s_roots.Add(root);
 			if (root.activeInHierarchy) PlayerLoop.ActiveChanged(root, true);
 			return map[original];
+		}
+
+		// A placeholder prefab is filled again from its instance's root: fields the depth bound left null in the template get theirs.
+		static void Refill(GameObject go, int depth)
+		{
+			if (!go.m_placeholder) return;
+			Transform[] children = go.transform.m_children.ToArray();
+			go.m_fillDepth = depth;
+			foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) Placeholders.Fill(c);
+			foreach (Transform t in children) Refill(t.m_gameObject, depth + 1);
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
@@ -338,7 +349,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		const int MaxDepth = 4;	// bounds the fan-out of nested placeholder fields
+		const int MaxDepth = 5;	// bounds the fan-out of nested placeholder fields
 
 		internal static bool Serialized(FieldInfo f)
 		{
