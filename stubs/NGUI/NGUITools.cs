@@ -40,9 +40,12 @@ public static class NGUITools
 		return widget;
 	}
 
+	// One that stands in a parent is found before a blank placeholder is given one.
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		if (go == null) return null;
+		T held = go.GetComponentInParent<T>();
+		if (held != null) return held;
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			T comp = t.GetComponent<T>();
