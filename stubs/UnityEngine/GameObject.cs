@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> m_components = new List<Component>();
 		internal bool m_activeSelf = true;
-		internal bool m_template;      // prefab asset loaded by name: not in the scene, never awake
+		internal bool m_template;      // prefab asset (loaded by name, or a placeholder for a prefab field): not in the scene, never awake
 		internal bool m_placeholder;   // blank placeholder: GetComponent answers a filled component
 		internal bool m_dontDestroy;
 		internal int m_fillDepth;
@@ -41,9 +41,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_destroyed || !m_activeSelf) return false;
+				if (m_destroyed || !m_activeSelf || m_template) return false;
 				Transform p = m_transform.m_parent;
-				return p == null ? !m_template : p.m_gameObject.activeInHierarchy;
+				return p == null || p.m_gameObject.activeInHierarchy;
 			}
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }

@@ -175,7 +175,7 @@ namespace UnityEngine
 				if (nowActive != go.activeInHierarchy) return;
 			}
 			foreach (Transform t in go.transform.m_children.ToArray())
-				if (t.m_gameObject.m_activeSelf && !t.m_destroyed) ActiveChanged(t.m_gameObject, nowActive);
+				if (t.m_gameObject.m_activeSelf && !t.m_gameObject.m_template && !t.m_destroyed) ActiveChanged(t.m_gameObject, nowActive);
 		}
 
 		internal static void QueueDestroy(Object obj, float delay) { s_destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
@@ -239,8 +239,10 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = CloneTree(src, map);
 			root.m_name = src.name + "(Clone)";
+			root.m_template = false;
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields((Component)p.Key, (Component)p.Value, map);
+			if (src.m_template && src.m_placeholder) Placeholders.Refill(root, 0);
 			PlayerLoop.s_roots.Add(root);
 			if (root.activeInHierarchy) PlayerLoop.ActiveChanged(root, true);
 			return map[original];
@@ -255,6 +257,7 @@ namespace UnityEngine
 			go.tag = src.tag;
 			go.layer = src.layer;
 			go.m_placeholder = src.m_placeholder;
+			go.m_template = src.m_template;
 			go.m_fillDepth = src.m_fillDepth;
 			go.m_fillPath = src.m_fillPath;
 			go.transform.localPosition = src.transform.localPosition;
@@ -345,6 +348,15 @@ namespace UnityEngine
 			return f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), true);
 		}
 
+		// An instance of a prefab placeholder is filled on as a root of its own, below where its prefab's filling stopped.
+		internal static void Refill(GameObject go, int depth)
+		{
+			go.m_fillDepth = depth;
+			go.m_fillPath = null;
+			foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) Fill(c);
+			foreach (Transform t in go.transform.m_children.ToArray()) Refill(t.m_gameObject, depth + 1);
+		}
+
 		internal static void Fill(Component c)
 		{
 			GameObject go = c.m_gameObject;
@@ -366,6 +378,7 @@ namespace UnityEngine
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
 					GameObject child = new GameObject(f.Name);
 					child.m_placeholder = true;
+					child.m_template = f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;	// a prefab field holds an asset
 					child.m_fillDepth = go.m_fillDepth + 1;
 					child.m_fillPath = path;
 					child.layer = go.layer;
