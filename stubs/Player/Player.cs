@@ -180,7 +180,7 @@ public static class Player
 			sb.Append("  input=\"").Append(input.text).Append('"');
 		sb.Append('\n');
 		foreach (Transform child in t)
-			if (child.gameObject.activeSelf)
+			if (child.gameObject.activeInHierarchy)
 				Print(child, depth + 1, sb);
 	}
 }
