@@ -1,0 +1,159 @@
+using System.IO;
+using JsonFx.Json;
+using Xunit;
+
+namespace Tests
+{
+	// J6: quests and city events, from the tool bar's Quest button (QuestPanelMediator, QuestingMediator, QuestProxy).
+	public class QuestTests
+	{
+		const string Quest = "MainScene/toolBarPanel/train/template(Clone)#2";
+		const string ThirdButton = "MainScene/toolBarPanel/train/template(Clone)#3";
+		const string Area = "MainScene/questPanel/areaListView/dragPanel/areaListItemPrefab(Clone)#";
+
+		static string Label(string path)
+		{
+			return Player.Find(path).GetComponent<UILabel>().text;
+		}
+
+		static void OpenMap(string map)
+		{
+			Game.Start();
+			Game.Home();
+			Player.Click(Quest);
+			Player.Click("MainScene/questPanel/mapPanel/" + map);
+		}
+
+		[Fact]
+		public void AMapListsItsAreasAndExploringSpendsTheAnswersEnergy()
+		{
+			try
+			{
+				OpenMap("map_1");
+				Assert.Contains(" id=1 ", Game.Sent("QuestService.getAreas"));
+				Assert.Equal("Meadow Road", Label(Area + "1/areaName"));
+				Player.Click(Area + "1");
+				Assert.Contains(" id=1_1 ", Game.Sent("QuestService.enter"));
+				Assert.Equal("40%", Label("MainScene/questingPanel/progress"));
+				Player.Click(ThirdButton);
+				Assert.Contains(" id=1_1 ", Game.Sent("QuestService.move"));
+				Assert.Equal("17/30", Label("MainScene/apBp/apLabel"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ALockedMapIsRefusedWithTheTip()
+		{
+			try
+			{
+				Game.Start();
+				Game.Home();
+				Player.Click(Quest);
+				Game.ClearSent();
+				Player.Click("MainScene/questPanel/mapPanel/map_2");
+				Assert.Equal(DataStr.getString("quest.map.lock"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Null(Game.Sent("QuestService.getAreas"));
+				Player.Click("MainScene/confirmDialogPanel/okButton");
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ExploringWithoutEnoughEnergyIsRefused()
+		{
+			Game.Start();
+			Game.Answer("QuestService.enter", File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/variants/noenergy/QuestService.enter.json")));
+			try
+			{
+				OpenMap("map_1");
+				Player.Click(Area + "2");
+				Game.ClearSent();
+				Player.Click(ThirdButton);
+				Assert.Null(Game.Sent("QuestService.move"));
+				Assert.Equal(DataStr.getString("item.name.2"), Label("MainScene/useItemPromptPanel/name"));
+				Player.Click("MainScene/useItemPromptPanel/closeObj");
+			}
+			finally
+			{
+				Game.Forget("QuestService.enter");
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void AnAnswerWithALevelUpShowsTheLevelUpScreenOnceAndAssignedPointsReachTheServer()
+		{
+			Game.Start();
+			PlayerInfo before = PlayerInfoProxy.GetPlayerInfo();
+			PlayerInfo up = JsonReader.Deserialize<PlayerInfo>(JsonWriter.Serialize(before));
+			up.level = before.level + 1;
+			up.points = 3;
+			up.levelup = new LevelUpVO { pointsChange = 3 };
+			PlayerInfo assigned = JsonReader.Deserialize<PlayerInfo>(JsonWriter.Serialize(up));
+			assigned.levelup = null;
+			assigned.points = 2;
+			assigned.maxAP = before.maxAP + 1;
+			Game.Answer("QuestService.move", "{\"success\": true, \"id\": \"1_1\", \"playerInfo\": " + JsonWriter.Serialize(up) + "}");
+			Game.Answer("UserService.allocatePoints", "{\"success\": true, \"playerInfo\": " + JsonWriter.Serialize(assigned) + "}");
+			try
+			{
+				// The answer to allocatePoints refreshes the player info view, which makes its parts when first shown.
+				Game.Home();
+				ApplicationFacade.Instance.SendNotification("module_player_info");
+				OpenMap("map_1");
+				Player.Click(Area + "1");
+				Player.Click(ThirdButton);
+				// What the end of the walk does (QuestingMediator.ShowLevelUp): the queued level-up plays once.
+				Assert.True(PlayerInfoProxy.Instance().LevelUpEventProcess());
+				Assert.False(PlayerInfoProxy.Instance().LevelUpEventProcess());
+				Player.Settle();
+				Assert.Equal(up.level.ToString(), Label("MainScene/levelUpAnimPanel/CurrentLevel"));
+
+				Player.Click("MainScene/levelUpAnimPanel");
+				Assert.Equal("3", Label("MainScene/pointDispatchPopUpPanel/points"));
+				Player.Click("MainScene/pointDispatchPopUpPanel/PointDispatchRows/rowPrefab(Clone)#1/Plus");
+				Player.Click("MainScene/pointDispatchPopUpPanel/SaveButton");
+				Assert.Contains(" AP=1 BP=0 ", Game.Sent("UserService.allocatePoints"));
+				Assert.Equal(assigned.curAP + "/" + assigned.maxAP, Label("MainScene/apBp/apLabel"));
+			}
+			finally
+			{
+				Game.Forget("QuestService.move");
+				Game.Forget("UserService.allocatePoints");
+				ApplicationFacade.Instance.SendNotification("userInfoUpdate", before);
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ACityEventListsItsAreasAndItsAllianceRankList()
+		{
+			try
+			{
+				OpenMap("map_3");
+				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getAreas"));
+				Assert.Equal(QuestType.cityEvent, (ApplicationFacade.Instance.RetrieveProxy(QuestProxy.NAME) as QuestProxy).areaListVO.type);
+				Assert.Equal("Harvest Fair", Label("MainScene/questPanel/cityEventDetails/Name"));
+				Assert.Equal("Pumpkin Patch", Label(Area + "1/cityEventAreaItem/Name"));
+
+				// The Ranking button; an alliance event (type 1) asks for both lists and shows the alliances'.
+				Player.Click(ThirdButton);
+				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getRankList"));
+				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getAllianceRankList"));
+				Assert.Equal("Iron Oaks", Label("MainScene/questPanel/rankingDialog/go_list/itemPrefab(Clone)#1/l_name"));
+			}
+			finally
+			{
+				Player.Find("MainScene/questPanel/rankingDialog").GetComponent<CityEventRankingDialog>().onCloseClick();
+				Game.Home();
+			}
+		}
+	}
+}
