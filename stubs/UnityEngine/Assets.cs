@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -50,6 +51,10 @@ namespace UnityEngine
 			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || type == typeof(TextAsset)) return null;
 			Object o = (Object)Activator.CreateInstance(type, true);
 			o.m_name = name;
+			// A blank data asset holds empty arrays and lists, as a component placeholder does.
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (!f.IsNotSerialized && f.GetValue(o) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+					f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 			return o;
 		}
 
