@@ -114,10 +114,11 @@ public static class Player
 		}
 	}
 
+	// While a request is in flight a frame lasts its real time, so the client's connect timeout is not outrun on a slow machine.
 	static void Frame()
 	{
 		if (PlayerLoop.PendingRequests > 0)
-			Thread.Sleep(5);
+			Thread.Sleep((int)(FrameTime * 1000));
 		PlayerLoop.RunFrame(FrameTime);
 	}
 
