@@ -1,0 +1,158 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// J8: PvP from the tool bar's Arena button: the arena lobby, a small arena's rivals, refresh and ranking, the versus
+	// screen, the fight and the PvP result, as PVPProxy and VersusProxy carry them to and from the server stand-in.
+	public class ArenaTests
+	{
+		const string Bar = "MainScene/toolBarPanel/train/template(Clone)#";
+		const string Rival = "MainScene/smallArenaView/go_list/rivalPrefab(Clone)#";
+		const string Result = "MainScene/pvpResultView/";
+
+		static string Label(string path)
+		{
+			return Player.Find(path).GetComponent<UILabel>().text;
+		}
+
+		static void EnterNoviceRing()
+		{
+			Game.Home();
+			Player.Click(Bar + 6);
+			Player.Click("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#1");
+		}
+
+		// Versus, then the side bar's Battle; the fight plays its rounds before the result shows.
+		static void Battle(int rival)
+		{
+			Player.Click(Rival + rival + "/btn_battle");
+			Player.Click(Bar + 2);
+			Player.Run(6);
+		}
+
+		[Fact]
+		public void ArenaFromTheToolBar()
+		{
+			try
+			{
+				Game.Start();
+				Game.Home();
+				Player.Click(Bar + 6);
+				Assert.Equal("Veteran Ring", Label("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#2/lb_name"));
+				Player.Click("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#1");
+				Assert.Contains("bigArena=1 childArena=1", Game.Sent("ArenaService.enterSmallArena"));
+				Assert.Equal("Mira", Label(Rival + "1/lb_name"));
+
+				Player.Click(Bar + 4);
+				Player.Click("MainScene/smallArenaView/refreshDlgPrefab(Clone)/btn_refresh");
+				Assert.NotNull(Game.Sent("ArenaService.refreshSmallArena"));
+				Assert.Equal("Odile", Label(Rival + "1/lb_name"));
+
+				Player.Click(Bar + 3);
+				Assert.Equal("Brannoc", Label("MainScene/smallArenaView/rankingPrefab(Clone)/go_list/itemPrefab(Clone)#1/l_name"));
+
+				Battle(1);
+				Assert.Contains("rival=20003", Game.Sent("VSService.getVSInfo"));
+				// The fight goes to the rival of the versus answer, in the room entered last.
+				Assert.Contains("rival=20001 bigArena=1 childArena=1", Game.Sent("ArenaService.battle"));
+				Assert.Equal("Victory", Label(Result + "itemRoot/itemPrefab(Clone)#1/lb_title"));
+				Assert.Equal("16", Label(Result + "lb_totalMight"));
+
+				// OK shows the special items won before leaving the result.
+				ApplicationFacade.Instance.SendNotification(ApplicationFacade.SIDE_BAR_CLICK, "menu_option_pvp_result_ok");
+				Player.Run(1);
+				Assert.Equal("You got 2 tokens!", Label(Result + "lb_dummyItem"));
+				Player.Settle();
+				Assert.Null(Player.Find(Result + "itemRoot"));
+				Assert.NotNull(Player.Find(Rival + "1"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void DefeatShowsItsRowsAndOkLeavesWithoutSpecialItems()
+		{
+			Game.Start();
+			Game.Answer("ArenaService.battle", "{\"success\": true, \"rivalName\": \"Mira\", \"winner\": \"rival\", \"thirdResult\": ["
+				+ "{\"type\": \"basePoint\", \"point\": 2}, {\"type\": \"dominationPoints\", \"point\": 1}, {\"type\": \"totalPoints\", \"point\": 3}],"
+				+ " \"battle\": {\"winner\": \"rival\", \"rounds\": []}}");
+			try
+			{
+				EnterNoviceRing();
+				Battle(1);
+				Assert.Equal("Defeat", Label(Result + "itemRoot/itemPrefab(Clone)#1/lb_title"));
+				Assert.Equal("Survivors", Label(Result + "itemRoot/itemPrefab(Clone)#2/lb_title"));
+				Assert.Null(Player.Find(Result + "itemRoot/itemPrefab(Clone)#3"));
+				Assert.Equal("3", Label(Result + "lb_totalMight"));
+
+				Player.Click(Bar + 1);
+				Assert.Null(Player.Find(Result + "itemRoot"));
+				Assert.NotNull(Player.Find(Rival + "1"));
+			}
+			finally
+			{
+				Game.Forget("ArenaService.battle");
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void BattleWithoutTicketsIsRefused()
+		{
+			Game.Start();
+			try
+			{
+				EnterNoviceRing();
+				Game.ClearSent();
+				// Brannoc costs an arena ticket; the room's answer says the player holds none.
+				Battle(2);
+				Assert.Equal("Arena Ticket", Label("MainScene/useItemPromptPanel/name"));
+				Assert.Null(Game.Sent("ArenaService.battle"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ClosedArenaShowsTheServersErrorAndLeaves()
+		{
+			Game.Start();
+			Game.Answer("ArenaService.enterSmallArena", "{\"success\": false, \"code\": 10301}");
+			try
+			{
+				EnterNoviceRing();
+				Assert.Equal("This arena is closed.", Label("MainScene/confirmDialogPanel/descLabel"));
+				Player.Click("MainScene/confirmDialogPanel/okButton");
+				Assert.Null(Player.Find("MainScene/smallArenaView"));
+				Assert.NotNull(Player.Find("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#1"));
+			}
+			finally
+			{
+				Game.Forget("ArenaService.enterSmallArena");
+				Game.Home();
+			}
+		}
+
+		// PVPProxy fixes each room it gets: might tiers reached by the points, rank tiers holding the rank (bounds included).
+		[Fact]
+		public void RoomRewardTiersFollowPointsAndRank()
+		{
+			SmallArenaVO arena = new SmallArenaVO { points = 1500, rank = 10, rewardStatus = string.Empty, rewards = new AllRewardsVO {
+				might = new[] { new ArenaRewardVO { points = 2000, ratingName = "A" }, new ArenaRewardVO { points = 1000, ratingName = "B" }, new ArenaRewardVO { points = 500, ratingName = "C" } },
+				rank = new[] { new ArenaRewardVO { lowRank = 1, highRank = 9 }, new ArenaRewardVO { lowRank = 10, highRank = 20 } } } };
+
+			arena.FixData();
+
+			Assert.Equal(new[] { false, true, true }, System.Array.ConvertAll(arena.rewards.might, r => r.bCollected));
+			Assert.Equal(2, arena.GetCollectedNum());
+			Assert.Equal("B", arena.rewardStatus);
+			Assert.Equal(new[] { false, true }, System.Array.ConvertAll(arena.rewards.rank, r => r.bRankHere));
+		}
+	}
+}
