@@ -338,7 +338,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		const int MaxDepth = 4;	// bounds the fan-out of nested placeholder fields
+		const int MaxDepth = 5;	// bounds the fan-out of nested placeholder fields
 
 		internal static bool Serialized(FieldInfo f)
 		{
