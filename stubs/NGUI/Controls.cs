@@ -254,8 +254,10 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
+	// As NGUI's, the text is capped at maxChars.
 	void UpdateLabel()
 	{
+		if (maxChars > 0 && mText.Length > maxChars) mText = mText.Substring(0, maxChars);
 		if (label != null) label.text = mText.Length > 0 ? mText : mDefaultText;
 	}
 
