@@ -1,9 +1,9 @@
 /*
  * The phone's native chat bar (input line, send and toggle buttons) that the chat panel drives.
  * This build has no native bar: text is typed into the panel's NGUI input instead, so the bar's
- * looks and input settings have nothing to act on. What remains is its toggle: once the bar has
- * been shown, tweenToToggle reports the end of its toggle animation to the action handler, as the
- * native bar does.
+ * looks and input settings have nothing to act on, but for its length limit, which that input
+ * keeps. What remains is its toggle: once the bar has been shown, tweenToToggle reports the end of
+ * its toggle animation to the action handler, as the native bar does.
  */
 using System.Collections;
 using UnityEngine;
@@ -67,6 +67,11 @@ public static class KChatBarMgr
 
 	public static void SetMaxChars(int max)
 	{
+		KBChatMediator chat = mHandler as KBChatMediator;
+		if (chat != null)
+		{
+			chat.chatPanel.input.maxChars = max;
+		}
 	}
 
 	public static void setInputEnable(bool enable)
