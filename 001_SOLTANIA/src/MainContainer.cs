@@ -169,6 +169,12 @@ public class MainContainer : MonoBehaviour
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
 		}
+		// The chat panel's room tabs, wired as the scene had them: one checked at a time, the
+		// global one telling the panel which room shows.
+		ToggleButton globalTab = chatPanel.btnGlobal.GetComponent<ToggleButton>();
+		globalTab.radioButtonRoot = chatPanel.btnTabAlliance.GetComponent<ToggleButton>().radioButtonRoot = chatPanel.transform;
+		globalTab.eventReceiver = chatPanel.gameObject;
+		globalTab.functionName = "OnChatTabChange";
 	}
 
 	void Start()
