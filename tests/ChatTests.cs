@@ -112,7 +112,7 @@ namespace Tests
 				Stream relay = other.GetStream();
 				Write(relay, "10002|Alice");
 				Write(relay, Record(ChatMessageType.TYPE_CHAT_VOTE, "{\"body\":\"a vote\",\"ch\":1,\"uid\":\"10002\"}"));
-				Write(relay, Record(ChatMessageType.TYPE_CHAT_MESSAGE, "{\"body\":\"Hi, I am Alice\",\"ch\":1,\"uid\":\"10002\",\"ext\":{\"uid\":\"10002\",\"name\":\"Alice\",\"hero\":1002}}"));
+				Write(relay, Record(ChatMessageType.TYPE_CHAT_MESSAGE, "{\"body\":\"Hi, I am Alice\",\"ch\":1}"));
 				Until(() => Lines(Panel + "msgFeedGlobal/dragPanel").Contains("Alice : Hi, I am Alice"));
 				Assert.DoesNotContain("10002 : a vote", Lines(Panel + "msgFeedGlobal/dragPanel"));
 
@@ -120,16 +120,16 @@ namespace Tests
 				Player.Settle();
 				Assert.True(proxy.HasBlock("10002"));
 				Assert.Contains("uids=10002", Game.Sent("MailService.block"));
-				Write(relay, Record(ChatMessageType.TYPE_CHAT_MESSAGE, "{\"body\":\"Can you hear me?\",\"ch\":1,\"uid\":\"10002\"}"));
+				Write(relay, Record(ChatMessageType.TYPE_CHAT_MESSAGE, "{\"body\":\"Can you hear me?\",\"ch\":1}"));
 				Say("Blocked Alice");
-				Assert.DoesNotContain("10002 : Can you hear me?", Lines(Panel + "msgFeedGlobal/dragPanel"));
+				Assert.DoesNotContain("Alice : Can you hear me?", Lines(Panel + "msgFeedGlobal/dragPanel"));
 
 				proxy.mutePlayer(alice);
 				Player.Settle();
 				Assert.False(proxy.HasBlock("10002"));
 				Assert.Contains("uids=10002", Game.Sent("MailService.unblock"));
-				Write(relay, Record(ChatMessageType.TYPE_CHAT_MESSAGE, "{\"body\":\"Back again\",\"ch\":1,\"uid\":\"10002\"}"));
-				Until(() => Lines(Panel + "msgFeedGlobal/dragPanel").Contains("10002 : Back again"));
+				Write(relay, Record(ChatMessageType.TYPE_CHAT_MESSAGE, "{\"body\":\"Back again\",\"ch\":1}"));
+				Until(() => Lines(Panel + "msgFeedGlobal/dragPanel").Contains("Alice : Back again"));
 			}
 			finally
 			{

@@ -36,7 +36,9 @@ namespace Tests
 			Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(tmp, "prefs.txt"));
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", Path.Combine(tmp, "data"));
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES", Path.Combine(Repo, "001_SOLTANIA/Resources"));
-			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.exe") + "\"");
+			// The stand-in ends with this test process, however that ends.
+			ProcessStartInfo psi = new ProcessStartInfo("bash", "-c \"mono '" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.exe")
+				+ "' & s=$!; trap 'kill $s' EXIT; while kill -0 " + Process.GetCurrentProcess().Id + " 2>/dev/null; do sleep 1; done\"");
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = true;
 			psi.EnvironmentVariables["GAMESERVER_PORT"] = port.ToString();

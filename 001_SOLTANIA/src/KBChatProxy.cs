@@ -77,19 +77,9 @@ public class KBChatProxy : KBSocketProxy
 		}
 	}
 
-	/// <summary>
-	/// The chat server tells who wrote each message (uid, and the player in "ext"); the message
-	/// carries its writer itself, so one relayed as it came still shows who wrote it.
-	/// </summary>
 	public void SendChatMessage(string msg, bool global)
 	{
-		PlayerInfo me = PlayerInfoProxy.Instance().data;
-		Dictionary<string, object> data = new Dictionary<string, object>();
-		data.Add(ChatConstants.DATA_BODY, ValnoVia.Util.KUtil.filterInvalidUTF83Char(msg));
-		data.Add(ChatConstants.DATA_CHANNEL, global ? CHANNEL_GLOBAL : CHANNEL_ALLIANCE);
-		data.Add(ChatConstants.DATA_UID, me.uid);
-		data.Add(ChatConstants.DATA_EXTRA, new { uid = me.uid, name = me.name, hero = me.hero });
-		SendSocketMessage(ChatMessageType.TYPE_CHAT_MESSAGE, JsonWriter.Serialize(data));
+		sendChatMessage(msg, global ? CHANNEL_GLOBAL : CHANNEL_ALLIANCE);
 	}
 
 	public void readDataQueue()

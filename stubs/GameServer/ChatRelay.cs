@@ -1,6 +1,7 @@
 // Stand-in for the game's chat server (not rebuilt): records are UTF-8 text lines ending in "\r\n".
 // A client's first line is its login string: it is answered, to that client only, with a login-success
-// record {"type":20,"data":Base64("{}")}. Every later line is relayed as it came to every connected client.
+// record {"type":20,"data":Base64("{}")}. Every later line is relayed to every connected client; a chat message
+// (type 2) gets its writer stamped in, as the chat server does: "uid" and "ext" {uid, name} from the login "uid|name".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 public class ChatRelay
 {
@@ -36,6 +38,26 @@ public class ChatRelay
 		t.Start();
 	}
 
+	static string Stamp(string line, string login)
+	{
+		try
+		{
+			JObject record = JObject.Parse(line);
+			if ((int)record["type"] != 2)
+				return line;
+			string[] who = login.Split('|');
+			JObject data = JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)record["data"])));
+			data["uid"] = who[0];
+			data["ext"] = new JObject { { "uid", who[0] }, { "name", who.Length > 1 ? who[1] : "" } };
+			record["data"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(data.ToString(Newtonsoft.Json.Formatting.None)));
+			return record.ToString(Newtonsoft.Json.Formatting.None);
+		}
+		catch (Exception)
+		{
+			return line;
+		}
+	}
+
 	void Serve(TcpClient client, int n)
 	{
 		NetworkStream stream = client.GetStream();
@@ -60,6 +82,7 @@ public class ChatRelay
 				if (line.Length == 0)
 					continue;
 				Console.WriteLine("CHAT #" + n + " " + line);
+				line = Stamp(line, login);
 				lock (clients)
 				{
 					foreach (StreamWriter w in clients.ToArray())
