@@ -338,14 +338,21 @@ namespace UnityEngine
 		public static void Label(string text, params GUILayoutOption[] options) { }
 	}
 
-	// There is no Android: calls do nothing and answer defaults.
+	// There is no Android: a static call on a Java class goes to the static method of that name on its stand-in, the
+	// class of the same full name in stubs/ThirdParty (e.g. the billing plugin com.privetor.lab.pay.KPayment), when
+	// there is one; other calls do nothing and answer defaults.
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		readonly Type m_standIn;
+		public AndroidJavaObject(string className, params object[] args) { m_standIn = Type.GetType(className + ", ThirdParty"); }
 		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public void CallStatic(string methodName, params object[] args) { CallStatic<object>(methodName, args); }
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			System.Reflection.MethodInfo m = m_standIn == null ? null : m_standIn.GetMethod(methodName);
+			return m == null ? default(T) : (T)m.Invoke(null, args);
+		}
 		public T Get<T>(string fieldName) { return default(T); }
 		public T GetStatic<T>(string fieldName) { return default(T); }
 		public void Dispose() { }
