@@ -49,6 +49,8 @@ public class MainContainer : MonoBehaviour
 	// Scene objects the code reaches through their statics.
 	public AniBackground aniBackground;
 	public KbUICursor uiCursor;
+	// KPay's observer: it registers itself with KPayMgr on enable.
+	public StoreKitListener storeKitListener;
 
 	public HomePanelView homePanel;
 	public GachaPanelView gachaPanel;
@@ -169,6 +171,8 @@ public class MainContainer : MonoBehaviour
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
 		}
+		// The tool bar's buy-more button behaves as the scene had it.
+		toolBarPanel.btnBuyMore.AddComponent<BuyMoreView>();
 	}
 
 	void Start()

@@ -30,7 +30,8 @@ namespace ValnoVia.KPay
 
 
 			
-			if( Application.platform == RuntimePlatform.Android ){
+			// A sender wherever AddPayment and FinishTransaction call one: every player but the editor.
+			if( !Application.isEditor ){
 				switch( KPlat.curPlat ){
 					case KPlat.AMAZON:
 						_paySender = new KPayAmazon();
