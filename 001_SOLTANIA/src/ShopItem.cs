@@ -31,14 +31,16 @@ public class ShopItem : MonoBehaviour
 
 	public UILongPresser btn_plus;
 	public UILongPresser btn_minus;
+	public GameObject btn_buy;
 	
 	// Use this for initialization
-	public void Start()
+	public void Awake()
 	{
 		inputCount.text = "1";
 		btn_plus.updateHandler += OnPlusPress;
 		btn_minus.updateHandler += OnMinusPress;
 		go_timer.updateHandler += OnTimerBeat;
+		PrideRo.Utils.BindButtonClickEvent(btn_buy, "Buy", gameObject);
 	}
 	void OnDisable()
 	{
