@@ -2,7 +2,8 @@
 // KPayGoolge calls through AndroidJavaObject. It answers as the plugin does, by a message to KPayMgr's object
 // "lab.KPayment". The store lists each product asked for under its own id, with no price, as it has no price list;
 // billing is unavailable, so every purchase fails unpaid (error 3) and nothing is ever bought. Only test code sets
-// Paid: a purchase is then awaiting confirmation, its purchase data carrying the payload it was bought with.
+// Paid: a purchase is then awaiting confirmation, its purchase data (the store's fields, no package name) carrying
+// the payload it was bought with.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -35,7 +36,11 @@ namespace com.privetor.lab.pay
 				Answer("productPurchaseFailed", new Dictionary<string, object> { { "productIdentifier", parts[parts.Length - 1] }, { "error_code", BILLING_UNAVAILABLE }, { "error_string", "billing unavailable" } });
 				return;
 			}
-			string purchaseData = JsonConvert.SerializeObject(new Dictionary<string, string> { { "purchaseToken", Guid.NewGuid().ToString("N") }, { "developerPayload", payload } });
+			string token = Guid.NewGuid().ToString("N");
+			string purchaseData = JsonConvert.SerializeObject(new Dictionary<string, object> {
+				{ "orderId", "stand-in." + token }, { "packageName", string.Empty }, { "productId", parts[parts.Length - 1] },
+				{ "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }, { "purchaseState", 0 },
+				{ "developerPayload", payload }, { "purchaseToken", token } });
 			// signature%=>%purchase data; unsigned, as the stand-in holds no key.
 			Send("productPurchaseAwaitingConfirmation", "%=>%" + purchaseData);
 		}
