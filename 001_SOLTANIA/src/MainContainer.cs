@@ -180,6 +180,8 @@ public class MainContainer : MonoBehaviour
 	{
 		if (_instance == this)
 			_instance = null;
+		// The scene goes on a restart (LoadLevel LoadingScene): so do its facade, mediators and proxies.
+		ApplicationFacade.Instance.onDestroy();
 	}
 
 	void onSecondTick()
