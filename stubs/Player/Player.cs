@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (host program, not rebuilt): it opens LoadingScene, loads scenes by name on the
 // code's request, runs the frame loop and takes the player's input as lines on stdin:
-//   click PATH | type PATH TEXT | screen | wait SECONDS | quit
+//   click PATH | type PATH TEXT (no TEXT: an empty input) | screen | wait SECONDS | quit
 // PATH is the hierarchy path of a GameObject, root first, parts joined by '/'.
 // Tests drive the game through the same members (Start, Click, Type, Settle, Run, Find, Screen).
 using System;
@@ -37,8 +37,8 @@ public static class Player
 					Click(parts[1]);
 				break;
 			case "type":
-				if (parts.Length >= 3)
-					Type(parts[1], parts[2]);
+				if (parts.Length >= 2)
+					Type(parts[1], parts.Length >= 3 ? parts[2] : "");
 				break;
 			default:
 				Console.WriteLine("? unknown command: " + parts[0]);
