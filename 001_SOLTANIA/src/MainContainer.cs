@@ -169,6 +169,8 @@ public class MainContainer : MonoBehaviour
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
 		}
+		// As the scene's button message does, a tap on the home screen's lead avatar opens the player's info.
+		UIEventListener.Get(homePanel.LeadAvatar.gameObject).onClick = delegate { homePanel.OnLeadAvatarClick(); };
 	}
 
 	void Start()
