@@ -97,7 +97,7 @@ public class UIButtonMessage : MonoBehaviour
 
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	GameObject mTarget;
+	[SerializeField] GameObject mTarget;
 
 	public GameObject target { get { return mTarget; } set { mTarget = value; } }
 
@@ -116,7 +116,7 @@ public class UIButtonMessage : MonoBehaviour
 
 public class UIForwardEvents : MonoBehaviour
 {
-	GameObject mTarget;
+	[SerializeField] GameObject mTarget;
 
 	public GameObject target { get { return mTarget; } set { mTarget = value; } }
 
