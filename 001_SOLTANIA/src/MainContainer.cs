@@ -171,6 +171,8 @@ public class MainContainer : MonoBehaviour
 		}
 		// As the scene's button message does, a tap on the home screen's lead avatar opens the player's info.
 		UIEventListener.Get(homePanel.LeadAvatar.gameObject).onClick = delegate { homePanel.OnLeadAvatarClick(); };
+		// As in the scene, a tool bar button's clicks (the escape key's too) reach its template.
+		toolBarPanel.template.button.gameObject.AddComponent<UIForwardEvents>().target = toolBarPanel.template.gameObject;
 	}
 
 	void Start()
