@@ -30,7 +30,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PushPopAndBottomModules()
+		public void PushPopBottomModulesAndClear()
 		{
 			Recorder recorder = new Recorder();
 			ApplicationFacade.Instance.RegisterMediator(recorder);
@@ -49,6 +49,14 @@ namespace Tests
 			Assert.Equal(new[] { "hide test_home", "show test_bar", "hide test_bar", "show test_bar" }, recorder.seen);
 			Assert.Equal("test_bar", stack.PopModule());
 			Assert.Equal(string.Empty, stack.PopModule());
+
+			// Clearing hides only the top module and leaves nothing to go back to.
+			recorder.seen.Clear();
+			stack.PushModule("test_home");
+			stack.PushModule("test_shop");
+			stack.ClearModule();
+			Assert.Equal(new[] { "show test_home", "hide test_home", "show test_shop", "hide test_shop" }, recorder.seen);
+			Assert.Equal(string.Empty, stack.PeekModule());
 		}
 	}
 }
