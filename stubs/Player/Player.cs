@@ -57,7 +57,8 @@ public static class Player
 		Settle();
 	}
 
-	// As NGUI's camera, a click reaches only objects whose collider (if any) is on. False if nothing was clicked.
+	// As NGUI's camera, a click (press, release, click) reaches only objects whose collider (if any) is on.
+	// False if nothing was clicked.
 	public static bool Click(string path)
 	{
 		return Act(path, go => {
@@ -67,6 +68,8 @@ public static class Player
 				Console.WriteLine("? disabled: " + path);
 				return false;
 			}
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			return true;
 		});
