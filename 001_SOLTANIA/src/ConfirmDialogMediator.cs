@@ -1,6 +1,7 @@
 /*
  * Shows each ConfirmationVO sent with "showConfirmation" in the confirmation dialog, on top of
- * the current module; one at a time, later ones wait. The answer goes to the VO's callback.
+ * the current module; one at a time, later ones wait while the shown one has a callback, else take
+ * its place. The answer goes to the VO's callback.
  */
 using System.Collections.Generic;
 using PureMVC.Interfaces;
@@ -46,13 +47,20 @@ public class ConfirmDialogMediator : ModuleMediator
 				{
 					break;
 				}
-				if (current != null)
+				if (current == null)
 				{
-					waiting.Enqueue(vo);
+					Show(vo);
+				}
+				else if (current.confirmCallBack == null)
+				{
+					// Nothing waits for the shown one's answer: the newer text takes its place, as the
+					// maintenance notice counting down each second.
+					current = vo;
+					dialogView.SetContent(vo);
 				}
 				else
 				{
-					Show(vo);
+					waiting.Enqueue(vo);
 				}
 				break;
 
