@@ -76,6 +76,13 @@ namespace Tests
 			Assert.Equal(new[] { true, false }, answers);
 			Assert.Null(Player.Find("MainScene/confirmDialogPanel"));
 			Assert.Equal("module_home", Top());
+
+			// Back on the home screen asks whether to leave the game; no keeps it.
+			Back();
+			Assert.Equal(DataStr.getString("common.restartGame"), Label("MainScene/confirmDialogPanel/descLabel"));
+			Player.Click("MainScene/confirmDialogPanel/cancelButton");
+			Assert.Null(Player.Find("MainScene/confirmDialogPanel"));
+			Assert.False(UnityEngine.Application.QuitRequested);
 		}
 
 		[Fact]
@@ -131,6 +138,32 @@ namespace Tests
 				IFacade before = ApplicationFacade.Instance;
 				Game.Forget("UserService.loadInfo");
 				Player.Run(9.5f);
+				Player.Settle();
+				Assert.NotSame(before, ApplicationFacade.Instance);
+				Assert.Equal("module_home", Top());
+			}
+			finally
+			{
+				Game.Forget("UserService.loadInfo");
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void MaintenanceCountsDownThenRestarts()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				Game.Answer("UserService.loadInfo", "{\"success\":false,\"code\":2002,\"extra\":{\"maintainanceRemain\":20}}");
+				Game.Home();
+				string notice = Label("MainScene/confirmDialogPanel/descLabel");
+				Player.Run(2f);
+				Assert.NotEqual(notice, Label("MainScene/confirmDialogPanel/descLabel"));
+				IFacade before = ApplicationFacade.Instance;
+				Game.Forget("UserService.loadInfo");
+				Player.Run(20f);
 				Player.Settle();
 				Assert.NotSame(before, ApplicationFacade.Instance);
 				Assert.Equal("module_home", Top());
