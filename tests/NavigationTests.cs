@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using Xunit;
@@ -16,6 +17,16 @@ namespace Tests
 		static string Label(string path)
 		{
 			return Player.Find(path).GetComponent<UILabel>().text;
+		}
+
+		// The action restarts the game (LoadingScene again, a new facade), which signs in and reaches home.
+		static void RestartsToHome(Action action)
+		{
+			IFacade before = ApplicationFacade.Instance;
+			action();
+			Player.Settle();
+			Assert.NotSame(before, ApplicationFacade.Instance);
+			Assert.Equal("module_home", Top());
 		}
 
 		static void Back()
@@ -105,12 +116,9 @@ namespace Tests
 				Game.Answer("QuestService.getMaps", "{\"success\":false,\"code\":500}");
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#2");
 				Assert.Equal(DataStr.getString("error.fatal", 500), Label("MainScene/confirmDialogPanel/descLabel"));
-				IFacade before = ApplicationFacade.Instance;
 				Game.ClearSent();
-				Player.Click("MainScene/confirmDialogPanel/okButton");
-				Assert.NotSame(before, ApplicationFacade.Instance);
+				RestartsToHome(() => Player.Click("MainScene/confirmDialogPanel/okButton"));
 				Assert.NotNull(Game.Sent("UserService.signin"));
-				Assert.Equal("module_home", Top());
 			}
 			finally
 			{
@@ -135,12 +143,8 @@ namespace Tests
 				Game.Home();
 				Assert.Equal(DataStr.getString("common.suspend.info"), Label("MainScene/userBanDialog/lb_desc"));
 				Assert.StartsWith("00:00:0", Label("MainScene/userBanDialog/lb_hms"));
-				IFacade before = ApplicationFacade.Instance;
 				Game.Forget("UserService.loadInfo");
-				Player.Run(9.5f);
-				Player.Settle();
-				Assert.NotSame(before, ApplicationFacade.Instance);
-				Assert.Equal("module_home", Top());
+				RestartsToHome(() => Player.Run(9.5f));
 			}
 			finally
 			{
@@ -161,12 +165,8 @@ namespace Tests
 				string notice = Label("MainScene/confirmDialogPanel/descLabel");
 				Player.Run(2f);
 				Assert.NotEqual(notice, Label("MainScene/confirmDialogPanel/descLabel"));
-				IFacade before = ApplicationFacade.Instance;
 				Game.Forget("UserService.loadInfo");
-				Player.Run(20f);
-				Player.Settle();
-				Assert.NotSame(before, ApplicationFacade.Instance);
-				Assert.Equal("module_home", Top());
+				RestartsToHome(() => Player.Run(20f));
 			}
 			finally
 			{
