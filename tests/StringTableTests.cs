@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
+using System.Reflection;
 using JsonFx.Json;
 using Xunit;
 
@@ -11,10 +11,15 @@ namespace Tests
 		[Fact]
 		public void NestedKeysResolveAndMissingKeysAreMarked()
 		{
-			DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
-				"{\"common\":{\"ok\":\"OK\",\"level\":\"Level {0}\"}}"));
+			// The table is the running game's too: it is put back after.
+			object table = typeof(DataStr).GetProperty("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null);
+			FieldInfo dict = typeof(DataStr).GetField("dict", BindingFlags.NonPublic | BindingFlags.Instance);
+			object kept = dict.GetValue(table);
 			try
 			{
+				DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
+					"{\"common\":{\"ok\":\"OK\",\"level\":\"Level {0}\"}}"));
+
 				Assert.Equal("OK", DataStr.getString("Common.OK"));
 				Assert.Equal("Level 5", DataStr.getString("common.level", 5));
 				Assert.Equal("@_common.missing", DataStr.getString("common.missing"));
@@ -22,9 +27,7 @@ namespace Tests
 			}
 			finally
 			{
-				// The running game shares the table: it gets the server's strings back.
-				DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
-					File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/include/strings.json"))));
+				dict.SetValue(table, kept);
 			}
 		}
 	}
