@@ -179,6 +179,10 @@ public class MainContainer : MonoBehaviour
 		globalTab.radioButtonRoot = chatPanel.btnTabAlliance.GetComponent<ToggleButton>().radioButtonRoot = chatPanel.transform;
 		globalTab.eventReceiver = chatPanel.gameObject;
 		globalTab.functionName = "OnChatTabChange";
+		// As the scene's button message does, a tap on the home screen's lead avatar opens the player's info.
+		UIEventListener.Get(homePanel.LeadAvatar.gameObject).onClick = delegate { homePanel.OnLeadAvatarClick(); };
+		// As in the scene, a tool bar button's clicks (the escape key's too) reach its template.
+		toolBarPanel.template.button.gameObject.AddComponent<UIForwardEvents>().target = toolBarPanel.template.gameObject;
 	}
 
 	void Start()
@@ -190,6 +194,8 @@ public class MainContainer : MonoBehaviour
 	{
 		if (_instance == this)
 			_instance = null;
+		// The scene goes on a restart (LoadLevel LoadingScene): so do its facade, mediators and proxies.
+		ApplicationFacade.Instance.onDestroy();
 	}
 
 	void onSecondTick()
