@@ -169,6 +169,13 @@ public class MainContainer : MonoBehaviour
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
 		}
+		// As the scene's button messages do, the home screen's button chain opens the inbox and the gift box
+		// (the chain holds no field for its gift box button: a blank one stands in).
+		HomeButtonChain chain = homePanel.homeButtonChain;
+		UIEventListener.Get(chain.TipsView.btn_inbox.gameObject).onClick = delegate { chain.OnInboxButtonClick(); };
+		GameObject giftBoxButton = NGUITools.AddChild(chain.gameObject);
+		giftBoxButton.name = "giftBoxButton";
+		UIEventListener.Get(giftBoxButton).onClick = delegate { chain.OnGiftBoxButtonClick(); };
 	}
 
 	void Start()
