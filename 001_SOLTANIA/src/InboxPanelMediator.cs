@@ -59,15 +59,11 @@ public class InboxPanelMediator : GameModuleMediator
 		switch (notification.Name)
 		{
 			case "module_inbox":
-				tab = body is int ? (InboxPanelView.Tab)(int)body : InboxPanelView.Tab.Mail;
-				if (isActive)
-				{
-					ShowTab(tab);
-				}
-				else
+				if (!isActive)
 				{
 					Push();
 				}
+				ShowTab(body is int ? (InboxPanelView.Tab)(int)body : InboxPanelView.Tab.Mail);
 				break;
 
 			case "inbox_display_index":
@@ -143,12 +139,12 @@ public class InboxPanelMediator : GameModuleMediator
 	public override void OnModuleSwitchedIn()
 	{
 		MainContainer.SetBackground("Bg/bg_deck");
-		ShowTab(tab);
 	}
 
+	// The list follows the proxy's answers also under a mail being read, so it is current when the mail closes.
 	bool Showing(InboxPanelView.Tab which)
 	{
-		return isActive && tab == which;
+		return tab == which;
 	}
 
 	void ShowTab(InboxPanelView.Tab which)
