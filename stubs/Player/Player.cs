@@ -114,10 +114,12 @@ public static class Player
 		}
 	}
 
+	// While the server is answering, game time runs no faster than real time, as in Unity: a slow reply on a busy
+	// machine does not reach the game's own connect timeout sooner.
 	static void Frame()
 	{
 		if (PlayerLoop.PendingRequests > 0)
-			Thread.Sleep(5);
+			Thread.Sleep((int)(FrameTime * 1000));
 		PlayerLoop.RunFrame(FrameTime);
 	}
 
