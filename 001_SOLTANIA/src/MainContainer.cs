@@ -49,6 +49,8 @@ public class MainContainer : MonoBehaviour
 	// Scene objects the code reaches through their statics.
 	public AniBackground aniBackground;
 	public KbUICursor uiCursor;
+	// KPay's observer: it registers itself with KPayMgr on enable.
+	public StoreKitListener storeKitListener;
 
 	public HomePanelView homePanel;
 	public GachaPanelView gachaPanel;
@@ -176,6 +178,14 @@ public class MainContainer : MonoBehaviour
 		GameObject giftBoxButton = NGUITools.AddChild(chain.gameObject);
 		giftBoxButton.name = "giftBoxButton";
 		UIEventListener.Get(giftBoxButton).onClick = delegate { chain.OnGiftBoxButtonClick(); };
+		// The tool bar's buy-more button behaves as the scene had it.
+		toolBarPanel.btnBuyMore.AddComponent<BuyMoreView>();
+		// The chat panel's room tabs, wired as the scene had them: one checked at a time, the
+		// global one telling the panel which room shows.
+		ToggleButton globalTab = chatPanel.btnGlobal.GetComponent<ToggleButton>();
+		globalTab.radioButtonRoot = chatPanel.btnTabAlliance.GetComponent<ToggleButton>().radioButtonRoot = chatPanel.transform;
+		globalTab.eventReceiver = chatPanel.gameObject;
+		globalTab.functionName = "OnChatTabChange";
 	}
 
 	void Start()

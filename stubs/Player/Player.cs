@@ -114,8 +114,7 @@ public static class Player
 		}
 	}
 
-	// While the server is answering, game time runs no faster than real time, as in Unity: a slow reply on a busy
-	// machine does not reach the game's own connect timeout sooner.
+	// While a request is in flight a frame lasts its real time, so the client's connect timeout is not outrun on a slow machine.
 	static void Frame()
 	{
 		if (PlayerLoop.PendingRequests > 0)
