@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using JsonFx.Json;
 using Xunit;
 
@@ -17,6 +18,10 @@ namespace Tests
 			Assert.Equal("Level 5", DataStr.getString("common.level", 5));
 			Assert.Equal("@_common.missing", DataStr.getString("common.missing"));
 			Assert.Equal("@_common", DataStr.getString("common"));
+
+			// The running game's tests read the table the server stand-in sent: put it back.
+			DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
+				File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/include/strings.json"))));
 		}
 	}
 }
