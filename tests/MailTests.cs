@@ -53,7 +53,7 @@ namespace Tests
 
 				Player.Click("MainScene/readMailView/blockButton");
 				Player.Click("MainScene/confirmDialogPanel/okButton");
-				Assert.Contains("uids=10002 ", Game.Sent("MailService.block"));
+				Assert.Contains("uids=10005 ", Game.Sent("MailService.block"));
 
 				// A delete the server refuses leaves the mail open and listed.
 				Game.Answer("MailService.delMail", "{\"success\": false, \"code\": 20000}");
