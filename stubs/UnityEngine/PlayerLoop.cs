@@ -319,7 +319,8 @@ namespace UnityEngine
 		}
 	}
 
-	// Scenes and prefabs are not written: null serialized GameObject/Component fields get blank child objects named after the field.
+	// Scenes and prefabs are not written: null serialized GameObject/Component fields (and each element of such arrays) get blank
+	// child objects named after the field.
 	static class Placeholders
 	{
 		static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>();
@@ -357,21 +358,40 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
-						f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+						Type et = ft.IsArray && go.m_fillDepth <= 1 ? Fillable(ft.GetElementType(), path) : null;
+						object v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArrayLength) : Activator.CreateInstance(ft);
+						for (int i = 0; et != null && i < ArrayLength; i++) ((Array)v).SetValue(Child(go, f.Name, et, path), i);
+						f.SetValue(c, v);
 						continue;
 					}
-					if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
-					if (ft == null || !Serialized(f) || f.IsInitOnly || ft.IsAbstract || path.Contains(ft)) continue;
-					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
+					ft = Fillable(ft, path);
+					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
-					GameObject child = new GameObject(f.Name);
-					child.m_placeholder = true;
-					child.m_fillDepth = go.m_fillDepth + 1;
-					child.m_fillPath = path;
-					child.layer = go.layer;
-					child.transform.SetParent(go.transform, false);
-					f.SetValue(c, ft == typeof(GameObject) ? (object)child : ft == typeof(Transform) ? child.transform : child.AddComponent(ft));
+					f.SetValue(c, Child(go, f.Name, ft, path));
 				}
+		}
+
+		// An array of scene objects in a module view or a prefab's root gets this many blank children (the scene's own counts
+		// are not written); deeper arrays stay empty, as nested placeholders are only partly filled.
+		const int ArrayLength = 12;
+
+		// The type a blank child of this field type gets, or null when the field is not a scene object.
+		static Type Fillable(Type ft, HashSet<Type> path)
+		{
+			if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
+			if (ft == null || ft.IsAbstract || path.Contains(ft)) return null;
+			return ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? ft : null;
+		}
+
+		static object Child(GameObject go, string name, Type ft, HashSet<Type> path)
+		{
+			GameObject child = new GameObject(name);
+			child.m_placeholder = true;
+			child.m_fillDepth = go.m_fillDepth + 1;
+			child.m_fillPath = path;
+			child.layer = go.layer;
+			child.transform.SetParent(go.transform, false);
+			return ft == typeof(GameObject) ? (object)child : ft == typeof(Transform) ? child.transform : child.AddComponent(ft);
 		}
 	}
 }
