@@ -155,7 +155,17 @@ namespace UnityEngine
 
 		public int childCount { get { return m_children.Count; } }
 		public int GetChildCount() { return m_children.Count; }
-		public Transform GetChild(int index) { return m_children[index]; }
+		// A blank placeholder answers blank children for the indexes the code reads, as the prefab held them.
+		public Transform GetChild(int index)
+		{
+			while (m_gameObject.m_placeholder && index >= m_children.Count)
+			{
+				GameObject child = new GameObject("child");
+				child.m_placeholder = true;
+				child.transform.SetParent(this, false);
+			}
+			return m_children[index];
+		}
 		public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
 		public void SetAsLastSibling() { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); } }
 		public void SetAsFirstSibling() { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Insert(0, this); } }
