@@ -169,6 +169,10 @@ public class MainContainer : MonoBehaviour
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
 		}
+		// The new-card view's tweens hand their ends back to it, as the scene wired them.
+		getNewCardPanel.box.eventReceiver = getNewCardPanel.cardRotate.eventReceiver = getNewCardPanel.gameObject;
+		getNewCardPanel.box.callWhenFinished = "OnLight";
+		getNewCardPanel.cardRotate.callWhenFinished = "OnCardSpinEnd";
 	}
 
 	void Start()
