@@ -97,7 +97,7 @@ public class UIButtonMessage : MonoBehaviour
 
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	GameObject mTarget;
+	[SerializeField] GameObject mTarget;
 
 	public GameObject target { get { return mTarget; } set { mTarget = value; } }
 
@@ -116,7 +116,7 @@ public class UIButtonMessage : MonoBehaviour
 
 public class UIForwardEvents : MonoBehaviour
 {
-	GameObject mTarget;
+	[SerializeField] GameObject mTarget;
 
 	public GameObject target { get { return mTarget; } set { mTarget = value; } }
 
@@ -254,8 +254,10 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
+	// As NGUI's, the text is capped at maxChars.
 	void UpdateLabel()
 	{
+		if (maxChars > 0 && mText.Length > maxChars) mText = mText.Substring(0, maxChars);
 		if (label != null) label.text = mText.Length > 0 ? mText : mDefaultText;
 	}
 

@@ -155,14 +155,13 @@ namespace UnityEngine
 
 		public int childCount { get { return m_children.Count; } }
 		public int GetChildCount() { return m_children.Count; }
+		// A blank placeholder answers blank children for the indexes the code reads, as the prefab held them.
 		public Transform GetChild(int index)
 		{
-			// A blank placeholder holds the children the code reaches by index.
 			while (m_gameObject.m_placeholder && index >= m_children.Count)
 			{
-				GameObject child = new GameObject(name + m_children.Count);
+				GameObject child = new GameObject("child");
 				child.m_placeholder = true;
-				child.m_fillDepth = m_gameObject.m_fillDepth + 1;
 				child.transform.SetParent(this, false);
 			}
 			return m_children[index];
