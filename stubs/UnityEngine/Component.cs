@@ -159,12 +159,16 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			while (m_gameObject.m_placeholder && index >= m_children.Count)
-			{
-				GameObject child = new GameObject("child");
-				child.m_placeholder = true;
-				child.transform.SetParent(this, false);
-			}
+				BlankChild("child");
 			return m_children[index];
+		}
+
+		Transform BlankChild(string childName)
+		{
+			GameObject child = new GameObject(childName);
+			child.m_placeholder = true;
+			child.transform.SetParent(this, false);
+			return child.transform;
 		}
 		public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
 		public void SetAsLastSibling() { if (m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); } }
@@ -173,7 +177,8 @@ namespace UnityEngine
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
-		// Path of child names separated by '/', searched among children (active or not).
+		// Path of child names separated by '/', searched among children (active or not); a blank placeholder answers
+		// blank children for the names the code reads, as the prefab held them.
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -182,6 +187,7 @@ namespace UnityEngine
 				if (part.Length == 0) continue;
 				Transform next = null;
 				foreach (Transform c in t.m_children) if (c.name == part && !c.m_destroyed) { next = c; break; }
+				if (next == null && t.m_gameObject.m_placeholder) next = t.BlankChild(part);
 				if (next == null) return null;
 				t = next;
 			}

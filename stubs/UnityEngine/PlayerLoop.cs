@@ -376,6 +376,8 @@ namespace UnityEngine
 						f.SetValue(c, v);
 						continue;
 					}
+					Component owner = Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null ? Owner(go, ft, path) : null;
+					if (owner != null) { f.SetValue(c, owner); continue; }
 					ft = Fillable(ft, path);
 					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
@@ -388,10 +390,20 @@ namespace UnityEngine
 		const int ArrayLength = 12;
 
 		// The type a blank child of this field type gets, or null when the field is not a scene object.
+		// A field back up to an owner of its type (or a subtype) refers to that owner, as a prefab's references into itself do.
+		static Component Owner(GameObject go, Type ft, HashSet<Type> path)
+		{
+			Transform up = go.transform.m_parent;
+			if (up == null || !typeof(Component).IsAssignableFrom(ft)) return null;
+			foreach (Type held in path) if (ft.IsAssignableFrom(held)) return up.m_gameObject.GetComponentInParent(ft);
+			return null;
+		}
+
 		static Type Fillable(Type ft, HashSet<Type> path)
 		{
 			if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
-			if (ft == null || ft.IsAbstract || path.Contains(ft)) return null;
+			if (ft == null || ft.IsAbstract) return null;
+			foreach (Type held in path) if (ft.IsAssignableFrom(held)) return null;	// a field back up to an owner: see Owner
 			return ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? ft : null;
 		}
 
