@@ -146,7 +146,12 @@ public static class Player
 	{
 		int hash = part.LastIndexOf('#'), n;
 		if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n))
-			return parent.Find(part);
+		{
+			foreach (Transform c in parent)
+				if (c.name == part)
+					return c;
+			return null;
+		}
 		string name = part.Substring(0, hash);
 		foreach (Transform c in parent)
 			if (c.name == name && c.gameObject.activeSelf && --n == 0)
