@@ -194,6 +194,21 @@ public class MainContainer : MonoBehaviour
 		UIEventListener.Get(homePanel.LeadAvatar.gameObject).onClick = delegate { homePanel.OnLeadAvatarClick(); };
 		// As in the scene, a tool bar button's clicks (the escape key's too) reach its template.
 		toolBarPanel.template.button.gameObject.AddComponent<UIForwardEvents>().target = toolBarPanel.template.gameObject;
+		// The deck editor as the scene had it: its slide hands its end back to it, its card page lays the cards
+		// out in two rows of four, the squad editor's storage is the view's, and its squad tabs are one a squad.
+		TweenPosition deckEditSlide = newDeckEditPanelView.gameObject.AddComponent<TweenPosition>();
+		deckEditSlide.eventReceiver = newDeckEditPanelView.gameObject;
+		deckEditSlide.callWhenFinished = "OnAniEnd";
+		newDeckEditPanelView.cardPage.row = 2;
+		newDeckEditPanelView.cardPage.coloumn = 4;
+		Destroy(newDeckEditPanelView.storage.gameObject);
+		newDeckEditPanelView.storage = newDeckEditPanelView.editor.storage;
+		DeckCheckBox[] tabs = newDeckEditPanelView.tabGameObject;
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			tabs[i].index = i;
+			tabs[i].gameObject.SetActive(i < DeckProxy.nSquad);
+		}
 	}
 
 	void Start()
