@@ -354,7 +354,15 @@ namespace UnityEngine
 		{
 			go.m_fillDepth = depth;
 			go.m_fillPath = null;
-			foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) Fill(c);
+			foreach (Component c in go.m_components.ToArray())
+			{
+				if (c is Transform) continue;
+				// Arrays left empty below the prefab's depth are filled as at a root.
+				for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (f.FieldType.IsArray && !f.IsInitOnly && Serialized(f) && f.GetValue(c) is Array && ((Array)f.GetValue(c)).Length == 0) f.SetValue(c, null);
+				Fill(c);
+			}
 			foreach (Transform t in go.transform.m_children.ToArray()) Refill(t.m_gameObject, depth + 1);
 		}
 
