@@ -1,7 +1,8 @@
 /*
  * Downloads lists of asset bundles into Unity's cache ahead of use (over-the-air resources), one
  * after the other, on a hidden object kept across scenes. The callback gets, for each bundle,
- * 0 when it was already cached and skipped, 1 when it was loaded, 2 when the download failed.
+ * 0 when it was already cached and skipped, 1 when it was loaded, 2 when the download failed;
+ * then once more (0) when the list is done, which OTADownloadingView waits for to move on.
  */
 using System;
 using System.Collections;
@@ -61,5 +62,7 @@ public class OTAResourceManager : MonoBehaviour
 			if (callBack != null)
 				callBack(state);
 		}
+		if (callBack != null)
+			callBack(0);
 	}
 }
