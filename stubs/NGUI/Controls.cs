@@ -191,9 +191,19 @@ public class UICheckbox : MonoBehaviour
 	Transform mRadioRoot;
 	[SerializeField] bool mChecked;
 
+	public bool startsChecked;
+
 	public GameObject eventReceiver { get { return mReceiver; } set { mReceiver = value; } }
 	public Transform radioButtonRoot { get { return mRadioRoot; } set { mRadioRoot = value; } }
 	public bool isChecked { get { return mChecked; } set { Set(value); } }
+
+	// As NGUI's, one that starts checked tells its receiver so at its Start.
+	void Start()
+	{
+		if (!startsChecked) return;
+		mChecked = false;
+		Set(true);
+	}
 
 	// Shows the state without notifying anyone.
 	public bool SetCheckSprite { set { mChecked = value; } }
