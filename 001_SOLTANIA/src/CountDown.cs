@@ -20,6 +20,13 @@ public class CountDown : MonoBehaviour
 		}
 	}
 
+	void Awake()
+	{
+		// One that sits on its label needs no label set.
+		if (label == null)
+			label = GetComponent<UILabel>();
+	}
+
 	void Update()
 	{
 		if (mLeft <= 0f)
