@@ -179,6 +179,39 @@ public class MainContainer : MonoBehaviour
 		globalTab.radioButtonRoot = chatPanel.btnTabAlliance.GetComponent<ToggleButton>().radioButtonRoot = chatPanel.transform;
 		globalTab.eventReceiver = chatPanel.gameObject;
 		globalTab.functionName = "OnChatTabChange";
+		// The guild main view's tabs, as the scene had them: one group (buttonGrp), each telling the
+		// view its page, the main page's checked from the start.
+		UICheckbox[] guildTabs = { guildMainView.mainBtn, guildMainView.membersBtn, guildMainView.leaderBtn, guildMainView.optionsBtn, guildMainView.giftBtn };
+		string[] guildPages = { "OnMainPageClicked", "OnMembersPageClicked", "OnLeaderboardPageClicked", "OnOptionsPageClicked", "OnGiftPageClicked" };
+		for (int i = 0; i < guildTabs.Length; i++)
+		{
+			guildTabs[i].transform.parent = guildTabs[i].radioButtonRoot = guildMainView.buttonGrp.transform;
+			guildTabs[i].eventReceiver = guildMainView.gameObject;
+			guildTabs[i].functionName = guildPages[i];
+		}
+		guildMainView.mainBtn.startsChecked = true;
+		// The guild main page makes its crest from crestPrefab when it first shows one.
+		guildMainView.mainPageView.DestroyCrest();
+		// The guild boss list's rows and the guild raid's reward and group rows (a group lists its members), as their
+		// prefabs had them.
+		GuildBossListItem bossRow = questPanel.guildBossListView.bossList.ItemPrefab.AddComponent<GuildBossListItem>();
+		PrideRo.Utils.BindButtonClickEvent(bossRow.actionButton.gameObject, "OnClickButton", bossRow.gameObject);
+		guildBossView.giftResultList.ItemPrefab.AddComponent<CommonReward>();
+		GuildBossResultGroupView groupRow = guildBossResultView.groupList.ItemPrefab.AddComponent<GuildBossResultGroupView>();
+		groupRow.memberList = groupRow.gameObject.AddComponent<CommonList>();
+		// A tap on the raid's stage stats closes them; one on the raid result's roll panel rolls.
+		PrideRo.Utils.BindButtonClickEvent(guildBossView.stageStat, "CloseStageStat", guildBossView.gameObject);
+		PrideRo.Utils.BindButtonClickEvent(guildBossResultView.rollPanel, "OnRoll", guildBossResultView.gameObject);
+		// The guild boss view's reward boxes sit each in a holder of its own, which the view tweens and hides.
+		foreach (EXT_UITexture box in guildBossView.giftBox)
+		{
+			GameObject holder = NGUITools.AddChild(guildBossView.gameObject);
+			holder.AddComponent<TweenScale>();
+			holder.AddComponent<TweenPosition>();
+			box.transform.parent = holder.transform;
+		}
+		// The crest editor's colour lists tell the editor the colour chosen.
+		guildEditCrestView.baseColPopupWnd.CrestViewManager = guildEditCrestView.primaryColPopupWnd.CrestViewManager = guildEditCrestView.gameObject;
 	}
 
 	void Start()
