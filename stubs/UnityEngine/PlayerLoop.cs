@@ -367,6 +367,11 @@ namespace UnityEngine
 						f.SetValue(c, v);
 						continue;
 					}
+					// An array the code sizes itself gets a blank child in each empty slot.
+					Array sized = Serialized(f) && ft.IsArray ? f.GetValue(c) as Array : null;
+					Type st = sized != null ? Fillable(ft.GetElementType(), path) : null;
+					for (int i = 0; st != null && i < sized.Length; i++)
+						if (Object.IsNull(sized.GetValue(i) as Object)) sized.SetValue(Child(go, f.Name, st, path), i);
 					ft = Fillable(ft, path);
 					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
