@@ -184,7 +184,7 @@ public class GuildMainPageView : MonoBehaviour {
     }
 
     void OnDisable() {
-        if (gp != null && DServerConnection.container.gameObject.activeInHierarchy
+        if (gp != null && DServerConnection.container.gameObject.activeInHierarchy && guildVO != null
             && guildVO.guildInfo.memberType < 3
             && annuLabel.text != cacheAnnu && annuLabel.text != DataStr.getString("guild.main.announcement")) {
             gp.editGuildAnnoumcement(guildVO.guildInfo.id.ToString(), annuLabel.text);
