@@ -196,8 +196,8 @@ namespace Tests
 			try
 			{
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#2");
-				Player.Click("MainScene/questPanel/mapPanel/map_3");
-				Assert.Contains(" id=3 ", Game.Sent("GuildService.getGuildBoss"));
+				Player.Click("MainScene/questPanel/mapPanel/map_4");
+				Assert.Contains(" id=4 ", Game.Sent("GuildService.getGuildBoss"));
 				Player.Click("MainScene/questPanel/guildBossListView/bossList/ItemPrefab(Clone)#1/actionButton");
 				Assert.Contains(" bossId=1 ", Game.Sent("GuildService.unleashBoss"));
 				Player.Click(Raid + "childBoss#1");

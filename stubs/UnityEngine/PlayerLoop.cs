@@ -287,10 +287,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool engine = t.Assembly == typeof(Object).Assembly;
-					// NGUI serializes its targets and receivers; its stand-in keeps them private, so that placeholders leave them
-					// empty, and a copy keeps them as NGUI's does.
-					bool nguiRef = t.Assembly.GetName().Name == "NGUI" && typeof(Object).IsAssignableFrom(f.FieldType);
-					if (!engine && !nguiRef && !Placeholders.Serialized(f) || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsInitOnly) continue;
+					if (!engine && !Placeholders.Serialized(f) || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsInitOnly) continue;
 					if (!engine && !Copyable(f.FieldType)) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
 				}
