@@ -1,8 +1,8 @@
 // Stand-in for the Unity player (host program, not rebuilt): it opens LoadingScene, loads scenes by name on the
 // code's request, runs the frame loop and takes the player's input as lines on stdin:
-//   click PATH | type PATH TEXT (no TEXT: an empty input) | screen | wait SECONDS | quit
+//   click PATH | type PATH TEXT (no TEXT: an empty input) | drag PATH DX DY | screen | wait SECONDS | quit
 // PATH is the hierarchy path of a GameObject, root first, parts joined by '/'.
-// Tests drive the game through the same members (Start, Click, Type, Settle, Run, Find, Screen).
+// Tests drive the game through the same members (Start, Click, Type, Drag, Settle, Run, Find, Screen).
 using System;
 using System.Text;
 using System.Threading;
@@ -35,6 +35,11 @@ public static class Player
 			case "click":
 				if (parts.Length >= 2)
 					Click(parts[1]);
+				break;
+			case "drag":
+				string[] delta = line.Split(' ');
+				if (delta.Length >= 4)
+					Drag(delta[1], float.Parse(delta[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(delta[3], System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			case "type":
 				if (parts.Length >= 2)
@@ -71,6 +76,19 @@ public static class Player
 			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			return true;
+		});
+	}
+
+	// A swipe from the object, as NGUI's camera sends it: a press, a drag of (dx, dy) pixels within one frame, a release.
+	public static bool Drag(string path, float dx, float dy)
+	{
+		return Act(path, go => {
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			Frame();
+			go.SendMessage("OnDrag", new Vector2(dx, dy), SendMessageOptions.DontRequireReceiver);
+			Frame();
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			return true;
 		});
 	}
