@@ -1,6 +1,7 @@
 /*
  * The card browser module: opened by "showCardBrowser" and its variants with a DeckItemVO,
- * it shows the card, locks or unlocks an owned card through CardProxy and opens the card detail.
+ * it shows the card, locks or unlocks an owned card through CardProxy and opens the card detail with
+ * the server's detail of the card.
  */
 using System.Collections.Generic;
 using PureMVC.Interfaces;
@@ -46,6 +47,7 @@ public class CardBrowserMediator : ModuleMediator
 		list.Add("card_browser_back");
 		list.Add("module_card_lock");
 		list.Add("toogleCardLockOk");
+		list.Add("getCardDetailOk");
 		return list;
 	}
 
@@ -102,6 +104,14 @@ public class CardBrowserMediator : ModuleMediator
 					}
 				}
 				break;
+
+			case "getCardDetailOk":
+				CardDetailVO detailVO = notification.Body as CardDetailVO;
+				if (isActive && detailVO != null && detailVO.success && detailVO.detail != null)
+				{
+					SendNotification("module_card_detail", detailVO.detail);
+				}
+				break;
 		}
 	}
 
@@ -139,6 +149,7 @@ public class CardBrowserMediator : ModuleMediator
 
 	void OnDetail()
 	{
-		SendNotification("module_card_detail", card);
+		CardProxy proxy = Facade.RetrieveProxy("CardProxy") as CardProxy;
+		proxy.GetCardDetail(card.id);
 	}
 }
