@@ -393,7 +393,7 @@ namespace UnityEngine
 						if (Object.IsNull(sized.GetValue(i) as Object)) sized.SetValue(Child(go, f.Name, st, path), i);
 					ft = Fillable(ft, path);
 					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
-					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
+					if (f.GetValue(c) != null) continue;	// a destroyed object stays, as a missing reference does
 					f.SetValue(c, Child(go, f.Name, ft, path));
 				}
 		}
