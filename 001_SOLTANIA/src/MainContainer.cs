@@ -203,6 +203,17 @@ public class MainContainer : MonoBehaviour
 		newDeckEditPanelView.cardPage.coloumn = 4;
 		Destroy(newDeckEditPanelView.storage.gameObject);
 		newDeckEditPanelView.storage = newDeckEditPanelView.editor.storage;
+		// The gallery's card picker is a gallery card page of the same layout, as the scene had it.
+		UICardPage picker = GallaryViewObj.picker;
+		foreach (Transform child in picker.transform)
+			DestroyImmediate(child.gameObject);
+		DestroyImmediate(picker);
+		GallaryViewObj.picker = picker.gameObject.GetComponent<GallaryCardPage>();
+		GallaryViewObj.picker.row = 2;
+		GallaryViewObj.picker.coloumn = 4;
+		// Its cards have no EXP slider (cards the player has not collected carry no EXP), nor has a collection's reward card.
+		DestroyImmediate(GallaryViewObj.picker.pageItemPrefab.card.slider_exp.gameObject);
+		DestroyImmediate(CollectionPanelViewObj.rewardCard.slider_exp.gameObject);
 		DeckCheckBox[] tabs = newDeckEditPanelView.tabGameObject;
 		for (int i = 0; i < tabs.Length; i++)
 		{
