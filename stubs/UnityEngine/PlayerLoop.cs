@@ -357,21 +357,39 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
-						f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+						// An array of objects holds ArraySlots blank elements, as a prefab's slots (cost icons, stars...) would.
+						Type et = ft.IsArray ? Blank(ft.GetElementType(), path) : null;
+						Array a = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArraySlots) : null;
+						for (int i = 0; a != null && i < a.Length; i++) a.SetValue(Child(go, f.Name, et, path), i);
+						f.SetValue(c, ft.IsArray ? a : Activator.CreateInstance(ft));
 						continue;
 					}
-					if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
-					if (ft == null || !Serialized(f) || f.IsInitOnly || ft.IsAbstract || path.Contains(ft)) continue;
-					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
+					ft = Blank(ft, path);
+					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
-					GameObject child = new GameObject(f.Name);
-					child.m_placeholder = true;
-					child.m_fillDepth = go.m_fillDepth + 1;
-					child.m_fillPath = path;
-					child.layer = go.layer;
-					child.transform.SetParent(go.transform, false);
-					f.SetValue(c, ft == typeof(GameObject) ? (object)child : ft == typeof(Transform) ? child.transform : child.AddComponent(ft));
+					f.SetValue(c, Child(go, f.Name, ft, path));
 				}
+		}
+
+		const int ArraySlots = 4;
+
+		// The type a blank placeholder of this field type gets, or null where it gets none.
+		static Type Blank(Type ft, HashSet<Type> path)
+		{
+			if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
+			if (ft == null || ft.IsAbstract || path.Contains(ft)) return null;
+			return ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? ft : null;
+		}
+
+		static object Child(GameObject go, string name, Type ft, HashSet<Type> path)
+		{
+			GameObject child = new GameObject(name);
+			child.m_placeholder = true;
+			child.m_fillDepth = go.m_fillDepth + 1;
+			child.m_fillPath = path;
+			child.layer = go.layer;
+			child.transform.SetParent(go.transform, false);
+			return ft == typeof(GameObject) ? (object)child : ft == typeof(Transform) ? child.transform : child.AddComponent(ft);
 		}
 	}
 }
