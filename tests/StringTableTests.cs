@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using JsonFx.Json;
 using Xunit;
 
@@ -10,13 +11,22 @@ namespace Tests
 		[Fact]
 		public void NestedKeysResolveAndMissingKeysAreMarked()
 		{
-			DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
-				"{\"common\":{\"ok\":\"OK\",\"level\":\"Level {0}\"}}"));
+			try
+			{
+				DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
+					"{\"common\":{\"ok\":\"OK\",\"level\":\"Level {0}\"}}"));
 
-			Assert.Equal("OK", DataStr.getString("Common.OK"));
-			Assert.Equal("Level 5", DataStr.getString("common.level", 5));
-			Assert.Equal("@_common.missing", DataStr.getString("common.missing"));
-			Assert.Equal("@_common", DataStr.getString("common"));
+				Assert.Equal("OK", DataStr.getString("Common.OK"));
+				Assert.Equal("Level 5", DataStr.getString("common.level", 5));
+				Assert.Equal("@_common.missing", DataStr.getString("common.missing"));
+				Assert.Equal("@_common", DataStr.getString("common"));
+			}
+			finally
+			{
+				// The game the other tests share reads the sample table: put it back.
+				DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
+					File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/include/strings.json"))));
+			}
 		}
 	}
 }
