@@ -71,6 +71,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheItemBrowserShowsARewardItemAndGoesBack()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				// As a login reward's item sends it (LoginRewardItem.OnCardClick).
+				RewardBaseVO reward = new RewardBaseVO { type = 1, subtype = 1, count = 2 };
+				reward.fixData();
+				ApplicationFacade.Instance.SendNotification("notification_item_browser", reward);
+				Player.Settle();
+				Assert.Equal("Energy Potion", Label("MainScene/itemBrowserView/l_name"));
+				Assert.Equal("x2", Label("MainScene/itemBrowserView/l_num"));
+				Assert.True(Player.Click("MainScene/toolBarPanel/train/template(Clone)#1"));
+				Assert.Null(Player.Find("MainScene/itemBrowserView"));
+				Assert.NotNull(Player.Find("MainScene/homePanel"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
 		public void AnItemThePlayerHasNoneOfOrEnergyAlreadyFullIsNotUsed()
 		{
 			Game.Start();
