@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
+using System.Reflection;
 using JsonFx.Json;
 using Xunit;
 
@@ -11,6 +11,10 @@ namespace Tests
 		[Fact]
 		public void NestedKeysResolveAndMissingKeysAreMarked()
 		{
+			// The table is the running game's too: it is put back after.
+			object table = typeof(DataStr).GetProperty("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null);
+			FieldInfo dict = typeof(DataStr).GetField("dict", BindingFlags.NonPublic | BindingFlags.Instance);
+			object kept = dict.GetValue(table);
 			try
 			{
 				DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
@@ -23,9 +27,7 @@ namespace Tests
 			}
 			finally
 			{
-				// The game the other tests share reads the sample table: put it back.
-				DataStr.initData(JsonReader.Deserialize<Dictionary<string, object>>(
-					File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/include/strings.json"))));
+				dict.SetValue(table, kept);
 			}
 		}
 	}

@@ -171,6 +171,13 @@ public class MainContainer : MonoBehaviour
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
 		}
+		// As the scene's button messages do, the home screen's button chain opens the inbox and the gift box
+		// (the chain holds no field for its gift box button: a blank one stands in).
+		HomeButtonChain chain = homePanel.homeButtonChain;
+		UIEventListener.Get(chain.TipsView.btn_inbox.gameObject).onClick = delegate { chain.OnInboxButtonClick(); };
+		GameObject giftBoxButton = NGUITools.AddChild(chain.gameObject);
+		giftBoxButton.name = "giftBoxButton";
+		UIEventListener.Get(giftBoxButton).onClick = delegate { chain.OnGiftBoxButtonClick(); };
 		// The tool bar's buy-more button behaves as the scene had it.
 		toolBarPanel.btnBuyMore.AddComponent<BuyMoreView>();
 		// The chat panel's room tabs, wired as the scene had them: one checked at a time, the
@@ -179,6 +186,10 @@ public class MainContainer : MonoBehaviour
 		globalTab.radioButtonRoot = chatPanel.btnTabAlliance.GetComponent<ToggleButton>().radioButtonRoot = chatPanel.transform;
 		globalTab.eventReceiver = chatPanel.gameObject;
 		globalTab.functionName = "OnChatTabChange";
+		// As the scene's button message does, a tap on the home screen's lead avatar opens the player's info.
+		UIEventListener.Get(homePanel.LeadAvatar.gameObject).onClick = delegate { homePanel.OnLeadAvatarClick(); };
+		// As in the scene, a tool bar button's clicks (the escape key's too) reach its template.
+		toolBarPanel.template.button.gameObject.AddComponent<UIForwardEvents>().target = toolBarPanel.template.gameObject;
 	}
 
 	void Start()
@@ -190,6 +201,8 @@ public class MainContainer : MonoBehaviour
 	{
 		if (_instance == this)
 			_instance = null;
+		// The scene goes on a restart (LoadLevel LoadingScene): so do its facade, mediators and proxies.
+		ApplicationFacade.Instance.onDestroy();
 	}
 
 	void onSecondTick()

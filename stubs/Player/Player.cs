@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (host program, not rebuilt): it opens LoadingScene, loads scenes by name on the
 // code's request, runs the frame loop and takes the player's input as lines on stdin:
-//   click PATH | type PATH TEXT | screen | wait SECONDS | quit
+//   click PATH | type PATH TEXT (no TEXT: an empty input) | screen | wait SECONDS | quit
 // PATH is the hierarchy path of a GameObject, root first, parts joined by '/'.
 // Tests drive the game through the same members (Start, Click, Type, Settle, Run, Find, Screen).
 using System;
@@ -37,8 +37,8 @@ public static class Player
 					Click(parts[1]);
 				break;
 			case "type":
-				if (parts.Length >= 3)
-					Type(parts[1], parts[2]);
+				if (parts.Length >= 2)
+					Type(parts[1], parts.Length >= 3 ? parts[2] : "");
 				break;
 			default:
 				Console.WriteLine("? unknown command: " + parts[0]);
@@ -57,7 +57,8 @@ public static class Player
 		Settle();
 	}
 
-	// As NGUI's camera, a click reaches only objects whose collider (if any) is on. False if nothing was clicked.
+	// As NGUI's camera, a click (press, release, click) reaches only objects whose collider (if any) is on.
+	// False if nothing was clicked.
 	public static bool Click(string path)
 	{
 		return Act(path, go => {
@@ -67,6 +68,8 @@ public static class Player
 				Console.WriteLine("? disabled: " + path);
 				return false;
 			}
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			return true;
 		});
@@ -114,10 +117,11 @@ public static class Player
 		}
 	}
 
+	// While a request is in flight a frame lasts its real time, so the client's connect timeout is not outrun on a slow machine.
 	static void Frame()
 	{
 		if (PlayerLoop.PendingRequests > 0)
-			Thread.Sleep(5);
+			Thread.Sleep((int)(FrameTime * 1000));
 		PlayerLoop.RunFrame(FrameTime);
 	}
 
@@ -180,7 +184,7 @@ public static class Player
 			sb.Append("  input=\"").Append(input.text).Append('"');
 		sb.Append('\n');
 		foreach (Transform child in t)
-			if (child.gameObject.activeSelf)
+			if (child.gameObject.activeInHierarchy)
 				Print(child, depth + 1, sb);
 	}
 }

@@ -175,7 +175,7 @@ namespace UnityEngine
 				if (nowActive != go.activeInHierarchy) return;
 			}
 			foreach (Transform t in go.transform.m_children.ToArray())
-				if (t.m_gameObject.m_activeSelf && !t.m_destroyed) ActiveChanged(t.m_gameObject, nowActive);
+				if (t.m_gameObject.m_activeSelf && !t.m_gameObject.m_template && !t.m_destroyed) ActiveChanged(t.m_gameObject, nowActive);
 		}
 
 		internal static void QueueDestroy(Object obj, float delay) { s_destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
@@ -239,8 +239,10 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = CloneTree(src, map);
 			root.m_name = src.name + "(Clone)";
+			root.m_template = false;
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields((Component)p.Key, (Component)p.Value, map);
+			if (src.m_template && src.m_placeholder) Placeholders.Refill(root, 0);
 			PlayerLoop.s_roots.Add(root);
 			if (root.activeInHierarchy) PlayerLoop.ActiveChanged(root, true);
 			return map[original];
@@ -255,6 +257,7 @@ namespace UnityEngine
 			go.tag = src.tag;
 			go.layer = src.layer;
 			go.m_placeholder = src.m_placeholder;
+			go.m_template = src.m_template;
 			go.m_fillDepth = src.m_fillDepth;
 			go.m_fillPath = src.m_fillPath;
 			go.transform.localPosition = src.transform.localPosition;
@@ -319,7 +322,8 @@ namespace UnityEngine
 		}
 	}
 
-	// Scenes and prefabs are not written: null serialized GameObject/Component fields get blank child objects named after the field.
+	// Scenes and prefabs are not written: null serialized GameObject/Component fields (and each element of such arrays) get blank
+	// child objects named after the field.
 	static class Placeholders
 	{
 		static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>();
@@ -345,6 +349,15 @@ namespace UnityEngine
 			return f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), true);
 		}
 
+		// An instance of a prefab placeholder is filled on as a root of its own, below where its prefab's filling stopped.
+		internal static void Refill(GameObject go, int depth)
+		{
+			go.m_fillDepth = depth;
+			go.m_fillPath = null;
+			foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) Fill(c);
+			foreach (Transform t in go.transform.m_children.ToArray()) Refill(t.m_gameObject, depth + 1);
+		}
+
 		internal static void Fill(Component c)
 		{
 			GameObject go = c.m_gameObject;
@@ -357,24 +370,25 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
-						// An array of objects holds ArraySlots blank elements, as a prefab's slots (cost icons, stars...) would.
-						Type et = ft.IsArray ? Blank(ft.GetElementType(), path) : null;
-						Array a = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArraySlots) : null;
-						for (int i = 0; a != null && i < a.Length; i++) a.SetValue(Child(go, f.Name, et, path), i);
-						f.SetValue(c, ft.IsArray ? a : Activator.CreateInstance(ft));
+						Type et = ft.IsArray && go.m_fillDepth <= 1 ? Fillable(ft.GetElementType(), path) : null;
+						object v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArrayLength) : Activator.CreateInstance(ft);
+						for (int i = 0; et != null && i < ArrayLength; i++) ((Array)v).SetValue(Child(go, f.Name, et, path), i);
+						f.SetValue(c, v);
 						continue;
 					}
-					ft = Blank(ft, path);
+					ft = Fillable(ft, path);
 					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
 					f.SetValue(c, Child(go, f.Name, ft, path));
 				}
 		}
 
-		const int ArraySlots = 4;
+		// An array of scene objects in a module view or a prefab's root gets this many blank children (the scene's own counts
+		// are not written); deeper arrays stay empty, as nested placeholders are only partly filled.
+		const int ArrayLength = 12;
 
-		// The type a blank placeholder of this field type gets, or null where it gets none.
-		static Type Blank(Type ft, HashSet<Type> path)
+		// The type a blank child of this field type gets, or null when the field is not a scene object.
+		static Type Fillable(Type ft, HashSet<Type> path)
 		{
 			if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
 			if (ft == null || ft.IsAbstract || path.Contains(ft)) return null;
@@ -385,6 +399,7 @@ namespace UnityEngine
 		{
 			GameObject child = new GameObject(name);
 			child.m_placeholder = true;
+			child.m_template = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;	// a prefab field holds an asset
 			child.m_fillDepth = go.m_fillDepth + 1;
 			child.m_fillPath = path;
 			child.layer = go.layer;
