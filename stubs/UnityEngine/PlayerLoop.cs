@@ -354,11 +354,12 @@ namespace UnityEngine
 		{
 			go.m_fillDepth = depth;
 			go.m_fillPath = null;
-			foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) Fill(c);
+			foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) Fill(c, true);
 			foreach (Transform t in go.transform.m_children.ToArray()) Refill(t.m_gameObject, depth + 1);
 		}
 
-		internal static void Fill(Component c)
+		// On a refill, an array its prefab's filling left empty is filled too.
+		internal static void Fill(Component c, bool refill = false)
 		{
 			GameObject go = c.m_gameObject;
 			HashSet<Type> path = go.m_fillPath == null ? new HashSet<Type>() : new HashSet<Type>(go.m_fillPath);
@@ -368,7 +369,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					Type ft = f.FieldType;
-					if (Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+					Array held = f.GetValue(c) as Array;
+					if (Serialized(f) && !f.IsInitOnly && (f.GetValue(c) == null || refill && held != null && held.Length == 0) && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
 						Type et = ft.IsArray && go.m_fillDepth <= 1 ? Fillable(ft.GetElementType(), path) : null;
 						object v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArrayLength) : Activator.CreateInstance(ft);
