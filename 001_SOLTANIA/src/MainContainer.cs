@@ -178,6 +178,10 @@ public class MainContainer : MonoBehaviour
 		GameObject giftBoxButton = NGUITools.AddChild(chain.gameObject);
 		giftBoxButton.name = "giftBoxButton";
 		UIEventListener.Get(giftBoxButton).onClick = delegate { chain.OnGiftBoxButtonClick(); };
+		// The new-card view's tweens hand their ends back to it, as the scene wired them.
+		getNewCardPanel.box.eventReceiver = getNewCardPanel.cardRotate.eventReceiver = getNewCardPanel.gameObject;
+		getNewCardPanel.box.callWhenFinished = "OnLight";
+		getNewCardPanel.cardRotate.callWhenFinished = "OnCardSpinEnd";
 		// The tool bar's buy-more button behaves as the scene had it.
 		toolBarPanel.btnBuyMore.AddComponent<BuyMoreView>();
 		// The chat panel's room tabs, wired as the scene had them: one checked at a time, the
