@@ -358,8 +358,7 @@ namespace UnityEngine
 			foreach (Transform t in go.transform.m_children.ToArray()) Refill(t.m_gameObject, depth + 1);
 		}
 
-		// On a refill, an array of objects its prefab's filling left empty is filled too (blank components would lack the
-		// settings the prefab gave them, e.g. TopStatusBar's ids and setters).
+		// On a refill, an array its prefab's filling left empty is filled too.
 		internal static void Fill(Component c, bool refill = false)
 		{
 			GameObject go = c.m_gameObject;
@@ -371,7 +370,7 @@ namespace UnityEngine
 				{
 					Type ft = f.FieldType;
 					Array held = f.GetValue(c) as Array;
-					if (Serialized(f) && !f.IsInitOnly && (f.GetValue(c) == null || refill && held != null && held.Length == 0 && ft.GetElementType() == typeof(GameObject)) && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+					if (Serialized(f) && !f.IsInitOnly && (f.GetValue(c) == null || refill && held != null && held.Length == 0) && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
 						Type et = ft.IsArray && go.m_fillDepth <= 1 ? Fillable(ft.GetElementType(), path) : null;
 						object v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArrayLength) : Activator.CreateInstance(ft);
