@@ -354,12 +354,19 @@ namespace UnityEngine
 		{
 			go.m_fillDepth = depth;
 			go.m_fillPath = null;
-			foreach (Component c in go.m_components.ToArray()) if (!(c is Transform)) Fill(c, true);
+			foreach (Component c in go.m_components.ToArray())
+			{
+				if (c is Transform) continue;
+				// Arrays left empty below the prefab's depth are filled as at a root.
+				for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (f.FieldType.IsArray && !f.IsInitOnly && Serialized(f) && f.GetValue(c) is Array && ((Array)f.GetValue(c)).Length == 0) f.SetValue(c, null);
+				Fill(c);
+			}
 			foreach (Transform t in go.transform.m_children.ToArray()) Refill(t.m_gameObject, depth + 1);
 		}
 
-		// On a refill, an array its prefab's filling left empty is filled too.
-		internal static void Fill(Component c, bool refill = false)
+		internal static void Fill(Component c)
 		{
 			GameObject go = c.m_gameObject;
 			HashSet<Type> path = go.m_fillPath == null ? new HashSet<Type>() : new HashSet<Type>(go.m_fillPath);
@@ -369,8 +376,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					Type ft = f.FieldType;
-					Array held = f.GetValue(c) as Array;
-					if (Serialized(f) && !f.IsInitOnly && (f.GetValue(c) == null || refill && held != null && held.Length == 0) && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+					if (Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
 						Type et = ft.IsArray && go.m_fillDepth <= 1 ? Fillable(ft.GetElementType(), path) : null;
 						object v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArrayLength) : Activator.CreateInstance(ft);
@@ -378,6 +384,11 @@ namespace UnityEngine
 						f.SetValue(c, v);
 						continue;
 					}
+					// An array the code sizes itself gets a blank child in each empty slot.
+					Array sized = Serialized(f) && ft.IsArray ? f.GetValue(c) as Array : null;
+					Type st = sized != null ? Fillable(ft.GetElementType(), path) : null;
+					for (int i = 0; st != null && i < sized.Length; i++)
+						if (Object.IsNull(sized.GetValue(i) as Object)) sized.SetValue(Child(go, f.Name, st, path), i);
 					ft = Fillable(ft, path);
 					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
 					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
