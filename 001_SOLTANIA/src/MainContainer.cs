@@ -205,6 +205,9 @@ public class MainContainer : MonoBehaviour
 			guildTabs[i].functionName = guildPages[i];
 		}
 		guildMainView.mainBtn.startsChecked = true;
+		// The home screen makes the tutorial's card reward intro from its prefab when the tutorial first shows it.
+		Destroy(homePanel.FTECardRewardIntroViewObj.gameObject);
+		homePanel.FTECardRewardIntroViewObj = null;
 		// The guild main page makes its crest from crestPrefab when it first shows one.
 		guildMainView.mainPageView.DestroyCrest();
 		// The guild boss list's rows and the guild raid's reward and group rows (a group lists its members), as their
