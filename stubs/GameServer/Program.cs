@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
-// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}} and "{{@name}}" = <data>/include/name.json filled in),
+// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in),
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
 // Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
 // folders joined by ':' are looked through in order, so a folder of other answers can stand before the sample).
@@ -102,7 +102,7 @@ public static class Program
 				fields.TryGetValue("action", out action);
 				action = action ?? "";
 				Console.WriteLine((req.HttpMethod + " " + path + " action=" + action + " " + LogFields(fields)).TrimEnd());
-				Reply(ctx, 200, "application/json", Answer(action));
+				Reply(ctx, 200, "application/json", Answer(action, fields));
 			}
 			else
 			{
@@ -124,7 +124,7 @@ public static class Program
 
 	// The file's JSON with the placeholders filled in and "action" added if the file leaves it out;
 	// the error shape the client parses (code 15, no such action) if there is no file.
-	static string Answer(string action)
+	static string Answer(string action, Dictionary<string, string> fields)
 	{
 		string file = ActionName.IsMatch(action) ? Locate(action + ".json") : null;
 		if (file == null)
@@ -136,7 +136,7 @@ public static class Program
 			err["message"] = "No such action: " + action;
 			return err.ToString(Formatting.None);
 		}
-		string text = Fill(File.ReadAllText(file, Encoding.UTF8));
+		string text = Fill(File.ReadAllText(file, Encoding.UTF8), fields);
 		JsonTextReader reader = new JsonTextReader(new StringReader(text));
 		reader.DateParseHandling = DateParseHandling.None;
 		reader.FloatParseHandling = FloatParseHandling.Decimal;
@@ -149,11 +149,13 @@ public static class Program
 
 	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json;
 	// "{{NAME}}" as a whole JSON string becomes a bare number when the value is a number;
-	// {{NAME}} inside a string becomes the value's text.
-	static string Fill(string text)
+	// {{NAME}} inside a string becomes the value's text. A NAME that is not the stand-in's is the request's field.
+	static string Fill(string text, Dictionary<string, string> fields)
 	{
 		text = Include.Replace(text, m => File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8));
-		Dictionary<string, string> now = new Dictionary<string, string>(vars);
+		Dictionary<string, string> now = new Dictionary<string, string>(fields);
+		foreach (KeyValuePair<string, string> kv in vars)
+			now[kv.Key] = kv.Value;
 		now["NOW"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
 		foreach (KeyValuePair<string, string> kv in now)
 		{
