@@ -1,6 +1,7 @@
 /*
  * Shows the faction picked ("module_faction_desc" with its number). Confirming keeps it for the
- * tutorial and its completion call, and leaves the opening screens for the home screen.
+ * tutorial and its completion call, and leaves the opening screens for the home screen, where the
+ * tutorial begins (its first stage's completion marks the FTE done).
  */
 using System.Collections.Generic;
 using PureMVC.Interfaces;
@@ -55,7 +56,7 @@ public class FactionDescMediator : ModuleMediator
 	void OnConfirm()
 	{
 		FTEProxy.factionID = faction;
-		SendNotification("fte_complete_fte", false);
+		SendNotification("sideBarClick", "module_home");
 	}
 
 	void OnBack()
