@@ -1,7 +1,7 @@
 /*
  * Shows the faction picked ("module_faction_desc" with its number). Confirming keeps it for the
  * tutorial and its completion call, and leaves the opening screens for the home screen, where the
- * tutorial begins (its first stage's completion marks the FTE done).
+ * tutorial begins (fteComplete is set when its first stage completes, so its steps are logged).
  */
 using System.Collections.Generic;
 using PureMVC.Interfaces;

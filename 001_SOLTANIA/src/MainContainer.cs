@@ -205,7 +205,7 @@ public class MainContainer : MonoBehaviour
 			guildTabs[i].functionName = guildPages[i];
 		}
 		guildMainView.mainBtn.startsChecked = true;
-		// The home screen makes the tutorial's card reward intro from its prefab when the tutorial first shows it.
+		// As the scene had it, the home screen holds no card reward intro: the tutorial makes it from its prefab.
 		Destroy(homePanel.FTECardRewardIntroViewObj.gameObject);
 		homePanel.FTECardRewardIntroViewObj = null;
 		// The guild main page makes its crest from crestPrefab when it first shows one.
