@@ -205,6 +205,9 @@ public class MainContainer : MonoBehaviour
 			guildTabs[i].functionName = guildPages[i];
 		}
 		guildMainView.mainBtn.startsChecked = true;
+		// As the scene had it, the home screen holds no card reward intro: the tutorial makes it from its prefab.
+		Destroy(homePanel.FTECardRewardIntroViewObj.gameObject);
+		homePanel.FTECardRewardIntroViewObj = null;
 		// The guild main page makes its crest from crestPrefab when it first shows one.
 		guildMainView.mainPageView.DestroyCrest();
 		// The guild boss list's rows and the guild raid's reward and group rows (a group lists its members), as their
