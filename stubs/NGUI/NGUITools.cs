@@ -43,6 +43,12 @@ public static class NGUITools
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		if (go == null) return null;
+		// One that an ancestor holds wins over the blank one a placeholder on the way would answer.
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			T[] held = t.GetComponents<T>();
+			if (held.Length > 0) return held[0];
+		}
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			T comp = t.GetComponent<T>();
