@@ -182,6 +182,9 @@ public static class Player
 		UIInput input = Get<UIInput>(t);
 		if (input != null)
 			sb.Append("  input=\"").Append(input.text).Append('"');
+		UICheckbox box = Get<UICheckbox>(t);
+		if (box != null && box.isChecked)
+			sb.Append("  checked");
 		sb.Append('\n');
 		foreach (Transform child in t)
 			if (child.gameObject.activeInHierarchy)
