@@ -227,6 +227,37 @@ public class MainContainer : MonoBehaviour
 		}
 		// The crest editor's colour lists tell the editor the colour chosen.
 		guildEditCrestView.baseColPopupWnd.CrestViewManager = guildEditCrestView.primaryColPopupWnd.CrestViewManager = guildEditCrestView.gameObject;
+		// The settings' music and sound switches, as the scene had them: an on and an off box in a group of
+		// their own, each telling the view of a change.
+		UICheckbox[][] switches = { new[] { settingView.musicOn, settingView.musicOff }, new[] { settingView.sfxOn, settingView.sfxOff } };
+		string[] switched = { "Music", "Sfx" };
+		for (int i = 0; i < switches.Length; i++)
+		{
+			GameObject group = NGUITools.AddChild(settingView.gameObject);
+			group.name = switched[i].ToLower();
+			foreach (UICheckbox box in switches[i])
+			{
+				box.transform.parent = box.radioButtonRoot = group.transform;
+				box.functionName = "OnActivate" + switched[i];
+			}
+		}
+		// The settings' and the sign-up view's buttons that they hold no field for, as the scene's button
+		// messages had them: blank ones, named after the method they call, stand in.
+		foreach (string call in new[] { "signUp", "OnTOSClicked", "ClickAchievment" })
+			StandInButton(settingView, call);
+		foreach (string call in new[] { "OnClickSignup", "OnClickClose" })
+			StandInButton(settingSignUpView, call);
+		// Its login and Google sign-in buttons as the scene wired them; the label that enables login is the id field's.
+		PrideRo.Utils.BindButtonClickEvent(settingView.btn_login.gameObject, "login", settingView.gameObject);
+		PrideRo.Utils.BindButtonClickEvent(settingView.goGoogleLogin, "ClickLoginGoogle", settingView.gameObject);
+		settingView.kab_label = settingView.inputPrivetorId.label;
+	}
+
+	static void StandInButton(Component view, string call)
+	{
+		GameObject button = NGUITools.AddChild(view.gameObject);
+		button.name = call;
+		PrideRo.Utils.BindButtonClickEvent(button, call, view.gameObject);
 	}
 
 	void Start()
