@@ -241,12 +241,14 @@ public class MainContainer : MonoBehaviour
 				box.functionName = "OnActivate" + switched[i];
 			}
 		}
-		// The settings' and the sign-up view's buttons that they hold no field for, as the scene's button
+		// The settings', sign-up and relogin views' buttons that they hold no field for, as the scene's button
 		// messages had them: blank ones, named after the method they call, stand in.
 		foreach (string call in new[] { "signUp", "OnTOSClicked", "ClickAchievment" })
 			StandInButton(settingView, call);
 		foreach (string call in new[] { "OnClickSignup", "OnClickClose" })
 			StandInButton(settingSignUpView, call);
+		foreach (string call in new[] { "onLogin", "onGuest" })
+			StandInButton(kidRelogin, call);
 		// Its login and Google sign-in buttons as the scene wired them; the label that enables login is the id field's.
 		PrideRo.Utils.BindButtonClickEvent(settingView.btn_login.gameObject, "login", settingView.gameObject);
 		PrideRo.Utils.BindButtonClickEvent(settingView.goGoogleLogin, "ClickLoginGoogle", settingView.gameObject);
