@@ -245,10 +245,18 @@ public class MainContainer : MonoBehaviour
 		// messages had them: blank ones, named after the method they call, stand in.
 		foreach (string call in new[] { "signUp", "OnTOSClicked", "ClickAchievment" })
 			StandInButton(settingView, call);
-		foreach (string call in new[] { "OnClickSignup", "OnClickClose" })
-			StandInButton(settingSignUpView, call);
+		StandInButton(settingSignUpView, "OnClickSignup");
 		foreach (string call in new[] { "onLogin", "onGuest" })
 			StandInButton(kidRelogin, call);
+		// The sign-up's close taps settings first, as the scene's settings button responsor on it did (the settings
+		// take that tap as the sign-up's end), then closes it.
+		GameObject closeSignUp = NGUITools.AddChild(settingSignUpView.gameObject);
+		closeSignUp.name = "OnClickClose";
+		closeSignUp.AddComponent<SettingButtonResponsor>();
+		closeSignUp.AddComponent<UIButtonMessage>().functionName = "OnSettingButtonClick";
+		UIButtonMessage close = closeSignUp.AddComponent<UIButtonMessage>();
+		close.target = settingSignUpView.gameObject;
+		close.functionName = "OnClickClose";
 		// Its login and Google sign-in buttons as the scene wired them; the label that enables login is the id field's.
 		PrideRo.Utils.BindButtonClickEvent(settingView.btn_login.gameObject, "login", settingView.gameObject);
 		PrideRo.Utils.BindButtonClickEvent(settingView.goGoogleLogin, "ClickLoginGoogle", settingView.gameObject);
