@@ -261,6 +261,10 @@ public class MainContainer : MonoBehaviour
 		PrideRo.Utils.BindButtonClickEvent(settingView.btn_login.gameObject, "login", settingView.gameObject);
 		PrideRo.Utils.BindButtonClickEvent(settingView.goGoogleLogin, "ClickLoginGoogle", settingView.gameObject);
 		settingView.kab_label = settingView.inputPrivetorId.label;
+		// Its forgot-password link, as the scene had it.
+		GameObject forgotPwd = NGUITools.AddChild(settingView.gameObject);
+		forgotPwd.name = "forgotPwd";
+		forgotPwd.AddComponent<ForgotPwdScript>();
 	}
 
 	static void StandInButton(Component view, string call)
