@@ -257,11 +257,12 @@ public class MainContainer : MonoBehaviour
 		UIButtonMessage close = closeSignUp.AddComponent<UIButtonMessage>();
 		close.target = settingSignUpView.gameObject;
 		close.functionName = "OnClickClose";
-		// Its login and Google sign-in buttons as the scene wired them; the label that enables login is the id field's.
+		// The settings' login and Google sign-in buttons as the scene wired them; the label that enables login is
+		// the id field's.
 		PrideRo.Utils.BindButtonClickEvent(settingView.btn_login.gameObject, "login", settingView.gameObject);
 		PrideRo.Utils.BindButtonClickEvent(settingView.goGoogleLogin, "ClickLoginGoogle", settingView.gameObject);
 		settingView.kab_label = settingView.inputPrivetorId.label;
-		// Its forgot-password link, as the scene had it.
+		// The settings' forgot-password link, as the scene had it.
 		GameObject forgotPwd = NGUITools.AddChild(settingView.gameObject);
 		forgotPwd.name = "forgotPwd";
 		forgotPwd.AddComponent<ForgotPwdScript>();
