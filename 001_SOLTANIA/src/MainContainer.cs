@@ -205,6 +205,9 @@ public class MainContainer : MonoBehaviour
 			guildTabs[i].functionName = guildPages[i];
 		}
 		guildMainView.mainBtn.startsChecked = true;
+		// As the scene had it, the home screen holds no card reward intro: the tutorial makes it from its prefab.
+		Destroy(homePanel.FTECardRewardIntroViewObj.gameObject);
+		homePanel.FTECardRewardIntroViewObj = null;
 		// The guild main page makes its crest from crestPrefab when it first shows one.
 		guildMainView.mainPageView.DestroyCrest();
 		// The guild boss list's rows and the guild raid's reward and group rows (a group lists its members), as their
@@ -227,6 +230,52 @@ public class MainContainer : MonoBehaviour
 		}
 		// The crest editor's colour lists tell the editor the colour chosen.
 		guildEditCrestView.baseColPopupWnd.CrestViewManager = guildEditCrestView.primaryColPopupWnd.CrestViewManager = guildEditCrestView.gameObject;
+		// The settings' music and sound switches, as the scene had them: an on and an off box in a group of
+		// their own, each telling the view of a change.
+		UICheckbox[][] switches = { new[] { settingView.musicOn, settingView.musicOff }, new[] { settingView.sfxOn, settingView.sfxOff } };
+		string[] switched = { "Music", "Sfx" };
+		for (int i = 0; i < switches.Length; i++)
+		{
+			GameObject group = NGUITools.AddChild(settingView.gameObject);
+			group.name = switched[i].ToLower();
+			foreach (UICheckbox box in switches[i])
+			{
+				box.transform.parent = box.radioButtonRoot = group.transform;
+				box.functionName = "OnActivate" + switched[i];
+			}
+		}
+		// The settings', sign-up and relogin views' buttons that they hold no field for, as the scene's button
+		// messages had them: blank ones, named after the method they call, stand in.
+		foreach (string call in new[] { "signUp", "OnTOSClicked", "ClickAchievment" })
+			StandInButton(settingView, call);
+		StandInButton(settingSignUpView, "OnClickSignup");
+		foreach (string call in new[] { "onLogin", "onGuest" })
+			StandInButton(kidRelogin, call);
+		// The sign-up's close taps settings first, as the scene's settings button responsor on it did (the settings
+		// take that tap as the sign-up's end), then closes it.
+		GameObject closeSignUp = NGUITools.AddChild(settingSignUpView.gameObject);
+		closeSignUp.name = "OnClickClose";
+		closeSignUp.AddComponent<SettingButtonResponsor>();
+		closeSignUp.AddComponent<UIButtonMessage>().functionName = "OnSettingButtonClick";
+		UIButtonMessage close = closeSignUp.AddComponent<UIButtonMessage>();
+		close.target = settingSignUpView.gameObject;
+		close.functionName = "OnClickClose";
+		// The settings' login and Google sign-in buttons as the scene wired them; the label that enables login is
+		// the id field's.
+		PrideRo.Utils.BindButtonClickEvent(settingView.btn_login.gameObject, "login", settingView.gameObject);
+		PrideRo.Utils.BindButtonClickEvent(settingView.goGoogleLogin, "ClickLoginGoogle", settingView.gameObject);
+		settingView.kab_label = settingView.inputPrivetorId.label;
+		// The settings' forgot-password link, as the scene had it.
+		GameObject forgotPwd = NGUITools.AddChild(settingView.gameObject);
+		forgotPwd.name = "forgotPwd";
+		forgotPwd.AddComponent<ForgotPwdScript>();
+	}
+
+	static void StandInButton(Component view, string call)
+	{
+		GameObject button = NGUITools.AddChild(view.gameObject);
+		button.name = call;
+		PrideRo.Utils.BindButtonClickEvent(button, call, view.gameObject);
 	}
 
 	void Start()
