@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine (engine, not rebuilt): WWW doing real HTTP on a background thread, WWWForm (url-encoded POST), Caching.
+// Stand-in for UnityEngine (engine, not rebuilt): WWW doing real HTTP on a background thread, WWWForm (url-encoded POST),
+// Caching (the url and version of each bundle fetched, kept in <persistentDataPath>/caching.txt across starts; bundles are blank).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,14 +23,20 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, -1) { }
+
+		// With a cache version (LoadFromCacheOrDownload), a cached bundle is done at once and a fetched one is cached.
+		WWW(string url, byte[] postData, Dictionary<string, string> headers, int cacheVersion)
 		{
 			m_url = url;
+			m_done = cacheVersion >= 0 && Caching.IsVersionCached(url, cacheVersion);
+			if (m_done)
+				return;
 			Interlocked.Increment(ref PlayerLoop.s_pendingRequests);
-			ThreadPool.QueueUserWorkItem(_ => Fetch(postData, headers));
+			ThreadPool.QueueUserWorkItem(_ => Fetch(postData, headers, cacheVersion));
 		}
 
-		void Fetch(byte[] postData, Dictionary<string, string> headers)
+		void Fetch(byte[] postData, Dictionary<string, string> headers, int cacheVersion)
 		{
 			try
 			{
@@ -47,6 +54,7 @@ namespace UnityEngine
 					using (Stream s = req.GetRequestStream()) s.Write(postData, 0, postData.Length);
 				}
 				using (WebResponse resp = req.GetResponse()) Read(resp);
+				if (cacheVersion >= 0) Caching.Store(m_url, cacheVersion);
 			}
 			catch (WebException ex)
 			{
@@ -74,11 +82,7 @@ namespace UnityEngine
 			m_headers = h;
 		}
 
-		public static WWW LoadFromCacheOrDownload(string url, int version)
-		{
-			Caching.s_cached.Add(url + "#" + version);
-			return new WWW(url);
-		}
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, null, null, version); }
 
 		public string url { get { return m_url; } }
 		public bool isDone { get { return m_done; } }
@@ -123,10 +127,12 @@ namespace UnityEngine
 
 	public static class Caching
 	{
-		internal static readonly HashSet<string> s_cached = new HashSet<string>();
+		static readonly object s_lock = new object();
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "caching.txt"); } }
 		public static bool enabled { get { return true; } set { } }
 		public static bool ready { get { return true; } }
-		public static bool IsVersionCached(string url, int version) { return s_cached.Contains(url + "#" + version); }
-		public static bool CleanCache() { s_cached.Clear(); return true; }
+		public static bool IsVersionCached(string url, int version) { lock (s_lock) return File.Exists(FilePath) && Array.IndexOf(File.ReadAllLines(FilePath), url + "#" + version) >= 0; }
+		internal static void Store(string url, int version) { lock (s_lock) if (!IsVersionCached(url, version)) File.AppendAllText(FilePath, url + "#" + version + "\n"); }
+		public static bool CleanCache() { lock (s_lock) File.Delete(FilePath); return true; }
 	}
 }
