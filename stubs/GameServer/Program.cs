@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
-// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}} and "{{@name}}" = <data>/include/name.json filled in),
+// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}} and "{{@name}}" = <data>/include/name.json filled in, also inside one),
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
 // Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
 // folders joined by ':' are looked through in order, so a folder of other answers can stand before the sample).
@@ -147,12 +147,13 @@ public static class Program
 		return json.ToString(Formatting.None);
 	}
 
-	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json;
+	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json (which may include others);
 	// "{{NAME}}" as a whole JSON string becomes a bare number when the value is a number;
 	// {{NAME}} inside a string becomes the value's text.
 	static string Fill(string text)
 	{
-		text = Include.Replace(text, m => File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8));
+		while (Include.IsMatch(text))
+			text = Include.Replace(text, m => File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8));
 		Dictionary<string, string> now = new Dictionary<string, string>(vars);
 		now["NOW"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
 		foreach (KeyValuePair<string, string> kv in now)
