@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
-// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in),
+// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in, also inside one),
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
 // Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
 // folders joined by ':' are looked through in order, so a folder of other answers can stand before the sample).
@@ -147,12 +147,13 @@ public static class Program
 		return json.ToString(Formatting.None);
 	}
 
-	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json;
+	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json (which may include others);
 	// "{{NAME}}" as a whole JSON string becomes a bare number when the value is a number;
 	// {{NAME}} inside a string becomes the value's text. A NAME that is not the stand-in's is the request's field.
 	static string Fill(string text, Dictionary<string, string> fields)
 	{
-		text = Include.Replace(text, m => File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8));
+		while (Include.IsMatch(text))
+			text = Include.Replace(text, m => File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8));
 		Dictionary<string, string> now = new Dictionary<string, string>(fields);
 		foreach (KeyValuePair<string, string> kv in vars)
 			now[kv.Key] = kv.Value;
