@@ -78,7 +78,7 @@ public class CastleBossView : BaseFighting
 	{
 		bool win = vo.battle != null && vo.battle.winner == "self";
 		resultRoot.SetActive(true);
-		PrideRo.Utils.SetLabel(resultLabel, DataStr.getString("guild.boss.result_" + (win ? 1 : -1)));
+		PrideRo.Utils.SetLabel(resultLabel, DataStr.getString("guild.boss.result_" + (win ? 1 : 2)));
 		continueButton.SetActive(!win && vo.continueFlag == 1);
 		PrideRo.Utils.SetLabel(continueCostLabel, vo.continueCost);
 	}

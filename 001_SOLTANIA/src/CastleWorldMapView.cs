@@ -70,6 +70,7 @@ public class CastleWorldMapView : MonoBehaviour
 
 	public void ShowRank(ArenaRankingListVO vo)
 	{
+		vo.mergeSelfData();
 		rankDialog.setList(vo);
 	}
 
