@@ -39,6 +39,7 @@ namespace Tests
 				// Greyhold to Ravenmoor: over Ashen Gate (3 + 4 steps) rather than the direct road of 10.
 				Player.Click(Map + "castleRoot/castle_3");
 				Assert.Equal("Ravenmoor", Label(Map + "destinationLabel"));
+				Assert.Equal("Greyhold - Ashen Gate - Ravenmoor (7)", Label(Map + "routeLabel"));
 				Player.Click(Bar + 2);
 				Assert.Contains("from=1 to=2 destination=3 subEvent=1 totalMovedSteps=0 totalStepsToDest=7", Game.Sent("CastleService.saveDest"));
 				Assert.Equal("Ravenmoor", Label("MainScene/castleMarchingView/destinationLabel"));
@@ -81,6 +82,7 @@ namespace Tests
 				// Thornwall has no road: the march button shows, but there is no route to save.
 				Player.Click(Map + "castleRoot/castle_4");
 				Assert.Equal("Thornwall", Label(Map + "destinationLabel"));
+				Assert.Equal(string.Empty, Label(Map + "routeLabel"));
 				Player.Click(Bar + 2);
 				Assert.Null(Game.Sent("CastleService.saveDest"));
 				Assert.NotNull(Player.Find(Map + "castleRoot"));

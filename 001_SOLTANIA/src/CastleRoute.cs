@@ -58,6 +58,19 @@ public class CastleRoute : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The roads left as the map draws them: the castles passed, by name, and the steps to the end.
+	/// </summary>
+	public string GetRouteText()
+	{
+		string text = string.Empty;
+		foreach (CastlePath p in paths)
+		{
+			text += (text.Length == 0 ? CastleMarcher.GetCastleName(p.Origin) : string.Empty) + " - " + CastleMarcher.GetCastleName(p.Terminal);
+		}
+		return text.Length == 0 ? text : text + " (" + GetRouteTotalSteps() + ")";
+	}
+
+	/// <summary>
 	/// Where the marcher stands on the map: step of totalSteps along the road from one castle to the next.
 	/// </summary>
 	public Vector3 GetMarcherPosition(UserCastle uc)

@@ -23,6 +23,7 @@ public class CastleWorldMapView : MonoBehaviour
 	public GameObject castleRoot;
 	public UILabel castlePrefab;
 	public UILabel destinationLabel;
+	public UILabel routeLabel;
 	public CountDown eventTime;
 	public PVPRankingDialog rankDialog;
 	public GameObject storyButton;
@@ -97,6 +98,7 @@ public class CastleWorldMapView : MonoBehaviour
 	private void ShowDestination()
 	{
 		PrideRo.Utils.SetLabel(destinationLabel, marcher.GetTerminalCastleName());
+		PrideRo.Utils.SetLabel(routeLabel, marcher.curRoute.GetRouteText());
 	}
 
 	void OnCastleClicked(GameObject go)
