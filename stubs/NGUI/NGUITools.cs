@@ -40,12 +40,15 @@ public static class NGUITools
 		return widget;
 	}
 
-	// One that stands in a parent is found before a blank placeholder is given one.
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		if (go == null) return null;
-		T held = go.GetComponentInParent<T>();
-		if (held != null) return held;
+		// One that an ancestor holds wins over the blank one a placeholder on the way would answer.
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			T[] held = t.GetComponents<T>();
+			if (held.Length > 0) return held[0];
+		}
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			T comp = t.GetComponent<T>();
