@@ -194,6 +194,32 @@ public class MainContainer : MonoBehaviour
 		UIEventListener.Get(homePanel.LeadAvatar.gameObject).onClick = delegate { homePanel.OnLeadAvatarClick(); };
 		// As in the scene, a tool bar button's clicks (the escape key's too) reach its template.
 		toolBarPanel.template.button.gameObject.AddComponent<UIForwardEvents>().target = toolBarPanel.template.gameObject;
+		// The deck editor as the scene had it: its slide hands its end back to it, its card page lays the cards
+		// out in two rows of four, the squad editor's storage is the view's, and its squad tabs are one a squad.
+		TweenPosition deckEditSlide = newDeckEditPanelView.gameObject.AddComponent<TweenPosition>();
+		deckEditSlide.eventReceiver = newDeckEditPanelView.gameObject;
+		deckEditSlide.callWhenFinished = "OnAniEnd";
+		newDeckEditPanelView.cardPage.row = 2;
+		newDeckEditPanelView.cardPage.coloumn = 4;
+		Destroy(newDeckEditPanelView.storage.gameObject);
+		newDeckEditPanelView.storage = newDeckEditPanelView.editor.storage;
+		// The gallery's card picker is a gallery card page of the same layout, as the scene had it.
+		UICardPage picker = GallaryViewObj.picker;
+		foreach (Transform child in picker.transform)
+			DestroyImmediate(child.gameObject);
+		DestroyImmediate(picker);
+		GallaryViewObj.picker = picker.gameObject.GetComponent<GallaryCardPage>();
+		GallaryViewObj.picker.row = 2;
+		GallaryViewObj.picker.coloumn = 4;
+		// Its cards have no EXP slider (cards the player has not collected carry no EXP), nor has a collection's reward card.
+		DestroyImmediate(GallaryViewObj.picker.pageItemPrefab.card.slider_exp.gameObject);
+		DestroyImmediate(CollectionPanelViewObj.rewardCard.slider_exp.gameObject);
+		DeckCheckBox[] tabs = newDeckEditPanelView.tabGameObject;
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			tabs[i].index = i;
+			tabs[i].gameObject.SetActive(i < DeckProxy.nSquad);
+		}
 		// The guild main view's tabs, as the scene had them: one group (buttonGrp), each telling the
 		// view its page, the main page's checked from the start.
 		UICheckbox[] guildTabs = { guildMainView.mainBtn, guildMainView.membersBtn, guildMainView.leaderBtn, guildMainView.optionsBtn, guildMainView.giftBtn };

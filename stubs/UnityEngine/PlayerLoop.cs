@@ -384,6 +384,8 @@ namespace UnityEngine
 						f.SetValue(c, v);
 						continue;
 					}
+					Component owner = Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null ? Owner(go, ft, path) : null;
+					if (owner != null) { f.SetValue(c, owner); continue; }
 					// An array the code sizes itself gets a blank child in each empty slot.
 					Array sized = Serialized(f) && ft.IsArray ? f.GetValue(c) as Array : null;
 					Type st = sized != null ? Fillable(ft.GetElementType(), path) : null;
@@ -391,7 +393,7 @@ namespace UnityEngine
 						if (Object.IsNull(sized.GetValue(i) as Object)) sized.SetValue(Child(go, f.Name, st, path), i);
 					ft = Fillable(ft, path);
 					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
-					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
+					if (f.GetValue(c) != null) continue;	// a destroyed object stays, as a missing reference does
 					f.SetValue(c, Child(go, f.Name, ft, path));
 				}
 		}
@@ -401,10 +403,20 @@ namespace UnityEngine
 		const int ArrayLength = 12;
 
 		// The type a blank child of this field type gets, or null when the field is not a scene object.
+		// A field back up to an owner of its type (or a subtype) refers to that owner, as a prefab's references into itself do.
+		static Component Owner(GameObject go, Type ft, HashSet<Type> path)
+		{
+			Transform up = go.transform.m_parent;
+			if (up == null || !typeof(Component).IsAssignableFrom(ft)) return null;
+			foreach (Type held in path) if (ft.IsAssignableFrom(held)) return up.m_gameObject.GetComponentInParent(ft);
+			return null;
+		}
+
 		static Type Fillable(Type ft, HashSet<Type> path)
 		{
 			if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
-			if (ft == null || ft.IsAbstract || path.Contains(ft)) return null;
+			if (ft == null || ft.IsAbstract) return null;
+			foreach (Type held in path) if (ft.IsAssignableFrom(held)) return null;	// a field back up to an owner: see Owner
 			return ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? ft : null;
 		}
 
