@@ -1,5 +1,5 @@
-// Stand-in for Fabric (outside audio middleware, not rebuilt): events are accepted and no sound is played; audio
-// components are kept by name with their volume.
+// Stand-in for Fabric (outside audio middleware, not rebuilt): events are accepted and logged, and no sound is played;
+// audio components are kept by name with their volume, and a change of volume is logged.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +22,7 @@ namespace Fabric
 
 		public bool PostEvent(string eventName, EventAction action)
 		{
+			Debug.Log("Fabric " + action + " " + eventName);
 			return true;
 		}
 	}
@@ -77,7 +78,7 @@ namespace Fabric
 		public float Volume
 		{
 			get { return volume; }
-			set { volume = value; }
+			set { if (volume != value) Debug.Log("Fabric " + name + " volume " + value); volume = value; }
 		}
 
 		public void Pause(bool pause)
