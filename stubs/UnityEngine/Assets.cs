@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (engine, not rebuilt): Resources (real text files, blank placeholders otherwise), and the blank
+// Stand-in for UnityEngine (engine, not rebuilt): Resources (real text files and data assets, blank placeholders otherwise), and the blank
 // placeholder assets and components: textures, materials, shaders, audio, asset bundles, camera, renderer, colliders, GUI, Android.
 using System;
 using System.Collections.Generic;
@@ -55,6 +55,9 @@ namespace UnityEngine
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
 				if (!f.IsNotSerialized && f.GetValue(o) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
 					f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+			// A data asset written out as <path>.json under Resources is read into its fields.
+			string file = Path.Combine(Root, path + ".json");
+			if (o is ScriptableObject && File.Exists(file)) Newtonsoft.Json.JsonConvert.PopulateObject(File.ReadAllText(file), o);
 			return o;
 		}
 
