@@ -160,17 +160,24 @@ namespace Tests
 			Game.Home();
 			try
 			{
-				Game.Answer("UserService.loadInfo", "{\"success\":false,\"code\":2002,\"extra\":{\"maintainanceRemain\":20}}");
+				// The server in maintenance answers so to the seed update too, which the game may send at the
+				// countdown's first tick: a success would set the game's clock to the server's, which the
+				// player's frames run ahead of, and stretch the countdown past the run below.
+				string maintenance = "{\"success\":false,\"code\":2002,\"extra\":{\"maintainanceRemain\":20}}";
+				Game.Answer("UserService.loadInfo", maintenance);
+				Game.Answer("GameService.updateSeed", maintenance);
 				Game.Home();
 				string notice = Label("MainScene/confirmDialogPanel/descLabel");
 				Player.Run(2f);
 				Assert.NotEqual(notice, Label("MainScene/confirmDialogPanel/descLabel"));
 				Game.Forget("UserService.loadInfo");
+				Game.Forget("GameService.updateSeed");
 				RestartsToHome(() => Player.Run(20f));
 			}
 			finally
 			{
 				Game.Forget("UserService.loadInfo");
+				Game.Forget("GameService.updateSeed");
 				Game.Home();
 			}
 		}
