@@ -116,6 +116,8 @@ public class InitViewCommand : SimpleCommand
         Facade.RegisterMediator(new EvolveResultMediator(mainContainer.evolveResultView));
         // register FoilResultMediator
         Facade.RegisterMediator(new FoilResultMediator(mainContainer.foilResultView));
+        // register EvolveHomeMediator
+        Facade.RegisterMediator(new EvolveHomeMediator(mainContainer.evolveHomeView));
         // register PlayerFightingPanelMediator
         Facade.RegisterMediator(new PlayerFightingPanelMediator(mainContainer.playerFightingPanel));
         // register BeginnerOfferMediator

@@ -96,6 +96,7 @@ public class MainContainer : MonoBehaviour
 	public SellCardView sellCardView;
 	public CardEvolveView CardEvolveView;
 	public CardFoilView CardFoilView;
+	public EvolveHomeView evolveHomeView;
 	public EvolveResultView evolveResultView;
 	public EvolveResultView foilResultView;
 	public PlayerFightingPanelView playerFightingPanel;
@@ -170,6 +171,33 @@ public class MainContainer : MonoBehaviour
 			Component c = f.GetValue(this) as Component;
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
+		}
+		// The card upgrade views as the scene had them: one slot for the base card, six for the materials to enhance, one
+		// to evolve and none to foil; each makes its card picker from its prefab, laid out as the deck editor's, and so
+		// does the sell view its card page. The foil view's mockingjay tip starts hidden, and its result shows no second
+		// source card.
+		EnhanceViewObj.BaseCard.maxColumns = CardEvolveView.BaseCard.maxColumns = CardFoilView.BaseCard.maxColumns = 1;
+		EnhanceViewObj.SacrificesList.maxColumns = 6;
+		CardEvolveView.SacrificeCard.maxColumns = 1;
+		Destroy(CardFoilView.SacrificeCard.gameObject);
+		CardFoilView.SacrificeCard = null;
+		PickerFromPrefab(ref EnhanceViewObj.picker, EnhanceViewObj.CardPickerPrefab);
+		PickerFromPrefab(ref CardEvolveView.picker, CardEvolveView.CardPickerPrefab);
+		PickerFromPrefab(ref CardFoilView.picker, CardFoilView.CardPickerPrefab);
+		sellCardView.cardPagePrefab.row = 2;
+		sellCardView.cardPagePrefab.coloumn = 4;
+		CardFoilView.tipContainer.gameObject.SetActive(false);
+		Destroy(foilResultView.citem2.gameObject);
+		foilResultView.citem2 = null;
+		// The sell button sells, and the upgrade home's entries open their screens, as the scene's button messages had them.
+		PrideRo.Utils.BindButtonClickEvent(sellCardView.button_sell.gameObject, "HandleSell", sellCardView.gameObject);
+		foreach (EvolveEnterItem entry in new EvolveEnterItem[] { evolveHomeView.item_enhance, evolveHomeView.item_evolve, evolveHomeView.item_sell })
+			PrideRo.Utils.BindButtonClickEvent(entry.gameObject, "onClick", entry.gameObject);
+		// These views were awake in the scene before they hid: their mediators fill them before showing them.
+		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel })
+		{
+			awake.gameObject.SetActive(true);
+			awake.gameObject.SetActive(false);
 		}
 		// As the scene's button messages do, the home screen's button chain opens the inbox and the gift box
 		// (the chain holds no field for its gift box button: a blank one stands in).
@@ -295,6 +323,14 @@ public class MainContainer : MonoBehaviour
 		GameObject forgotPwd = NGUITools.AddChild(settingView.gameObject);
 		forgotPwd.name = "forgotPwd";
 		forgotPwd.AddComponent<ForgotPwdScript>();
+	}
+
+	static void PickerFromPrefab(ref UICardPage picker, UICardPage prefab)
+	{
+		Destroy(picker.gameObject);
+		picker = null;
+		prefab.row = 2;
+		prefab.coloumn = 4;
 	}
 
 	static void StandInButton(Component view, string call)
