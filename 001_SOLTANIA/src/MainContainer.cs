@@ -189,6 +189,12 @@ public class MainContainer : MonoBehaviour
 		CardFoilView.tipContainer.gameObject.SetActive(false);
 		Destroy(foilResultView.citem2.gameObject);
 		foilResultView.citem2 = null;
+		// The foil view's tutorial page is the foil tutorial's view, whose cards (taken from the game data) have no EXP
+		// slider.
+		Destroy(CardFoilView.foilFTEPage.gameObject);
+		CardFoilView.foilFTEPage = cardFoilFTEView;
+		DestroyImmediate(cardFoilFTEView.cardPrefab.slider_exp.gameObject);
+		DestroyImmediate(cardFoilFTEView.bigcardPrefab.slider_exp.gameObject);
 		// The sell button sells, and the upgrade home's entries open their screens, as the scene's button messages had them.
 		PrideRo.Utils.BindButtonClickEvent(sellCardView.button_sell.gameObject, "HandleSell", sellCardView.gameObject);
 		foreach (EvolveEnterItem entry in new EvolveEnterItem[] { evolveHomeView.item_enhance, evolveHomeView.item_evolve, evolveHomeView.item_sell })
