@@ -124,6 +124,7 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) { found.Add(c); if (firstOnly) return; }
 			foreach (Transform t in m_transform.m_children.ToArray())
 			{
+				if (t.m_gameObject.m_template) continue;	// a prefab asset is not in the scene
 				t.m_gameObject.Collect(type, includeInactive, found, firstOnly);
 				if (firstOnly && found.Count > 0) return;
 			}
