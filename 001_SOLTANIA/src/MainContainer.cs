@@ -134,7 +134,7 @@ public class MainContainer : MonoBehaviour
 	public CastleEnterStateView castleEnterStateView;
 	public CastleBossView castleBossView;
 	public CastleSelectDifficultView castleSelectDifficultView;
-	public AchievementView achievementView;
+	public AchievementView1 achievementView;
 	public DailyQuestView dailyQuestView;
 	public CastleStoryView CastleStoryViewObj;
 	public OfferToolView OfferToolViewObj;
@@ -295,6 +295,23 @@ public class MainContainer : MonoBehaviour
 		GameObject forgotPwd = NGUITools.AddChild(settingView.gameObject);
 		forgotPwd.name = "forgotPwd";
 		forgotPwd.AddComponent<ForgotPwdScript>();
+		// As the scene's button messages had them: the home screen's event banner opens the event center, its
+		// button chain's daily quest, achievement and Facebook buttons theirs; the mini game's buttons close it, keep
+		// or dismiss its reward and close its seed dialog; the friend code is typed into the label's input.
+		UIEventListener.Get(homePanel.ecBtn.gameObject).onClick = delegate { homePanel.OnEventCenterClick(); };
+		UIEventListener.Get(chain.facebookButton.gameObject).onClick = delegate { chain.OnFaceBookLoginButtonClick(); };
+		foreach (string call in new[] { "OnDailyQuestButtonClick", "OnAchievementEntranceButtonClick" })
+			StandInButton(chain, call);
+		foreach (string call in new[] { "OnClose", "OnKeep", "OnDiscard", "OnCloseConfirm" })
+			StandInButton(miniGameView, call);
+		FriendRewardsViewObj.m_inviterCodeLb.gameObject.AddComponent<UIInput>().label = FriendRewardsViewObj.m_inviterCodeLb;
+		// The mini game's seed cost icon sits in a holder of its own, which the view shows or hides.
+		miniGameView.otaCostIcon.transform.parent = NGUITools.AddChild(miniGameView.gameObject).transform;
+		// The daily quest view is filled before it shows (DailyQuestMediator): it woke with the scene.
+		dailyQuestView.gameObject.SetActive(true);
+		dailyQuestView.gameObject.SetActive(false);
+		// An achievement's reward cards have no EXP slider (a reward card carries no EXP).
+		DestroyImmediate(achievementView.ItemPrefab1.CardPrefab.slider_exp.gameObject);
 	}
 
 	static void StandInButton(Component view, string call)
