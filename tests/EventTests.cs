@@ -1,0 +1,253 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// J15: events and rewards: the event center from the home screen's banner and the screen each event opens (login
+	// reward, mini game, daily quests, achievements, friend rewards), the login reward after sign-in, and the Google quest
+	// reward that the Google service asks for.
+	public class EventTests
+	{
+		const string Center = "MainScene/eventCenterView/";
+		const string Chain = "MainScene/homePanel/homeButtonChain/";
+		const string Daily = "MainScene/dailyQuestView/";
+		const string DailyDetail = "MainScene/dailyQuestRewardDetailView/";
+		const string Achievements = "MainScene/achievementView/Table/";
+		const string MiniGame = "MainScene/miniGameView/";
+		const string Friends = "MainScene/FriendRewardsViewObj/";
+		const string LoginReward = "MainScene/loginRewardView/";
+
+		static string Label(string path)
+		{
+			return Player.Find(path).GetComponent<UILabel>().text;
+		}
+
+		// The event center's n-th event, then its go-now button.
+		static void OpenEvent(int n)
+		{
+			Player.Click("MainScene/homePanel/ecBtn");
+			Player.Click(Center + "table/eventItemPrefab(Clone)#" + n);
+			Player.Click(Center + "goNow");
+		}
+
+		[Fact]
+		public void TheEventCenterListsTheEventsAndEachOneOpensItsScreen()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				Assert.True(Player.Click("MainScene/homePanel/ecBtn"));
+				Assert.Equal("Welcome Week", Label(Center + "table/eventItemPrefab(Clone)#1/text1"));
+				Assert.Equal("Invite Friends", Label(Center + "table/eventItemPrefab(Clone)#5/text1"));
+				Player.Click(Center + "table/eventItemPrefab(Clone)#3");
+				Assert.Equal("Finish daily quests for points and rewards.", Label(Center + "desText"));
+				Player.Click(Center + "btn_close");
+				Assert.Null(Player.Find("MainScene/eventCenterView"));
+
+				string[] screens = { "loginRewardView", "miniGameView", "dailyQuestView", "achievementView", "FriendRewardsViewObj" };
+				string[] actions = { "GameService.getLoginRewards", "MiniGameService.getMiniGame", "UserService.getDailyQuestInfo", "AchieveService.getAchieve", "FriendService.getInviteReward" };
+				for (int i = 0; i < screens.Length; i++)
+				{
+					Game.ClearSent();
+					OpenEvent(i + 1);
+					Assert.NotNull(Game.Sent(actions[i]));
+					Assert.NotNull(Player.Find("MainScene/" + screens[i]));
+					Game.Home();
+				}
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void TheLoginRewardShowsAfterSignInOnlyWhenItIsDueAndItsItemOpensTheItemBrowser()
+		{
+			Game.Start();
+			Game.Home();
+			string loadInfo = "{\"success\": true, \"playerInfo\": \"{{@player}}\", \"bossList\": [], \"loginRewards\": ";
+			try
+			{
+				Game.Answer("UserService.loadInfo", loadInfo + "{\"todayGot\": 0}}");
+				Game.Home();
+				Assert.Null(Player.Find("MainScene/loginRewardView"));
+
+				Game.Answer("UserService.loadInfo", loadInfo + "\"{{@loginrewards}}\"}");
+				Game.Home();
+				Assert.Equal("Day 1 login reward", Label(LoginReward + "titleLabel"));
+				Assert.Equal("Gale Scout", Label(LoginReward + "table/itemPrefab(Clone)#1/cardItem/lb_name"));
+				Assert.Equal("Gale Scout", Label(LoginReward + "detailScreen/todayGO/cardPrefab(Clone)/lb_name"));
+
+				// Day 2's reward is an item: a tap on it shows it in the item browser.
+				Assert.True(Player.Click(LoginReward + "table/itemPrefab(Clone)#2"));
+				Assert.Equal("Energy Potion", Label("MainScene/itemBrowserView/l_name"));
+				Player.Click("MainScene/toolBarPanel/train/template(Clone)#1");
+				Assert.True(Player.Click(LoginReward + "btn_close"));
+				Assert.Null(Player.Find("MainScene/loginRewardView"));
+			}
+			finally
+			{
+				Game.Forget("UserService.loadInfo");
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ADailyQuestRewardIsClaimedOnlyOnceItsScoreIsReached()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				Game.ClearSent();
+				Assert.True(Player.Click(Chain + "OnDailyQuestButtonClick"));
+				Assert.Equal("Explorer", Label(Daily + "TaskItems#1/taskName"));
+				Assert.Equal("1/2", Label(Daily + "TaskItems#2/progress"));
+				Assert.Equal("Score: 50", Label(Daily + "CurrentScore"));
+
+				// 80 points: not reached, nothing to claim. 20 points: claimed already.
+				foreach (int reward in new[] { 3, 1 })
+				{
+					Player.Click(Daily + "RewardItems#" + reward);
+					Assert.NotNull(Player.Find(DailyDetail + "CloseTrigger"));
+					Assert.False(Player.Click(DailyDetail + "ClaimTrigger"));
+					Player.Click(DailyDetail + "CloseTrigger");
+				}
+				Assert.Null(Game.Sent("UserService.getDailyQuestReward"));
+
+				// 40 points: reached, claimed now.
+				Assert.Null(Player.Find(Daily + "RewardItems#2/isClaim"));
+				Player.Click(Daily + "RewardItems#2");
+				Assert.True(Player.Click(DailyDetail + "ClaimTrigger"));
+				Assert.Contains(" index=1 ", Game.Sent("UserService.getDailyQuestReward"));
+				Assert.Null(Player.Find(DailyDetail + "ClaimTrigger"));
+				Player.Click(DailyDetail + "CloseTrigger");
+				Assert.NotNull(Player.Find(Daily + "RewardItems#2/isClaim"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void AnAchievementIsClaimedOnlyWhenFinished()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				Game.ClearSent();
+				Assert.True(Player.Click(Chain + "OnAchievementEntranceButtonClick"));
+				Assert.Equal("Ready to claim", Label(Achievements + "000/Title"));
+				Assert.Equal("First Steps", Label(Achievements + "001/Title"));
+				Assert.Equal("2/10", Label(Achievements + "003/ProgressLabel"));
+				Assert.NotNull(Player.Find(Achievements + "005/CompletedMark"));
+
+				// In progress, and claimed already: no claim button.
+				Assert.False(Player.Click(Achievements + "003/ClaimTrigger"));
+				Assert.False(Player.Click(Achievements + "005/ClaimTrigger"));
+				Assert.Null(Game.Sent("AchieveService.getAchieveReward"));
+
+				Assert.True(Player.Click(Achievements + "001/ClaimTrigger"));
+				Assert.Contains(" id=1 ", Game.Sent("AchieveService.getAchieveReward"));
+				Assert.Equal("Claimed", Label(Achievements + "002/Title"));
+				Assert.Equal("First Steps", Label(Achievements + "003/Title"));
+				Assert.NotNull(Player.Find(Achievements + "003/CompletedMark"));
+
+				// An entry's tap opens its detail over the list.
+				Assert.True(Player.Click(Achievements + "001"));
+				Assert.Equal("Collector", Label("MainScene/achievementDetailView/Title"));
+				Player.Click("MainScene/achievementDetailView/CloseTrigger");
+				Assert.Null(Player.Find("MainScene/achievementDetailView"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void TheMiniGamePlaysARoundThenKeepsOrDismissesItsReward()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				OpenEvent(2);
+				Assert.Contains(" gameId=1 ", Game.Sent("MiniGameService.getMiniGame"));
+				Assert.Equal("10", Label(MiniGame + "costNum"));
+				Assert.True(Player.Click(MiniGame + "options#2"));
+				Assert.Contains(" position=2 gameId=1 ", Game.Sent("MiniGameService.playMiniGame"));
+				Assert.Equal("Gale Scout", Label(MiniGame + "rewardTitle"));
+				Assert.Equal("Gold", Label(MiniGame + "rewardPanels#1/RewardPrefab(Clone)/name"));
+				Assert.NotNull(Player.Find(MiniGame + "confirm_reward"));
+
+				Player.Click(MiniGame + "OnKeep");
+				Assert.NotNull(Game.Sent("MiniGameService.keepReward"));
+				Assert.Equal("The prize is yours.", Label("MainScene/confirmDialogPanel/descLabel"));
+				Player.Click("MainScene/confirmDialogPanel/okButton");
+
+				Player.Click(MiniGame + "options#1");
+				Player.Click(MiniGame + "OnDiscard");
+				Assert.NotNull(Game.Sent("MiniGameService.dismissReward"));
+				Assert.Equal("Dismiss prize", Label(MiniGame + "rewardTitle"));
+				Assert.NotNull(Player.Find(MiniGame + "confirm_pumpkin"));
+				Player.Click(MiniGame + "OnCloseConfirm");
+				Player.Click(MiniGame + "OnClose");
+				Assert.Null(Player.Find("MainScene/miniGameView"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void AFriendCodeIsConfirmedAnEmptyOneIsNotAndOnlyAReachedTierIsCollected()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				Game.ClearSent();
+				OpenEvent(5);
+				Assert.Equal("Enter a friend code", Label(Friends + "m_titleLb"));
+				Player.Click(Friends + "confirmButton");
+				Assert.Null(Game.Sent("FriendService.confirmCode"));
+
+				Player.Type(Friends + "m_inviterCodeLb", "ABC123");
+				Player.Click(Friends + "confirmButton");
+				Assert.Contains(" code=abc123 ", Game.Sent("FriendService.confirmCode"));
+				Assert.NotNull(Player.Find(Friends + "confirmedObj"));
+
+				// The side bar's invite page: one tier reached, one not.
+				Assert.True(Player.Click("MainScene/toolBarPanel/train/template(Clone)#2"));
+				Assert.Equal("tst10001", Label(Friends + "m_myCodeLb"));
+				Assert.False(Player.Click(Friends + "inviteDragPanel/InviteReward1/collectButton"));
+				Assert.True(Player.Click(Friends + "inviteDragPanel/InviteReward0/collectButton"));
+				Assert.Contains(" id=1 ", Game.Sent("FriendService.collectReward"));
+				Assert.NotNull(Player.Find(Friends + "inviteDragPanel/InviteReward0/collectedMark"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void AGoogleQuestRewardIsAskedForWithItsToken()
+		{
+			Game.Start();
+			Game.Home();
+			Game.ClearSent();
+			// As the Google service calls back when the player finished a quest there.
+			GoogleGameCenter.Instance.handleAction("ac_quest_request_reward", "quest_1", null);
+			Player.Settle();
+			Assert.NotNull(Game.Sent("ThirdPartService.getQuestToken"));
+			Assert.Contains(" questId=quest_1 clientEncrypt=", Game.Sent("ThirdPartService.completeQuest"));
+		}
+	}
+}
