@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 namespace Tests
@@ -54,6 +55,28 @@ namespace Tests
 				Assert.Null(Game.Sent("GachaService.doGacha"));
 				Assert.Equal(DataStr.getString("playerInfo.friendPoint.confirmation"), Label("MainScene/confirmDialogPanel/descLabel"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		// The box's image opens its cards, the ones drawn already marked.
+		[Fact]
+		public void TheBoxImageShowsTheBoxsCards()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				Player.Click("MainScene/toolBarPanel/train/template(Clone)#5");
+				Player.Click(Panel + "0007/imageClicker");
+				Assert.Contains(" boxgachaId=3 ", Game.Sent("GachaService.getBoxGachaReward"));
+				string page = "MainScene/boxGachaCardView/cardPageTransform/boxGachaCardPagePrefab(Clone)/pageItemPrefab(Clone)#";
+				List<string> names = new List<string> { Label(page + "1/card/lb_name"), Label(page + "2/card/lb_name"), Label(page + "3/card/lb_name") };
+				foreach (int id in new[] { 1004, 1005, 1006 })
+					Assert.Contains(DataStr.getString("card.name." + id), names);
 			}
 			finally
 			{

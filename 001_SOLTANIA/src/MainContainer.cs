@@ -184,6 +184,15 @@ public class MainContainer : MonoBehaviour
 		PickerFromPrefab(ref EnhanceViewObj.picker, EnhanceViewObj.CardPickerPrefab);
 		PickerFromPrefab(ref CardEvolveView.picker, CardEvolveView.CardPickerPrefab);
 		PickerFromPrefab(ref CardFoilView.picker, CardFoilView.CardPickerPrefab);
+		// The box gacha's card page shows a box's cards in one row, as the scene had it; its cards (taken from the game
+		// data) have no EXP slider.
+		boxGachaCardView.boxGachaCardPagePrefab.row = 1;
+		boxGachaCardView.boxGachaCardPagePrefab.coloumn = 4;
+		DestroyImmediate(boxGachaCardView.boxGachaCardPagePrefab.pageItemPrefab.card.slider_exp.gameObject);
+		// Its summon button shows two costs, each an icon and an amount, as the scene had it.
+		GachaSummonButton boxSummon = boxGachaCardView.btnSummon;
+		boxSummon.costIcon = new UISprite[] { NGUITools.AddWidget<UISprite>(boxSummon.gameObject), NGUITools.AddWidget<UISprite>(boxSummon.gameObject) };
+		boxSummon.costAmount = new UILabel[] { NGUITools.AddWidget<UILabel>(boxSummon.gameObject), NGUITools.AddWidget<UILabel>(boxSummon.gameObject) };
 		sellCardView.cardPagePrefab.row = 2;
 		sellCardView.cardPagePrefab.coloumn = 4;
 		CardFoilView.tipContainer.gameObject.SetActive(false);
