@@ -341,6 +341,8 @@ public class MainContainer : MonoBehaviour
 		FriendRewardsViewObj.m_inviterCodeLb.gameObject.AddComponent<UIInput>().label = FriendRewardsViewObj.m_inviterCodeLb;
 		// The mini game's seed cost icon sits in a holder of its own, which the view shows or hides.
 		miniGameView.otaCostIcon.transform.parent = NGUITools.AddChild(miniGameView.gameObject).transform;
+		// The monthly card's go button listens for taps, as the scene had it (the item hooks its click to that listener).
+		UIEventListener.Get(dailyQuestView.MonthCardItem.jump);
 		// The daily quest view is filled before it shows (DailyQuestMediator): it woke with the scene.
 		dailyQuestView.gameObject.SetActive(true);
 		dailyQuestView.gameObject.SetActive(false);
