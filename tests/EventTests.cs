@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -5,7 +6,7 @@ namespace Tests
 {
 	// J15: events and rewards: the event center from the home screen's banner and the screen each event opens (login
 	// reward, mini game, daily quests, achievements, friend rewards), the login reward after sign-in, and the Google quest
-	// reward that the Google service asks for.
+	// reward that the Google service asks for; the monthly card's daily gems on the daily quest screen.
 	public class EventTests
 	{
 		const string Center = "MainScene/eventCenterView/";
@@ -128,6 +129,47 @@ namespace Tests
 			}
 			finally
 			{
+				Game.Home();
+			}
+		}
+
+		// The daily quest sample with the sample player's monthly card changed.
+		static string DailyQuestsWithMonthlyCard(string from, string to)
+		{
+			string data = Path.Combine(Game.Repo, "stubs/GameServer/data/");
+			string player = File.ReadAllText(data + "include/player.json").Replace(from, to);
+			return File.ReadAllText(data + "UserService.getDailyQuestInfo.json").Replace("\"{{@player}}\"", player);
+		}
+
+		[Fact]
+		public void TheMonthlyCardsGemsAreClaimedWhileItRunsElseTheGemShopOpens()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				Player.Click(Chain + "OnDailyQuestButtonClick");
+				Assert.Equal("10 days left: today's gems are ready.", Label(Daily + "MonthCardItem/taskDesc"));
+				Game.Answer("UserService.getDailyQuestInfo", DailyQuestsWithMonthlyCard("\"hadGetMonthlyCardSpark\": false", "\"hadGetMonthlyCardSpark\": true"));
+				Game.ClearSent();
+				Assert.True(Player.Click(Daily + "MonthCardItem/jump"));
+				Assert.NotNull(Game.Sent("UserService.getMonthBenift"));
+				Assert.Equal("10 days left: today's gems collected.", Label(Daily + "MonthCardItem/taskDesc"));
+				Assert.Null(Player.Find(Daily + "MonthCardItem/jump"));
+
+				// No time left: its button opens the gem shop and claims nothing.
+				Game.Answer("UserService.getDailyQuestInfo", DailyQuestsWithMonthlyCard("\"monthltyCardRemainTime\": 864000", "\"monthltyCardRemainTime\": 0"));
+				Game.Home();
+				Player.Click(Chain + "OnDailyQuestButtonClick");
+				Game.ClearSent();
+				Assert.True(Player.Click(Daily + "MonthCardItem/jump"));
+				Assert.Null(Game.Sent("UserService.getMonthBenift"));
+				Assert.Contains(" source=module_dailyquest_new ", Game.Sent("PayService.payouts"));
+				Assert.NotNull(Player.Find("MainScene/paymentPanel"));
+			}
+			finally
+			{
+				Game.Forget("UserService.getDailyQuestInfo");
 				Game.Home();
 			}
 		}
