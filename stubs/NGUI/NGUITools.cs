@@ -43,6 +43,12 @@ public static class NGUITools
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		if (go == null) return null;
+		// A parent's own component first: a blank placeholder on the way up would answer a new one.
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			T[] own = t.GetComponents<T>();
+			if (own.Length > 0) return own[0];
+		}
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			T comp = t.GetComponent<T>();
