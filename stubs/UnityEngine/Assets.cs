@@ -256,28 +256,65 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 	}
 
-	// No clips are ever loaded, so playing finishes at once.
+	// No clips are loaded: a clip is blank unless the code (or MainContainer, as the scene had it) gives it events. A played
+	// clip runs until its last event's time and sends each event, as it passes, up from its object to the first that has
+	// the function (the scene's receivers are not written); a clip without events ends at once.
 	public class Animation : Behaviour
 	{
+		internal static readonly List<Animation> s_playing = new List<Animation>();
+		readonly Dictionary<string, AnimationClip> m_clips = new Dictionary<string, AnimationClip>();
+		AnimationClip m_current;
+		float m_time;
+
 		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
 		public AnimationClip clip { get; set; }
-		public bool isPlaying { get { return false; } }
-		public bool Play() { return false; }
-		public bool Play(string animation) { return false; }
-		public bool Play(PlayMode mode) { return false; }
-		public bool Play(string animation, PlayMode mode) { return false; }
-		public void CrossFade(string animation) { }
-		public bool IsPlaying(string name) { return false; }
-		public void Stop() { }
-		public void Stop(string name) { }
-		public void Rewind() { }
-		public void Rewind(string name) { }
+		public bool isPlaying { get { return m_current != null; } }
+		public bool Play() { return Play(clip); }
+		public bool Play(string animation) { AnimationClip c; m_clips.TryGetValue(animation, out c); return Play(c); }
+		public bool Play(PlayMode mode) { return Play(); }
+		public bool Play(string animation, PlayMode mode) { return Play(animation); }
+		public void CrossFade(string animation) { Play(animation); }
+		public bool IsPlaying(string name) { AnimationClip c; return m_clips.TryGetValue(name, out c) && c == m_current; }
+		public void Stop() { m_current = null; }
+		public void Stop(string name) { if (IsPlaying(name)) Stop(); }
+		public void Rewind() { m_time = 0f; }
+		public void Rewind(string name) { if (IsPlaying(name)) Rewind(); }
 		public void Sample() { }
+		public void AddClip(AnimationClip clip, string newName) { m_clips[newName] = clip; }
 		readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
 		public AnimationState this[string name]
 		{
 			get { AnimationState st; if (!m_states.TryGetValue(name, out st)) m_states[name] = st = new AnimationState(); return st; }
+		}
+
+		bool Play(AnimationClip c)
+		{
+			if (c == null || c.m_events.Count == 0) return false;
+			m_current = c;
+			m_time = 0f;
+			if (!s_playing.Contains(this)) s_playing.Add(this);
+			return true;
+		}
+
+		// A frame of the playing clip (objects that are off don't play): the events it passes fire, and at its end it stops
+		// unless an event played it again.
+		internal static void Step(float deltaTime)
+		{
+			foreach (Animation a in s_playing.ToArray())
+			{
+				AnimationClip c = a.m_current;
+				if (c == null || a.m_destroyed) { s_playing.Remove(a); continue; }
+				if (!a.enabled || !a.m_gameObject.activeInHierarchy) continue;
+				float from = a.m_time;
+				a.m_time += deltaTime;
+				bool end = a.m_time >= c.length;
+				foreach (AnimationEvent e in c.m_events.ToArray())
+					if (e.time >= from && (e.time < a.m_time || end) && a.m_current == c)
+						for (Transform t = a.transform; t != null; t = t.parent)
+							if (t.m_gameObject.Deliver(e.functionName, null)) break;
+				if (end && a.m_current == c && a.m_time >= c.length) a.Stop();
+			}
 		}
 	}
 
@@ -291,7 +328,15 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length { get { return 0f; } }
+		internal readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+		public float length { get { float end = 0f; foreach (AnimationEvent e in m_events) end = Mathf.Max(end, e.time); return end; } }
+		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
+	}
+
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
 	}
 
 	public class ParticleSystem : Component

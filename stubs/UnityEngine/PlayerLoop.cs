@@ -28,6 +28,7 @@ namespace UnityEngine
 			Application.ProcessLoads();
 			RunStarts();
 			foreach (MonoBehaviour mb in ActiveBehaviours()) if (mb.m_started && Live(mb)) Call(mb, "Update", null, false);
+			Animation.Step(deltaTime);
 			foreach (Invocation i in s_invokes.ToArray())
 			{
 				if (Object.IsNull(i.owner)) { s_invokes.Remove(i); continue; }
