@@ -38,6 +38,8 @@ namespace Tests
 				Player.Click(ThirdButton);
 				Assert.Contains(" id=1_1 ", Game.Sent("QuestService.move"));
 				Assert.Equal("17/30", Label("MainScene/apBp/apLabel"));
+				// At the walk's end the progress follows the answer.
+				Assert.Equal("60%", Label("MainScene/questingPanel/progress"));
 			}
 			finally
 			{
@@ -110,11 +112,9 @@ namespace Tests
 				OpenMap("map_1");
 				Player.Click(Area + "1");
 				Player.Click(ThirdButton);
-				// What the end of the walk does (QuestingMediator.ShowLevelUp): the queued level-up plays once.
-				Assert.True(PlayerInfoProxy.Instance().LevelUpEventProcess());
-				Assert.False(PlayerInfoProxy.Instance().LevelUpEventProcess());
-				Player.Settle();
+				// The end of the walk (QuestingMediator.ShowLevelUp) plays the queued level-up, once.
 				Assert.Equal(up.level.ToString(), Label("MainScene/levelUpAnimPanel/CurrentLevel"));
+				Assert.False(PlayerInfoProxy.Instance().LevelUpEventProcess());
 
 				Player.Click("MainScene/levelUpAnimPanel");
 				Assert.Equal("3", Label("MainScene/pointDispatchPopUpPanel/points"));

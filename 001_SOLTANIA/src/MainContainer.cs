@@ -227,6 +227,21 @@ public class MainContainer : MonoBehaviour
 		}
 		// The crest editor's colour lists tell the editor the colour chosen.
 		guildEditCrestView.baseColPopupWnd.CrestViewManager = guildEditCrestView.primaryColPopupWnd.CrestViewManager = guildEditCrestView.gameObject;
+		// The questing view's clips call it back at their ends, as the scene had them: the walk's shaking background
+		// and the first drop's rise.
+		Animation[] clips = { questingPanel.aniBg, questingPanel.itemAnim1 };
+		string[] clipEnds = { "OnAniBgEnd", "OnDropItemAnimEnd" };
+		for (int i = 0; i < clips.Length; i++)
+		{
+			clips[i].clip = new AnimationClip();
+			clips[i].clip.AddEvent(new AnimationEvent { functionName = clipEnds[i], time = 0.5f });
+		}
+		// The walk's exp and gold fly to the view's own exp bar and gold, tagged as in the scene.
+		questingPanel.expBar.gameObject.tag = "anim_target_exp";
+		questingPanel.goldNum.gameObject.tag = "anim_target_gold";
+		// The player's side of a boss fight holds three squads, as the scene had them.
+		Transform host = bossFightingPanel.host.transform;
+		bossFightingPanel.host.armies = new Army[] { host.GetChild(0).GetComponent<Army>(), host.GetChild(1).GetComponent<Army>(), host.GetChild(2).GetComponent<Army>() };
 	}
 
 	void Start()
