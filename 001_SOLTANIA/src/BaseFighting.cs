@@ -28,6 +28,7 @@ public abstract class BaseFighting : MonoBehaviour
 
 	protected BattleInfoVO mBattle;
 	private int mRound;
+	private PkRound mPendingHurt;
 	private bool mPlaying;
 
 	public virtual void Awake()
@@ -45,6 +46,7 @@ public abstract class BaseFighting : MonoBehaviour
 		StopFight();
 		mBattle = battle;
 		mRound = 0;
+		mPendingHurt = null;
 		bool bossFight = battle.boss != null;
 		host.SetContent(battle);
 		if (rival != null)
@@ -104,6 +106,7 @@ public abstract class BaseFighting : MonoBehaviour
 
 	private IEnumerator PlayRound(PkRound r)
 	{
+		mPendingHurt = r.action && !r.avoidHurt ? r : null;
 		if (r.Revive != null)
 		{
 			Army revived = SquadOf(r.Revive.targetTeam, r.reviveAt);
@@ -164,8 +167,9 @@ public abstract class BaseFighting : MonoBehaviour
 				boss.Defend();
 			}
 			yield return new WaitForSeconds(strikeTime);
-			if (!r.avoidHurt)
+			if (mPendingHurt != null)
 			{
+				mPendingHurt = null;
 				Hurt(r, true);
 			}
 			yield return new WaitForSeconds(strikeTime);
@@ -294,6 +298,11 @@ public abstract class BaseFighting : MonoBehaviour
 			return;
 		}
 		StopFight();
+		// A round on show that has not struck yet when skipped strikes now.
+		if (mPendingHurt != null)
+		{
+			Hurt(mPendingHurt, false);
+		}
 		while (mBattle.rounds != null && mRound < mBattle.rounds.Length)
 		{
 			ApplyRound(mBattle.rounds[mRound++]);
