@@ -1,0 +1,126 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	// J7: boss fights, from the quest map's boss button (BossListPanelMediator, BossProxy, VersusAnimMediator,
+	// BossFightingPanelMediator and its fight, PvEResultMediator).
+	public class BossTests
+	{
+		const string Bar = "MainScene/toolBarPanel/train/template(Clone)#";
+		const string Row = "MainScene/bossListPanel/dragPanel/bossListItemPrefab(Clone)#";
+		const string Result = "MainScene/pvEResultPanel/resultItemRoot/resultItemPrefab(Clone)#";
+
+		static string Label(string path)
+		{
+			return Player.Find(path).GetComponent<UILabel>().text;
+		}
+
+		static string Variant(string file)
+		{
+			return File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/variants/bossfight", file));
+		}
+
+		// From home to the boss list.
+		static void OpenBossList()
+		{
+			Game.Start();
+			Game.Home();
+			Game.Answer("VSService.getVSInfo", Variant("VSService.getVSInfo.json"));
+			Player.Click(Bar + "2");
+			Player.Click(Bar + "2");
+		}
+
+		// The first boss's versus screen, and on into the fight.
+		static void Attack()
+		{
+			Player.Click(Row + "1/btn_battle");
+			Player.Click(Bar + "2");
+		}
+
+		[Fact]
+		public void TheBossListsBossesAndAFightPlaysTheAnswerToItsResultAfterSubmittingPoints()
+		{
+			try
+			{
+				OpenBossList();
+				Assert.Equal("Frost Giant", Label(Row + "2/bossName"));
+				Assert.Equal("00:30:00", Label(Row + "2/downCount"));
+				Attack();
+				Assert.Contains(" battleId=501 ", Game.Sent("VSService.getVSInfo"));
+				Assert.Contains(" battleId=501 ", Game.Sent("PVEService.battle"));
+				Player.Run(8f);
+				Player.Settle();
+				BossFightingPanelView fight = MainContainer._instance.bossFightingPanel;
+				Assert.Equal("0", fight.boss.lb_bossHP.text);
+				Assert.Equal("700", fight.host.armies[0].lb_hp.text);
+				Assert.Contains(" battleId=501 count=0 totalClick=0 ", Game.Sent("PVEService.submitPoints"));
+				Assert.Equal(DataStr.getString("pve.result.victory"), Label(Result + "1/TitleLabel"));
+				Assert.Equal("60", Label(Result + "1/CountLabel"));
+				Assert.Equal("350", Label(Result + "2/CountLabel"));
+				Assert.Equal(DataStr.getString("newcombat.result.desc", 0, 0), Label(Result + "4/DescLabel"));
+				Player.Click(Bar + "1");
+				Assert.Equal("Cinder Wyrm", Label(Row + "1/bossName"));
+			}
+			finally
+			{
+				Game.Forget("VSService.getVSInfo");
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ASkippedLostFightWithoutTheTapGameGoesToItsResultWithoutSubmittingPoints()
+		{
+			// Twenty light blows first, so the fight is still on when the player skips it.
+			string blow = "{\"attackTeam\": \"boss\", \"attackSquad\": \"0\", \"defendTeam\": \"self\", \"defendSquad\": \"0\", \"hurtHP\": 10}, ";
+			Game.Start();
+			Game.Answer("PVEService.battle", File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/PVEService.battle.json"))
+				.Replace("\"rounds\": [", "\"rounds\": [" + string.Concat(Enumerable.Repeat(blow, 20)))
+				.Replace("\"winner\": \"self\"", "\"winner\": \"boss\"").Replace("\"showClick\": true", "\"showClick\": false"));
+			try
+			{
+				Game.ClearSent();
+				OpenBossList();
+				Attack();
+				Assert.True(Player.Click("MainScene/bossFightingPanel/btnSkip"));
+				Assert.Contains(" type=Skip_fighting_PVE ", Game.Sent("BIService.custom"));
+				// The skip applies the rounds left at once.
+				Assert.Equal("500", MainContainer._instance.bossFightingPanel.host.armies[0].lb_hp.text);
+				Assert.Equal(DataStr.getString("pve.result.defeated"), Label(Result + "1/TitleLabel"));
+				Assert.Null(Game.Sent("PVEService.submitPoints"));
+			}
+			finally
+			{
+				Game.Forget("VSService.getVSInfo");
+				Game.Forget("PVEService.battle");
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ACityEventWhoseTimeIsUpShowsTheTimeOutAlert()
+		{
+			Game.Start();
+			Game.Answer("CityEventService.getAreas", Variant("CityEventService.getAreas.json"));
+			Game.Answer("CityEventService.getBossList", Variant("CityEventService.getBossList.json"));
+			try
+			{
+				Game.Home();
+				Player.Click(Bar + "2");
+				Player.Click("MainScene/questPanel/mapPanel/map_3");
+				Player.Click(Bar + "3");
+				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getBossList"));
+				Assert.Equal(DataStr.getString("common.cityevent.timeout"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Player.Click("MainScene/confirmDialogPanel/okButton");
+			}
+			finally
+			{
+				Game.Forget("CityEventService.getAreas");
+				Game.Forget("CityEventService.getBossList");
+				Game.Home();
+			}
+		}
+	}
+}
