@@ -96,6 +96,7 @@ public class MainContainer : MonoBehaviour
 	public SellCardView sellCardView;
 	public CardEvolveView CardEvolveView;
 	public CardFoilView CardFoilView;
+	public EvolveHomeView evolveHomeView;
 	public EvolveResultView evolveResultView;
 	public EvolveResultView foilResultView;
 	public PlayerFightingPanelView playerFightingPanel;
@@ -134,7 +135,7 @@ public class MainContainer : MonoBehaviour
 	public CastleEnterStateView castleEnterStateView;
 	public CastleBossView castleBossView;
 	public CastleSelectDifficultView castleSelectDifficultView;
-	public AchievementView achievementView;
+	public AchievementView1 achievementView;
 	public DailyQuestView dailyQuestView;
 	public CastleStoryView CastleStoryViewObj;
 	public OfferToolView OfferToolViewObj;
@@ -171,6 +172,39 @@ public class MainContainer : MonoBehaviour
 			if (view && c != null && c != toolBarPanel)
 				c.gameObject.SetActive(false);
 		}
+		// The card upgrade views as the scene had them: one slot for the base card, six for the materials to enhance, one
+		// to evolve and none to foil; each makes its card picker from its prefab, laid out as the deck editor's, and so
+		// does the sell view its card page. The foil view's mockingjay tip starts hidden, and its result shows no second
+		// source card.
+		EnhanceViewObj.BaseCard.maxColumns = CardEvolveView.BaseCard.maxColumns = CardFoilView.BaseCard.maxColumns = 1;
+		EnhanceViewObj.SacrificesList.maxColumns = 6;
+		CardEvolveView.SacrificeCard.maxColumns = 1;
+		Destroy(CardFoilView.SacrificeCard.gameObject);
+		CardFoilView.SacrificeCard = null;
+		PickerFromPrefab(ref EnhanceViewObj.picker, EnhanceViewObj.CardPickerPrefab);
+		PickerFromPrefab(ref CardEvolveView.picker, CardEvolveView.CardPickerPrefab);
+		PickerFromPrefab(ref CardFoilView.picker, CardFoilView.CardPickerPrefab);
+		sellCardView.cardPagePrefab.row = 2;
+		sellCardView.cardPagePrefab.coloumn = 4;
+		CardFoilView.tipContainer.gameObject.SetActive(false);
+		Destroy(foilResultView.citem2.gameObject);
+		foilResultView.citem2 = null;
+		// The foil view's tutorial page is the foil tutorial's view, whose cards (taken from the game data) have no EXP
+		// slider.
+		Destroy(CardFoilView.foilFTEPage.gameObject);
+		CardFoilView.foilFTEPage = cardFoilFTEView;
+		DestroyImmediate(cardFoilFTEView.cardPrefab.slider_exp.gameObject);
+		DestroyImmediate(cardFoilFTEView.bigcardPrefab.slider_exp.gameObject);
+		// The sell button sells, and the upgrade home's entries open their screens, as the scene's button messages had them.
+		PrideRo.Utils.BindButtonClickEvent(sellCardView.button_sell.gameObject, "HandleSell", sellCardView.gameObject);
+		foreach (EvolveEnterItem entry in new EvolveEnterItem[] { evolveHomeView.item_enhance, evolveHomeView.item_evolve, evolveHomeView.item_sell })
+			PrideRo.Utils.BindButtonClickEvent(entry.gameObject, "onClick", entry.gameObject);
+		// These views were awake in the scene before they hid: their mediators fill them before showing them.
+		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel })
+		{
+			awake.gameObject.SetActive(true);
+			awake.gameObject.SetActive(false);
+		}
 		// As the scene's button messages do, the home screen's button chain opens the inbox and the gift box
 		// (the chain holds no field for its gift box button: a blank one stands in).
 		HomeButtonChain chain = homePanel.homeButtonChain;
@@ -194,6 +228,32 @@ public class MainContainer : MonoBehaviour
 		UIEventListener.Get(homePanel.LeadAvatar.gameObject).onClick = delegate { homePanel.OnLeadAvatarClick(); };
 		// As in the scene, a tool bar button's clicks (the escape key's too) reach its template.
 		toolBarPanel.template.button.gameObject.AddComponent<UIForwardEvents>().target = toolBarPanel.template.gameObject;
+		// The deck editor as the scene had it: its slide hands its end back to it, its card page lays the cards
+		// out in two rows of four, the squad editor's storage is the view's, and its squad tabs are one a squad.
+		TweenPosition deckEditSlide = newDeckEditPanelView.gameObject.AddComponent<TweenPosition>();
+		deckEditSlide.eventReceiver = newDeckEditPanelView.gameObject;
+		deckEditSlide.callWhenFinished = "OnAniEnd";
+		newDeckEditPanelView.cardPage.row = 2;
+		newDeckEditPanelView.cardPage.coloumn = 4;
+		Destroy(newDeckEditPanelView.storage.gameObject);
+		newDeckEditPanelView.storage = newDeckEditPanelView.editor.storage;
+		// The gallery's card picker is a gallery card page of the same layout, as the scene had it.
+		UICardPage picker = GallaryViewObj.picker;
+		foreach (Transform child in picker.transform)
+			DestroyImmediate(child.gameObject);
+		DestroyImmediate(picker);
+		GallaryViewObj.picker = picker.gameObject.GetComponent<GallaryCardPage>();
+		GallaryViewObj.picker.row = 2;
+		GallaryViewObj.picker.coloumn = 4;
+		// Its cards have no EXP slider (cards the player has not collected carry no EXP), nor has a collection's reward card.
+		DestroyImmediate(GallaryViewObj.picker.pageItemPrefab.card.slider_exp.gameObject);
+		DestroyImmediate(CollectionPanelViewObj.rewardCard.slider_exp.gameObject);
+		DeckCheckBox[] tabs = newDeckEditPanelView.tabGameObject;
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			tabs[i].index = i;
+			tabs[i].gameObject.SetActive(i < DeckProxy.nSquad);
+		}
 		// The guild main view's tabs, as the scene had them: one group (buttonGrp), each telling the
 		// view its page, the main page's checked from the start.
 		UICheckbox[] guildTabs = { guildMainView.mainBtn, guildMainView.membersBtn, guildMainView.leaderBtn, guildMainView.optionsBtn, guildMainView.giftBtn };
@@ -205,6 +265,9 @@ public class MainContainer : MonoBehaviour
 			guildTabs[i].functionName = guildPages[i];
 		}
 		guildMainView.mainBtn.startsChecked = true;
+		// As the scene had it, the home screen holds no card reward intro: the tutorial makes it from its prefab.
+		Destroy(homePanel.FTECardRewardIntroViewObj.gameObject);
+		homePanel.FTECardRewardIntroViewObj = null;
 		// The guild main page makes its crest from crestPrefab when it first shows one.
 		guildMainView.mainPageView.DestroyCrest();
 		// The guild boss list's rows and the guild raid's reward and group rows (a group lists its members), as their
@@ -242,6 +305,77 @@ public class MainContainer : MonoBehaviour
 		// The player's side of a boss fight holds three squads, as the scene had them.
 		Transform host = bossFightingPanel.host.transform;
 		bossFightingPanel.host.armies = new Army[] { host.GetChild(0).GetComponent<Army>(), host.GetChild(1).GetComponent<Army>(), host.GetChild(2).GetComponent<Army>() };
+		// The settings' music and sound switches, as the scene had them: an on and an off box in a group of
+		// their own, each telling the view of a change.
+		UICheckbox[][] switches = { new[] { settingView.musicOn, settingView.musicOff }, new[] { settingView.sfxOn, settingView.sfxOff } };
+		string[] switched = { "Music", "Sfx" };
+		for (int i = 0; i < switches.Length; i++)
+		{
+			GameObject group = NGUITools.AddChild(settingView.gameObject);
+			group.name = switched[i].ToLower();
+			foreach (UICheckbox box in switches[i])
+			{
+				box.transform.parent = box.radioButtonRoot = group.transform;
+				box.functionName = "OnActivate" + switched[i];
+			}
+		}
+		// The settings', sign-up and relogin views' buttons that they hold no field for, as the scene's button
+		// messages had them: blank ones, named after the method they call, stand in.
+		foreach (string call in new[] { "signUp", "OnTOSClicked", "ClickAchievment" })
+			StandInButton(settingView, call);
+		StandInButton(settingSignUpView, "OnClickSignup");
+		foreach (string call in new[] { "onLogin", "onGuest" })
+			StandInButton(kidRelogin, call);
+		// The sign-up's close taps settings first, as the scene's settings button responsor on it did (the settings
+		// take that tap as the sign-up's end), then closes it.
+		GameObject closeSignUp = NGUITools.AddChild(settingSignUpView.gameObject);
+		closeSignUp.name = "OnClickClose";
+		closeSignUp.AddComponent<SettingButtonResponsor>();
+		closeSignUp.AddComponent<UIButtonMessage>().functionName = "OnSettingButtonClick";
+		UIButtonMessage close = closeSignUp.AddComponent<UIButtonMessage>();
+		close.target = settingSignUpView.gameObject;
+		close.functionName = "OnClickClose";
+		// The settings' login and Google sign-in buttons as the scene wired them; the label that enables login is
+		// the id field's.
+		PrideRo.Utils.BindButtonClickEvent(settingView.btn_login.gameObject, "login", settingView.gameObject);
+		PrideRo.Utils.BindButtonClickEvent(settingView.goGoogleLogin, "ClickLoginGoogle", settingView.gameObject);
+		settingView.kab_label = settingView.inputPrivetorId.label;
+		// The settings' forgot-password link, as the scene had it.
+		GameObject forgotPwd = NGUITools.AddChild(settingView.gameObject);
+		forgotPwd.name = "forgotPwd";
+		forgotPwd.AddComponent<ForgotPwdScript>();
+		// As the scene's button messages had them: the home screen's event banner opens the event center, its
+		// button chain's daily quest, achievement and Facebook buttons theirs; the mini game's buttons close it, keep
+		// or dismiss its reward and close its seed dialog; the friend code is typed into the label's input.
+		UIEventListener.Get(homePanel.ecBtn.gameObject).onClick = delegate { homePanel.OnEventCenterClick(); };
+		UIEventListener.Get(chain.facebookButton.gameObject).onClick = delegate { chain.OnFaceBookLoginButtonClick(); };
+		foreach (string call in new[] { "OnDailyQuestButtonClick", "OnAchievementEntranceButtonClick" })
+			StandInButton(chain, call);
+		foreach (string call in new[] { "OnClose", "OnKeep", "OnDiscard", "OnCloseConfirm" })
+			StandInButton(miniGameView, call);
+		FriendRewardsViewObj.m_inviterCodeLb.gameObject.AddComponent<UIInput>().label = FriendRewardsViewObj.m_inviterCodeLb;
+		// The mini game's seed cost icon sits in a holder of its own, which the view shows or hides.
+		miniGameView.otaCostIcon.transform.parent = NGUITools.AddChild(miniGameView.gameObject).transform;
+		// The daily quest view is filled before it shows (DailyQuestMediator): it woke with the scene.
+		dailyQuestView.gameObject.SetActive(true);
+		dailyQuestView.gameObject.SetActive(false);
+		// An achievement's reward cards have no EXP slider (a reward card carries no EXP).
+		DestroyImmediate(achievementView.ItemPrefab1.CardPrefab.slider_exp.gameObject);
+	}
+
+	static void PickerFromPrefab(ref UICardPage picker, UICardPage prefab)
+	{
+		Destroy(picker.gameObject);
+		picker = null;
+		prefab.row = 2;
+		prefab.coloumn = 4;
+	}
+
+	static void StandInButton(Component view, string call)
+	{
+		GameObject button = NGUITools.AddChild(view.gameObject);
+		button.name = call;
+		PrideRo.Utils.BindButtonClickEvent(button, call, view.gameObject);
 	}
 
 	void Start()

@@ -43,11 +43,11 @@ public static class NGUITools
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		if (go == null) return null;
-		// A parent's own component first: a blank placeholder on the way up would answer a new one.
+		// One that an ancestor holds wins over the blank one a placeholder on the way would answer.
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
-			T[] own = t.GetComponents<T>();
-			if (own.Length > 0) return own[0];
+			T[] held = t.GetComponents<T>();
+			if (held.Length > 0) return held[0];
 		}
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
