@@ -126,6 +126,10 @@ namespace Tests
 				Assert.Null(Player.Find(DailyDetail + "ClaimTrigger"));
 				Player.Click(DailyDetail + "CloseTrigger");
 				Assert.NotNull(Player.Find(Daily + "RewardItems#2/isClaim"));
+
+				// A task's go button leads to where it is done: enhancing, for the trainer's task.
+				Player.Click(Daily + "TaskItems#2/jump");
+				Assert.Equal("module_card_enhance", (ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy).PeekModule());
 			}
 			finally
 			{

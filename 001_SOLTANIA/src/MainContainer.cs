@@ -365,8 +365,11 @@ public class MainContainer : MonoBehaviour
 		FriendRewardsViewObj.m_inviterCodeLb.gameObject.AddComponent<UIInput>().label = FriendRewardsViewObj.m_inviterCodeLb;
 		// The mini game's seed cost icon sits in a holder of its own, which the view shows or hides.
 		miniGameView.otaCostIcon.transform.parent = NGUITools.AddChild(miniGameView.gameObject).transform;
-		// The monthly card's go button listens for taps, as the scene had it (the item hooks its click to that listener).
+		// The monthly card's and the tasks' go buttons listen for taps, as the scene had them (each item hooks its click to
+		// that listener).
 		UIEventListener.Get(dailyQuestView.MonthCardItem.jump);
+		foreach (DailyQuestTaskItem task in dailyQuestView.TaskItems)
+			UIEventListener.Get(task.jump);
 		// The daily quest view is filled before it shows (DailyQuestMediator): it woke with the scene.
 		dailyQuestView.gameObject.SetActive(true);
 		dailyQuestView.gameObject.SetActive(false);
