@@ -148,10 +148,17 @@ namespace Tests
 				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getRankList"));
 				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getAllianceRankList"));
 				Assert.Equal("Iron Oaks", Label("MainScene/questPanel/rankingDialog/go_list/itemPrefab(Clone)#1/l_name"));
+				Player.Find("MainScene/questPanel/rankingDialog").GetComponent<CityEventRankingDialog>().onCloseClick();
+
+				// The Rewards button lists the rank rewards, each with its ranks.
+				Player.Click("MainScene/toolBarPanel/train/template(Clone)#4");
+				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getRankRewards"));
+				string rewards = "MainScene/questPanel/cityEventDetails/CityEventRewardDialogPrefab(Clone)";
+				Assert.Equal(DataStr.getString("Arena.rankReq", 4, 10), Label(rewards + "/dragPanel/itemPrefab(Clone)#2/lb_rankTip"));
+				Player.Find(rewards).GetComponent<CityEventRewardDialog>().onCloseClick();
 			}
 			finally
 			{
-				Player.Find("MainScene/questPanel/rankingDialog").GetComponent<CityEventRankingDialog>().onCloseClick();
 				Game.Home();
 			}
 		}

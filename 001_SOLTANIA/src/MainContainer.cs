@@ -184,6 +184,11 @@ public class MainContainer : MonoBehaviour
 		PickerFromPrefab(ref EnhanceViewObj.picker, EnhanceViewObj.CardPickerPrefab);
 		PickerFromPrefab(ref CardEvolveView.picker, CardEvolveView.CardPickerPrefab);
 		PickerFromPrefab(ref CardFoilView.picker, CardFoilView.CardPickerPrefab);
+		// The city event's rank rewards list reward items, as the scene's dialog prefab had them.
+		CityEventRewardDialog rankRewards = questPanel.cityEventDetails.CityEventRewardDialogPrefab;
+		GameObject rewardItem = rankRewards.itemPrefab.gameObject;
+		DestroyImmediate(rankRewards.itemPrefab);
+		rankRewards.itemPrefab = rewardItem.AddComponent<PVPRewardItem>();
 		// The box gacha's card page shows a box's cards in one row, as the scene had it; its cards (taken from the game
 		// data) have no EXP slider.
 		boxGachaCardView.boxGachaCardPagePrefab.row = 1;
