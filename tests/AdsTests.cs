@@ -114,5 +114,27 @@ namespace Tests
 				End("QuestService.getAreas", "GachaService.doGacha");
 			}
 		}
+
+		// The cards the player looked at in the gallery go to BI (BIService.playerAction) when home shows again.
+		[Fact]
+		public void TheGallerysCardClicksReachBIOnTheWayHome()
+		{
+			Game.Start();
+			Game.Home();
+			try
+			{
+				ApplicationFacade.Instance.SendNotification(ApplicationFacade.SIDE_BAR_CLICK, ApplicationFacade.MODULE_GALLERY);
+				Player.Settle();
+				Game.ClearSent();
+				Player.Click("MainScene/GallaryViewObj/picker/pageItemPrefab(Clone)#2");
+				Assert.Null(Game.Sent("BIService.playerAction"));
+				Player.Click("MainScene/toolBarPanel/train/template(Clone)#1");
+				Assert.Contains("\"count\":1", Game.Sent("BIService.playerAction"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
 	}
 }
