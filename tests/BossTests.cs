@@ -83,7 +83,14 @@ namespace Tests
 			{
 				Game.ClearSent();
 				OpenBossList();
-				Attack();
+				Player.Click(Row + "1/btn_battle");
+				// The versus screen's battle button, without waiting for the game to settle: the skip comes while the fight is on.
+				UnityEngine.GameObject battle = Player.Find(Bar + "2");
+				battle.SendMessage("OnPress", true, UnityEngine.SendMessageOptions.DontRequireReceiver);
+				battle.SendMessage("OnPress", false, UnityEngine.SendMessageOptions.DontRequireReceiver);
+				battle.SendMessage("OnClick", UnityEngine.SendMessageOptions.DontRequireReceiver);
+				for (int i = 0; i < 100 && Player.Find("MainScene/bossFightingPanel/btnSkip") == null; i++)
+					Player.Run(0.1f);
 				Assert.True(Player.Click("MainScene/bossFightingPanel/btnSkip"));
 				Assert.Contains(" type=Skip_fighting_PVE ", Game.Sent("BIService.custom"));
 				// The skip applies the rounds left at once.
