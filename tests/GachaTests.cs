@@ -77,6 +77,13 @@ namespace Tests
 				List<string> names = new List<string> { Label(page + "1/card/lb_name"), Label(page + "2/card/lb_name"), Label(page + "3/card/lb_name") };
 				foreach (int id in new[] { 1004, 1005, 1006 })
 					Assert.Contains(DataStr.getString("card.name." + id), names);
+
+				// Gone from the screen, the dialog leaves the back key to the screens after it: at home it asks to leave.
+				Game.Home();
+				EscapeResponseManager.frameEscape = true;
+				Player.Run(0.1f);
+				Assert.Equal(DataStr.getString("common.restartGame"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Player.Click("MainScene/confirmDialogPanel/cancelButton");
 			}
 			finally
 			{

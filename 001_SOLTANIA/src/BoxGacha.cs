@@ -72,6 +72,14 @@ public class BoxGachaDialog : MonoBehaviour
 		}
 	}
 
+	private void OnDisable()
+	{
+		if (TopBar != null)
+		{
+			EscapeResponseManager.UnRegisterResponse(TopBar.GoHomeTrigger.gameObject);
+		}
+	}
+
 	private void OnClickTopCardNum(EStatusComponentID id)
 	{
 		string infoStr = string.Empty;
