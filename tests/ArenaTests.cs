@@ -11,11 +11,6 @@ namespace Tests
 		const string Rival = "MainScene/smallArenaView/go_list/rivalPrefab(Clone)#";
 		const string Result = "MainScene/pvpResultView/";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static void EnterNoviceRing()
 		{
 			Game.Home();
@@ -39,30 +34,30 @@ namespace Tests
 				Game.Start();
 				Game.Home();
 				Player.Click(Bar + 6);
-				Assert.Equal("Veteran Ring", Label("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#2/lb_name"));
+				Assert.Equal("Veteran Ring", Game.Label("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#2/lb_name"));
 				Player.Click("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#1");
 				Assert.Contains("bigArena=1 childArena=1", Game.Sent("ArenaService.enterSmallArena"));
-				Assert.Equal("Mira", Label(Rival + "1/lb_name"));
+				Assert.Equal("Mira", Game.Label(Rival + "1/lb_name"));
 
 				Player.Click(Bar + 4);
 				Player.Click("MainScene/smallArenaView/refreshDlgPrefab(Clone)/btn_refresh");
 				Assert.NotNull(Game.Sent("ArenaService.refreshSmallArena"));
-				Assert.Equal("Odile", Label(Rival + "1/lb_name"));
+				Assert.Equal("Odile", Game.Label(Rival + "1/lb_name"));
 
 				Player.Click(Bar + 3);
-				Assert.Equal("Brannoc", Label("MainScene/smallArenaView/rankingPrefab(Clone)/go_list/itemPrefab(Clone)#1/l_name"));
+				Assert.Equal("Brannoc", Game.Label("MainScene/smallArenaView/rankingPrefab(Clone)/go_list/itemPrefab(Clone)#1/l_name"));
 
 				Battle(1);
 				Assert.Contains("rival=20003", Game.Sent("VSService.getVSInfo"));
 				// The fight goes to the rival of the versus answer, in the room entered last.
 				Assert.Contains("rival=20001 bigArena=1 childArena=1", Game.Sent("ArenaService.battle"));
-				Assert.Equal("Victory", Label(Result + "itemRoot/itemPrefab(Clone)#1/lb_title"));
-				Assert.Equal("16", Label(Result + "lb_totalMight"));
+				Assert.Equal("Victory", Game.Label(Result + "itemRoot/itemPrefab(Clone)#1/lb_title"));
+				Assert.Equal("16", Game.Label(Result + "lb_totalMight"));
 
 				// OK shows the special items won before leaving the result.
 				ApplicationFacade.Instance.SendNotification(ApplicationFacade.SIDE_BAR_CLICK, "menu_option_pvp_result_ok");
 				Player.Run(1);
-				Assert.Equal("You got 2 tokens!", Label(Result + "lb_dummyItem"));
+				Assert.Equal("You got 2 tokens!", Game.Label(Result + "lb_dummyItem"));
 				Player.Settle();
 				Assert.Null(Player.Find(Result + "itemRoot"));
 				Assert.NotNull(Player.Find(Rival + "1"));
@@ -84,10 +79,10 @@ namespace Tests
 			{
 				EnterNoviceRing();
 				Battle(1);
-				Assert.Equal("Defeat", Label(Result + "itemRoot/itemPrefab(Clone)#1/lb_title"));
-				Assert.Equal("Survivors", Label(Result + "itemRoot/itemPrefab(Clone)#2/lb_title"));
+				Assert.Equal("Defeat", Game.Label(Result + "itemRoot/itemPrefab(Clone)#1/lb_title"));
+				Assert.Equal("Survivors", Game.Label(Result + "itemRoot/itemPrefab(Clone)#2/lb_title"));
 				Assert.Null(Player.Find(Result + "itemRoot/itemPrefab(Clone)#3"));
-				Assert.Equal("3", Label(Result + "lb_totalMight"));
+				Assert.Equal("3", Game.Label(Result + "lb_totalMight"));
 
 				Player.Click(Bar + 1);
 				Assert.Null(Player.Find(Result + "itemRoot"));
@@ -110,7 +105,7 @@ namespace Tests
 				Game.ClearSent();
 				// Brannoc costs an arena ticket; the room's answer says the player holds none.
 				Battle(2);
-				Assert.Equal("Arena Ticket", Label("MainScene/useItemPromptPanel/name"));
+				Assert.Equal("Arena Ticket", Game.Label("MainScene/useItemPromptPanel/name"));
 				Assert.Null(Game.Sent("ArenaService.battle"));
 			}
 			finally
@@ -127,7 +122,7 @@ namespace Tests
 			try
 			{
 				EnterNoviceRing();
-				Assert.Equal("This arena is closed.", Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal("This arena is closed.", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 				Assert.Null(Player.Find("MainScene/smallArenaView"));
 				Assert.NotNull(Player.Find("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#1"));

@@ -12,11 +12,6 @@ namespace Tests
 		const string Row = "MainScene/bossListPanel/dragPanel/bossListItemPrefab(Clone)#";
 		const string Result = "MainScene/pvEResultPanel/resultItemRoot/resultItemPrefab(Clone)#";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static string Variant(string file)
 		{
 			return File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/variants/bossfight", file));
@@ -45,8 +40,8 @@ namespace Tests
 			try
 			{
 				OpenBossList();
-				Assert.Equal("Frost Giant", Label(Row + "2/bossName"));
-				Assert.Equal("00:30:00", Label(Row + "2/downCount"));
+				Assert.Equal("Frost Giant", Game.Label(Row + "2/bossName"));
+				Assert.Equal("00:30:00", Game.Label(Row + "2/downCount"));
 				Attack();
 				Assert.Contains(" battleId=501 ", Game.Sent("VSService.getVSInfo"));
 				Assert.Contains(" battleId=501 ", Game.Sent("PVEService.battle"));
@@ -56,12 +51,12 @@ namespace Tests
 				Assert.Equal("0", fight.boss.lb_bossHP.text);
 				Assert.Equal("700", fight.host.armies[0].lb_hp.text);
 				Assert.Contains(" battleId=501 count=0 totalClick=0 ", Game.Sent("PVEService.submitPoints"));
-				Assert.Equal(DataStr.getString("pve.result.victory"), Label(Result + "1/TitleLabel"));
-				Assert.Equal("60", Label(Result + "1/CountLabel"));
-				Assert.Equal("350", Label(Result + "2/CountLabel"));
-				Assert.Equal(DataStr.getString("newcombat.result.desc", 0, 0), Label(Result + "4/DescLabel"));
+				Assert.Equal(DataStr.getString("pve.result.victory"), Game.Label(Result + "1/TitleLabel"));
+				Assert.Equal("60", Game.Label(Result + "1/CountLabel"));
+				Assert.Equal("350", Game.Label(Result + "2/CountLabel"));
+				Assert.Equal(DataStr.getString("newcombat.result.desc", 0, 0), Game.Label(Result + "4/DescLabel"));
 				Player.Click(Bar + "1");
-				Assert.Equal("Cinder Wyrm", Label(Row + "1/bossName"));
+				Assert.Equal("Cinder Wyrm", Game.Label(Row + "1/bossName"));
 			}
 			finally
 			{
@@ -95,7 +90,7 @@ namespace Tests
 				Assert.Contains(" type=Skip_fighting_PVE ", Game.Sent("BIService.custom"));
 				// The skip applies the rounds left at once.
 				Assert.Equal("500", MainContainer._instance.bossFightingPanel.host.armies[0].lb_hp.text);
-				Assert.Equal(DataStr.getString("pve.result.defeated"), Label(Result + "1/TitleLabel"));
+				Assert.Equal(DataStr.getString("pve.result.defeated"), Game.Label(Result + "1/TitleLabel"));
 				Assert.Null(Game.Sent("PVEService.submitPoints"));
 			}
 			finally
@@ -119,7 +114,7 @@ namespace Tests
 				Player.Click("MainScene/questPanel/mapPanel/map_3");
 				Player.Click(Bar + "3");
 				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getBossList"));
-				Assert.Equal(DataStr.getString("common.cityevent.timeout"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("common.cityevent.timeout"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 			}
 			finally

@@ -15,11 +15,6 @@ namespace Tests
 		const string Foil = "MainScene/CardFoilView/__CARD_PAGE_PARENT/CardPickerPrefab(Clone)";
 		const string Sell = "MainScene/sellCardView/cardPagePrefab(Clone)";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static string Name(int id)
 		{
 			return DataStr.getString("card.name." + id);
@@ -50,7 +45,7 @@ namespace Tests
 		static void Refused(string page, int gid, string tip)
 		{
 			Swipe(page, gid);
-			Assert.Equal(DataStr.getString(tip), Label(Dialog + "descLabel"));
+			Assert.Equal(DataStr.getString(tip), Game.Label(Dialog + "descLabel"));
 			Player.Click(Dialog + "okButton");
 		}
 
@@ -66,7 +61,7 @@ namespace Tests
 					Assert.NotNull(Item(Enhance, gid));
 
 				Swipe(Enhance, 1);
-				Assert.Equal(Name(1001), Label("MainScene/EnhanceViewObj/BaseCard/slotRoot/template(Clone)/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(Name(1001), Game.Label("MainScene/EnhanceViewObj/BaseCard/slotRoot/template(Clone)/cardPrefab(Clone)/lb_name"));
 				Refused(Enhance, 2, "card.status.inParty");
 				Refused(Enhance, 5, "card.status.wasLocked");
 				Swipe(Enhance, 10);
@@ -74,10 +69,10 @@ namespace Tests
 				Player.Click("MainScene/EnhanceViewObj/EnhanceTrigger");
 				Assert.Contains(" enhanced=1 enhancer=10,4 ", Game.Sent("CardService.enhanceCard"));
 
-				Assert.Equal("8", Label("MainScene/upgradeCardAnimPanel/cardHolder#3/cardPrefab(Clone)/lb_level"));
+				Assert.Equal("8", Game.Label("MainScene/upgradeCardAnimPanel/cardHolder#3/cardPrefab(Clone)/lb_level"));
 				Player.Click("MainScene/upgradeCardAnimPanel");
-				Assert.Equal("5", Label("MainScene/cardMergeResultPanel/originLevel"));
-				Assert.Equal("8", Label("MainScene/cardMergeResultPanel/finalLevel"));
+				Assert.Equal("5", Game.Label("MainScene/cardMergeResultPanel/originLevel"));
+				Assert.Equal("8", Game.Label("MainScene/cardMergeResultPanel/finalLevel"));
 			}
 			finally
 			{
@@ -102,7 +97,7 @@ namespace Tests
 				Assert.Contains(" father=11 mother=12 ", Game.Sent("CardService.evolve"));
 
 				Player.Click("MainScene/upgradeCardAnimPanel");
-				Assert.Equal(Name(1010), Label("MainScene/evolveResultView/go_card/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(Name(1010), Game.Label("MainScene/evolveResultView/go_card/cardPrefab(Clone)/lb_name"));
 			}
 			finally
 			{
@@ -122,16 +117,16 @@ namespace Tests
 				Player.Click(ToolBar + "4");
 				Player.Click(ToolBar + "4");
 				Assert.Contains(" foil=true ", Game.Sent("CardService.getCards"));
-				Assert.Equal(Name(7), Label("MainScene/cardFoilFTEView/normalCardHolder/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(Name(7), Game.Label("MainScene/cardFoilFTEView/normalCardHolder/cardPrefab(Clone)/lb_name"));
 				Player.Click(ToolBar + "1");
-				Assert.Equal(DataStr.getString("item.name.24"), Label("MainScene/CardFoilView/tipContainer/name"));
+				Assert.Equal(DataStr.getString("item.name.24"), Game.Label("MainScene/CardFoilView/tipContainer/name"));
 				Player.Click("MainScene/CardFoilView/tipContainer/closeObj");
 
 				Swipe(Foil, 1);
 				Player.Click("MainScene/CardFoilView/EvolveTrigger");
 				Assert.Contains(" target=1 count=1 ", Game.Sent("FoilService.foil"));
 				Player.Click("MainScene/upgradeCardAnimPanel");
-				Assert.Equal(Name(1008), Label("MainScene/foilResultView/go_card/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(Name(1008), Game.Label("MainScene/foilResultView/go_card/cardPrefab(Clone)/lb_name"));
 
 				Player.Click(ToolBar + "1");
 				Game.Answer("FoilService.foil", "{\"success\": true, \"newCard\": {\"gid\": 10, \"id\": 1001, \"foil\": false}}");
@@ -168,10 +163,10 @@ namespace Tests
 				Refused(Sell, 5, "card.status.wasLocked");
 				Swipe(Sell, 4);
 				Swipe(Sell, 12);
-				Assert.Equal("+900", Label("MainScene/sellCardView/lb_cost"));
+				Assert.Equal("+900", Game.Label("MainScene/sellCardView/lb_cost"));
 				Player.Click("MainScene/sellCardView/button_sell");
 				Assert.Contains(" cards=4,12 ", Game.Sent("CardService.sellCards"));
-				Assert.Equal(DataStr.getString("upgrade.Sell.succeed"), Label(Dialog + "descLabel"));
+				Assert.Equal(DataStr.getString("upgrade.Sell.succeed"), Game.Label(Dialog + "descLabel"));
 				Player.Click(Dialog + "okButton");
 				Assert.Null(Item(Sell, 4));
 				Assert.Null(Item(Sell, 12));

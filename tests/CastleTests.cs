@@ -15,11 +15,6 @@ namespace Tests
 		const string Castle = "MainScene/castleEnterStateView/";
 		const string Confirm = "MainScene/confirmDialogPanel/";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static void OpenWorldMap()
 		{
 			Game.Home();
@@ -33,34 +28,34 @@ namespace Tests
 			{
 				Game.Start();
 				OpenWorldMap();
-				Assert.StartsWith("Ravenmoor\nRebels Combat", Label(Map + "castleRoot/castle_3"));
-				Assert.Equal("Greyhold", Label(Map + "destinationLabel"));
+				Assert.StartsWith("Ravenmoor\nRebels Combat", Game.Label(Map + "castleRoot/castle_3"));
+				Assert.Equal("Greyhold", Game.Label(Map + "destinationLabel"));
 
 				// Greyhold to Ravenmoor: over Ashen Gate (3 + 4 steps) rather than the direct road of 10.
 				Player.Click(Map + "castleRoot/castle_3");
-				Assert.Equal("Ravenmoor", Label(Map + "destinationLabel"));
-				Assert.Equal("Greyhold - Ashen Gate - Ravenmoor (7)", Label(Map + "routeLabel"));
+				Assert.Equal("Ravenmoor", Game.Label(Map + "destinationLabel"));
+				Assert.Equal("Greyhold - Ashen Gate - Ravenmoor (7)", Game.Label(Map + "routeLabel"));
 				Player.Click(Bar + 2);
 				Assert.Contains("from=1 to=2 destination=3 subEvent=1 totalMovedSteps=0 totalStepsToDest=7", Game.Sent("CastleService.saveDest"));
-				Assert.Equal("Ravenmoor", Label("MainScene/castleMarchingView/destinationLabel"));
+				Assert.Equal("Ravenmoor", Game.Label("MainScene/castleMarchingView/destinationLabel"));
 
 				// The march answer brings the marcher to Ravenmoor, which it enters.
 				Player.Click(Bar + 3);
 				Assert.Contains("from=1 to=2 destination=3", Game.Sent("CastleService.move"));
 				Assert.Contains("castleId=3", Game.Sent("CastleService.enter"));
-				Assert.Equal("LV2  800  (1/3)", Label(Castle + "wallLabel"));
+				Assert.Equal("LV2  800  (1/3)", Game.Label(Castle + "wallLabel"));
 
 				Player.Click(Castle + "claimButton");
 				Assert.Contains("castleId=3", Game.Sent("CastleService.claim"));
-				Assert.StartsWith("Iron Wolves  12\nSilver Oaks  6", Label(Castle + "claimLabel"));
+				Assert.StartsWith("Iron Wolves  12\nSilver Oaks  6", Game.Label(Castle + "claimLabel"));
 				Assert.Null(Player.Find(Castle + "claimButton"));
 
 				Player.Click(Castle + "bossButton");
-				Assert.Equal("12000/20000", Label("MainScene/castleBossView/bossHpLabel"));
+				Assert.Equal("12000/20000", Game.Label("MainScene/castleBossView/bossHpLabel"));
 				Player.Click("MainScene/castleBossView/child2Button");
 				Assert.Contains("castleId=3 difficulty=2 continue=0", Game.Sent("CastleService.castleBattle2"));
 				Player.Run(8);
-				Assert.Equal("Victory", Label("MainScene/castleBossView/resultLabel"));
+				Assert.Equal("Victory", Game.Label("MainScene/castleBossView/resultLabel"));
 			}
 			finally
 			{
@@ -78,11 +73,11 @@ namespace Tests
 				Game.ClearSent();
 				// Greyhold is where the marcher stands: nothing changes, and the tool bar offers no march.
 				Player.Click(Map + "castleRoot/castle_1");
-				Assert.Equal("Enter", Label(Bar + "2/context"));
+				Assert.Equal("Enter", Game.Label(Bar + "2/context"));
 				// Thornwall has no road: the march button shows, but there is no route to save.
 				Player.Click(Map + "castleRoot/castle_4");
-				Assert.Equal("Thornwall", Label(Map + "destinationLabel"));
-				Assert.Equal(string.Empty, Label(Map + "routeLabel"));
+				Assert.Equal("Thornwall", Game.Label(Map + "destinationLabel"));
+				Assert.Equal(string.Empty, Game.Label(Map + "routeLabel"));
 				Player.Click(Bar + 2);
 				Assert.Null(Game.Sent("CastleService.saveDest"));
 				Assert.NotNull(Player.Find(Map + "castleRoot"));
@@ -104,7 +99,7 @@ namespace Tests
 				Game.Answer("CastleService.enter", "{\"success\": true, \"baseStatus\": 2, \"castleId\": 1}");
 				OpenWorldMap();
 				Player.Click(Bar + 2);
-				Assert.Equal("The siege is not running.", Label(Confirm + "descLabel"));
+				Assert.Equal("The siege is not running.", Game.Label(Confirm + "descLabel"));
 				Assert.Null(Player.Find(Castle + "nameLabel"));
 				Game.Forget("CastleService.enter");
 				Player.Click(Confirm + "okButton");
@@ -116,7 +111,7 @@ namespace Tests
 				Player.Click(Bar + 2);
 				Player.Click(Castle + "garrisonButton");
 				Assert.Contains("castleId=1 op=0", Game.Sent("CastleService.garrison"));
-				Assert.Equal("Your garrison can't leave Greyhold during a battle.", Label(Confirm + "descLabel"));
+				Assert.Equal("Your garrison can't leave Greyhold during a battle.", Game.Label(Confirm + "descLabel"));
 				Player.Click(Confirm + "okButton");
 			}
 			finally

@@ -23,7 +23,7 @@ namespace Tests
 			try
 			{
 				OpenPanel();
-				Assert.Equal("Say something (up to 140 characters)", Label(Panel + "msgInput/InputField/label"));
+				Assert.Equal("Say something (up to 140 characters)", Game.Label(Panel + "msgInput/InputField/label"));
 				Say("Hello chat");
 				Say("Second line");
 				Assert.Equal(new[] { "Tester : Hello chat", "Tester : Second line" }, Last(Lines(Panel + "msgFeedGlobal/dragPanel"), 2));
@@ -213,11 +213,6 @@ namespace Tests
 		static string[] Last(List<string> lines, int n)
 		{
 			return lines.GetRange(lines.Count - n, n).ToArray();
-		}
-
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
 		}
 
 		static string Record(int type, string json)

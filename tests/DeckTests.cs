@@ -12,11 +12,6 @@ namespace Tests
 		const string Page = "MainScene/newDeckEditPanelView/cardPage";
 		const string Squad = "MainScene/deckManagerPanel/deckTable/columnPrefab(Clone)#1/deckItemPrefab(Clone)#";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		// The deck editor's card page item that shows the card gid.
 		static string PageItem(int gid)
 		{
@@ -49,8 +44,8 @@ namespace Tests
 			try
 			{
 				Player.Click(ToolBar + "3");
-				Assert.Equal(DataStr.getString("card.name.1001"), Label(Squad + "1/cardPrefab(Clone)/lb_name"));
-				Assert.Equal(DataStr.getString("card.name.1002"), Label(Squad + "2/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(DataStr.getString("card.name.1001"), Game.Label(Squad + "1/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(DataStr.getString("card.name.1002"), Game.Label(Squad + "2/cardPrefab(Clone)/lb_name"));
 				Assert.Null(Player.Find(Squad + "3/cardPrefab(Clone)"));
 				Player.Click(ToolBar + "2");
 				foreach (int gid in new[] { 3, 4, 5, 6, 10 })
@@ -58,7 +53,7 @@ namespace Tests
 
 				Player.Drag(PageItem(3), -200f, 0f);
 				Player.Click(ToolBar + "1");
-				Assert.Equal(DataStr.getString("card.name.1003"), Label(Squad + "3/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(DataStr.getString("card.name.1003"), Game.Label(Squad + "3/cardPrefab(Clone)/lb_name"));
 				Player.Click(ToolBar + "4");
 				Assert.Contains(" deck=1,2,3,-1,-1,-1,-1,-1,-1,-1,-1,-1 ", Game.Sent("CardService.setDeck"));
 			}
@@ -77,14 +72,14 @@ namespace Tests
 			try
 			{
 				EditSquad(10);
-				Assert.Equal(DataStr.getString("deck.editTip.duplicated"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("deck.editTip.duplicated"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 				Assert.NotNull(PageItem(10));
 
 				Player.Drag(PageItem(6), -200f, 0f);
 				Player.Click(ToolBar + "1");
 				Player.Click(ToolBar + "4");
-				Assert.Equal(DataStr.getString("deck.saveTip.exceed"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("deck.saveTip.exceed"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Assert.Null(Game.Sent("CardService.setDeck"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 			}
@@ -104,11 +99,11 @@ namespace Tests
 				EditSquad();
 				Player.Click(ToolBar + "3");
 				Player.Click(Page + "/sortSelectorPrefab(Clone)/grid/optionPrefab(Clone)#8");
-				Assert.Equal(DataStr.getString("card.name.1004"), Label(Page + "/pageItemPrefab(Clone)#1/card/lb_name"));
-				Assert.Equal(DataStr.getString("card.name.1006"), Label(Page + "/pageItemPrefab(Clone)#5/card/lb_name"));
+				Assert.Equal(DataStr.getString("card.name.1004"), Game.Label(Page + "/pageItemPrefab(Clone)#1/card/lb_name"));
+				Assert.Equal(DataStr.getString("card.name.1006"), Game.Label(Page + "/pageItemPrefab(Clone)#5/card/lb_name"));
 
 				Player.Click(PageItem(6));
-				Assert.Equal(DataStr.getString("card.name.1006"), Label("MainScene/cardBrowserPanel/nameLabel"));
+				Assert.Equal(DataStr.getString("card.name.1006"), Game.Label("MainScene/cardBrowserPanel/nameLabel"));
 				Assert.Null(Player.Find("MainScene/cardBrowserPanel/lockSprite"));
 				Player.Click("MainScene/cardBrowserPanel/lockButton");
 				Assert.Contains(" gid=6 ", Game.Sent("CardService.toogleCardLockState"));
@@ -141,8 +136,8 @@ namespace Tests
 				ApplicationFacade.Instance.SendNotification(ApplicationFacade.SIDE_BAR_CLICK, ApplicationFacade.MODULE_COLLECTION);
 				Player.Settle();
 				const string Collection = "MainScene/CollectionPanelViewObj/";
-				Assert.Equal("Fire and Stone", Label(Collection + "nameLabel"));
-				Assert.Equal(DataStr.getString("card.name.1007"), Label(Collection + "rewardCard/lb_name"));
+				Assert.Equal("Fire and Stone", Game.Label(Collection + "nameLabel"));
+				Assert.Equal(DataStr.getString("card.name.1007"), Game.Label(Collection + "rewardCard/lb_name"));
 				Assert.Null(Player.Find(Collection + "claimButton"));
 				Player.Click(Collection + "targetRoot/targetPrefab(Clone)#1");
 				Assert.Null(Player.Find(Collection + "claimButton"));

@@ -18,11 +18,6 @@ namespace Tests
 		const string Friends = "MainScene/FriendRewardsViewObj/";
 		const string LoginReward = "MainScene/loginRewardView/";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		// The event center's n-th event, then its go-now button.
 		static void OpenEvent(int n)
 		{
@@ -39,10 +34,10 @@ namespace Tests
 			try
 			{
 				Assert.True(Player.Click("MainScene/homePanel/ecBtn"));
-				Assert.Equal("Welcome Week", Label(Center + "table/eventItemPrefab(Clone)#1/text1"));
-				Assert.Equal("Invite Friends", Label(Center + "table/eventItemPrefab(Clone)#5/text1"));
+				Assert.Equal("Welcome Week", Game.Label(Center + "table/eventItemPrefab(Clone)#1/text1"));
+				Assert.Equal("Invite Friends", Game.Label(Center + "table/eventItemPrefab(Clone)#5/text1"));
 				Player.Click(Center + "table/eventItemPrefab(Clone)#3");
-				Assert.Equal("Finish daily quests for points and rewards.", Label(Center + "desText"));
+				Assert.Equal("Finish daily quests for points and rewards.", Game.Label(Center + "desText"));
 				Player.Click(Center + "btn_close");
 				Assert.Null(Player.Find("MainScene/eventCenterView"));
 
@@ -77,13 +72,13 @@ namespace Tests
 
 				Game.Answer("UserService.loadInfo", loadInfo + "\"{{@loginrewards}}\"}");
 				Game.Home();
-				Assert.Equal("Day 1 login reward", Label(LoginReward + "titleLabel"));
-				Assert.Equal("Gale Scout", Label(LoginReward + "table/itemPrefab(Clone)#1/cardItem/lb_name"));
-				Assert.Equal("Gale Scout", Label(LoginReward + "detailScreen/todayGO/cardPrefab(Clone)/lb_name"));
+				Assert.Equal("Day 1 login reward", Game.Label(LoginReward + "titleLabel"));
+				Assert.Equal("Gale Scout", Game.Label(LoginReward + "table/itemPrefab(Clone)#1/cardItem/lb_name"));
+				Assert.Equal("Gale Scout", Game.Label(LoginReward + "detailScreen/todayGO/cardPrefab(Clone)/lb_name"));
 
 				// Day 2's reward is an item: a tap on it shows it in the item browser.
 				Assert.True(Player.Click(LoginReward + "table/itemPrefab(Clone)#2"));
-				Assert.Equal("Energy Potion", Label("MainScene/itemBrowserView/l_name"));
+				Assert.Equal("Energy Potion", Game.Label("MainScene/itemBrowserView/l_name"));
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#1");
 				Assert.True(Player.Click(LoginReward + "btn_close"));
 				Assert.Null(Player.Find("MainScene/loginRewardView"));
@@ -104,9 +99,9 @@ namespace Tests
 			{
 				Game.ClearSent();
 				Assert.True(Player.Click(Chain + "OnDailyQuestButtonClick"));
-				Assert.Equal("Explorer", Label(Daily + "TaskItems#1/taskName"));
-				Assert.Equal("1/2", Label(Daily + "TaskItems#2/progress"));
-				Assert.Equal("Score: 50", Label(Daily + "CurrentScore"));
+				Assert.Equal("Explorer", Game.Label(Daily + "TaskItems#1/taskName"));
+				Assert.Equal("1/2", Game.Label(Daily + "TaskItems#2/progress"));
+				Assert.Equal("Score: 50", Game.Label(Daily + "CurrentScore"));
 
 				// 80 points: not reached, nothing to claim. 20 points: claimed already.
 				foreach (int reward in new[] { 3, 1 })
@@ -153,12 +148,12 @@ namespace Tests
 			try
 			{
 				Player.Click(Chain + "OnDailyQuestButtonClick");
-				Assert.Equal("10 days left: today's gems are ready.", Label(Daily + "MonthCardItem/taskDesc"));
+				Assert.Equal("10 days left: today's gems are ready.", Game.Label(Daily + "MonthCardItem/taskDesc"));
 				Game.Answer("UserService.getDailyQuestInfo", DailyQuestsWithMonthlyCard("\"hadGetMonthlyCardSpark\": false", "\"hadGetMonthlyCardSpark\": true"));
 				Game.ClearSent();
 				Assert.True(Player.Click(Daily + "MonthCardItem/jump"));
 				Assert.NotNull(Game.Sent("UserService.getMonthBenift"));
-				Assert.Equal("10 days left: today's gems collected.", Label(Daily + "MonthCardItem/taskDesc"));
+				Assert.Equal("10 days left: today's gems collected.", Game.Label(Daily + "MonthCardItem/taskDesc"));
 				Assert.Null(Player.Find(Daily + "MonthCardItem/jump"));
 
 				// No time left: its button opens the gem shop and claims nothing.
@@ -187,9 +182,9 @@ namespace Tests
 			{
 				Game.ClearSent();
 				Assert.True(Player.Click(Chain + "OnAchievementEntranceButtonClick"));
-				Assert.Equal("Ready to claim", Label(Achievements + "000/Title"));
-				Assert.Equal("First Steps", Label(Achievements + "001/Title"));
-				Assert.Equal("2/10", Label(Achievements + "003/ProgressLabel"));
+				Assert.Equal("Ready to claim", Game.Label(Achievements + "000/Title"));
+				Assert.Equal("First Steps", Game.Label(Achievements + "001/Title"));
+				Assert.Equal("2/10", Game.Label(Achievements + "003/ProgressLabel"));
 				Assert.NotNull(Player.Find(Achievements + "005/CompletedMark"));
 
 				// In progress, and claimed already: no claim button.
@@ -199,13 +194,13 @@ namespace Tests
 
 				Assert.True(Player.Click(Achievements + "001/ClaimTrigger"));
 				Assert.Contains(" id=1 ", Game.Sent("AchieveService.getAchieveReward"));
-				Assert.Equal("Claimed", Label(Achievements + "002/Title"));
-				Assert.Equal("First Steps", Label(Achievements + "003/Title"));
+				Assert.Equal("Claimed", Game.Label(Achievements + "002/Title"));
+				Assert.Equal("First Steps", Game.Label(Achievements + "003/Title"));
 				Assert.NotNull(Player.Find(Achievements + "003/CompletedMark"));
 
 				// An entry's tap opens its detail over the list.
 				Assert.True(Player.Click(Achievements + "001"));
-				Assert.Equal("Collector", Label("MainScene/achievementDetailView/Title"));
+				Assert.Equal("Collector", Game.Label("MainScene/achievementDetailView/Title"));
 				Player.Click("MainScene/achievementDetailView/CloseTrigger");
 				Assert.Null(Player.Find("MainScene/achievementDetailView"));
 			}
@@ -224,22 +219,22 @@ namespace Tests
 			{
 				OpenEvent(2);
 				Assert.Contains(" gameId=1 ", Game.Sent("MiniGameService.getMiniGame"));
-				Assert.Equal("10", Label(MiniGame + "costNum"));
+				Assert.Equal("10", Game.Label(MiniGame + "costNum"));
 				Assert.True(Player.Click(MiniGame + "options#2"));
 				Assert.Contains(" position=2 gameId=1 ", Game.Sent("MiniGameService.playMiniGame"));
-				Assert.Equal("Gale Scout", Label(MiniGame + "rewardTitle"));
-				Assert.Equal("Gold", Label(MiniGame + "rewardPanels#1/RewardPrefab(Clone)/name"));
+				Assert.Equal("Gale Scout", Game.Label(MiniGame + "rewardTitle"));
+				Assert.Equal("Gold", Game.Label(MiniGame + "rewardPanels#1/RewardPrefab(Clone)/name"));
 				Assert.NotNull(Player.Find(MiniGame + "confirm_reward"));
 
 				Player.Click(MiniGame + "OnKeep");
 				Assert.NotNull(Game.Sent("MiniGameService.keepReward"));
-				Assert.Equal("The prize is yours.", Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal("The prize is yours.", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 
 				Player.Click(MiniGame + "options#1");
 				Player.Click(MiniGame + "OnDiscard");
 				Assert.NotNull(Game.Sent("MiniGameService.dismissReward"));
-				Assert.Equal("Dismiss prize", Label(MiniGame + "rewardTitle"));
+				Assert.Equal("Dismiss prize", Game.Label(MiniGame + "rewardTitle"));
 				Assert.NotNull(Player.Find(MiniGame + "confirm_pumpkin"));
 				Player.Click(MiniGame + "OnCloseConfirm");
 				Player.Click(MiniGame + "OnClose");
@@ -260,7 +255,7 @@ namespace Tests
 			{
 				Game.ClearSent();
 				OpenEvent(5);
-				Assert.Equal("Enter a friend code", Label(Friends + "m_titleLb"));
+				Assert.Equal("Enter a friend code", Game.Label(Friends + "m_titleLb"));
 				Player.Click(Friends + "confirmButton");
 				Assert.Null(Game.Sent("FriendService.confirmCode"));
 
@@ -271,7 +266,7 @@ namespace Tests
 
 				// The side bar's invite page: one tier reached, one not.
 				Assert.True(Player.Click("MainScene/toolBarPanel/train/template(Clone)#2"));
-				Assert.Equal("tst10001", Label(Friends + "m_myCodeLb"));
+				Assert.Equal("tst10001", Game.Label(Friends + "m_myCodeLb"));
 				Assert.False(Player.Click(Friends + "inviteDragPanel/InviteReward1/collectButton"));
 				Assert.True(Player.Click(Friends + "inviteDragPanel/InviteReward0/collectButton"));
 				Assert.Contains(" id=1 ", Game.Sent("FriendService.collectReward"));

@@ -8,11 +8,6 @@ namespace Tests
 	{
 		const string Panel = "MainScene/gachaPanel/itemTable/";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		[Fact]
 		public void SummonShowsTheNewCardsThenTheSummaryAndTheBalanceTheAnswerGives()
 		{
@@ -21,19 +16,19 @@ namespace Tests
 			try
 			{
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#5");
-				Assert.Equal("500", Label(Panel + "0005/costAmount"));
-				Assert.Equal("30", Label(Panel + "0006/costAmount"));
+				Assert.Equal("500", Game.Label(Panel + "0005/costAmount"));
+				Assert.Equal("30", Game.Label(Panel + "0006/costAmount"));
 
 				Player.Click(Panel + "0006/button");
 				Assert.Contains(" gachaId=2 ", Game.Sent("GachaService.doGacha"));
-				Assert.Equal(DataStr.getString("card.name.1005"), Label("MainScene/getNewCardPanel/cardHolder/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(DataStr.getString("card.name.1005"), Game.Label("MainScene/getNewCardPanel/cardHolder/cardPrefab(Clone)/lb_name"));
 				Player.Click("MainScene/getNewCardPanel");
-				Assert.Equal(DataStr.getString("card.name.1004"), Label("MainScene/getNewCardPanel/cardHolder/cardPrefab(Clone)/lb_name"));
+				Assert.Equal(DataStr.getString("card.name.1004"), Game.Label("MainScene/getNewCardPanel/cardHolder/cardPrefab(Clone)/lb_name"));
 				Player.Click("MainScene/getNewCardPanel");
 
-				Assert.Equal(DataStr.getString("gacha.resultTitle", "2"), Label("MainScene/gachaSummary/topMsg"));
-				Assert.Equal(DataStr.getString("card.name.1004"), Label("MainScene/gachaSummary/cardList/dragPanel/cardPrefab(Clone)#2/lb_name"));
-				Assert.Equal("90", Label("MainScene/toolBarPanel/userGems"));
+				Assert.Equal(DataStr.getString("gacha.resultTitle", "2"), Game.Label("MainScene/gachaSummary/topMsg"));
+				Assert.Equal(DataStr.getString("card.name.1004"), Game.Label("MainScene/gachaSummary/cardList/dragPanel/cardPrefab(Clone)#2/lb_name"));
+				Assert.Equal("90", Game.Label("MainScene/toolBarPanel/userGems"));
 			}
 			finally
 			{
@@ -53,7 +48,7 @@ namespace Tests
 				Player.Click(Panel + "0005/button");
 
 				Assert.Null(Game.Sent("GachaService.doGacha"));
-				Assert.Equal(DataStr.getString("playerInfo.friendPoint.confirmation"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("playerInfo.friendPoint.confirmation"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 			}
 			finally
@@ -74,7 +69,7 @@ namespace Tests
 				Player.Click(Panel + "0007/imageClicker");
 				Assert.Contains(" boxgachaId=3 ", Game.Sent("GachaService.getBoxGachaReward"));
 				string page = "MainScene/boxGachaCardView/cardPageTransform/boxGachaCardPagePrefab(Clone)/pageItemPrefab(Clone)#";
-				List<string> names = new List<string> { Label(page + "1/card/lb_name"), Label(page + "2/card/lb_name"), Label(page + "3/card/lb_name") };
+				List<string> names = new List<string> { Game.Label(page + "1/card/lb_name"), Game.Label(page + "2/card/lb_name"), Game.Label(page + "3/card/lb_name") };
 				foreach (int id in new[] { 1004, 1005, 1006 })
 					Assert.Contains(DataStr.getString("card.name." + id), names);
 
@@ -82,7 +77,7 @@ namespace Tests
 				Game.Home();
 				EscapeResponseManager.frameEscape = true;
 				Player.Run(0.1f);
-				Assert.Equal(DataStr.getString("common.restartGame"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("common.restartGame"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Player.Click("MainScene/confirmDialogPanel/cancelButton");
 			}
 			finally
@@ -99,7 +94,7 @@ namespace Tests
 			try
 			{
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#5");
-				Assert.Equal(DataStr.getString("boxgacha.cardsremaining", 1), Label(Panel + "0007/cardLeftLabel"));
+				Assert.Equal(DataStr.getString("boxgacha.cardsremaining", 1), Game.Label(Panel + "0007/cardLeftLabel"));
 
 				Player.Click(Panel + "0007/button");
 				Assert.Contains(" gachaId=3 ", Game.Sent("GachaService.doBoxGacha"));
@@ -113,7 +108,7 @@ namespace Tests
 				Player.Click("MainScene/getNewCardPanel");
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#1");
 				Player.Click("MainScene/toasterView");
-				Assert.Equal(DataStr.getString("boxgacha.finalreward.receive"), Label("MainScene/gachaPanel/gachas/finalRewardDialogPrefab(Clone)/title"));
+				Assert.Equal(DataStr.getString("boxgacha.finalreward.receive"), Game.Label("MainScene/gachaPanel/gachas/finalRewardDialogPrefab(Clone)/title"));
 			}
 			finally
 			{

@@ -70,6 +70,12 @@ namespace Tests
 			Player.Settle();
 		}
 
+		// The text of the label at that path on the screen.
+		public static string Label(string path)
+		{
+			return Player.Find(path).GetComponent<UILabel>().text;
+		}
+
 		// From now on the stand-in answers the action with this JSON instead of its sample.
 		public static void Answer(string action, string json)
 		{

@@ -24,11 +24,6 @@ namespace Tests
 			get { return Path.Combine(Game.Repo, "stubs/GameServer/"); }
 		}
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		// The guild main view hides the tool bar: the player leaves it by its close button, which resets its tabs.
 		static void Leave()
 		{
@@ -54,7 +49,7 @@ namespace Tests
 			{
 				Assert.True(Player.Click(Guild));
 				Assert.True(Player.Click("MainScene/guildGateView/joinButton"));
-				Assert.Equal("Silver Oaths", Label("MainScene/guildJoinView/grid/guild_502/nameLabel"));
+				Assert.Equal("Silver Oaths", Game.Label("MainScene/guildJoinView/grid/guild_502/nameLabel"));
 				Player.Click("MainScene/guildJoinView/closeButton");
 				Player.Click(Guild);
 				Assert.True(Player.Click("MainScene/guildGateView/createButton"));
@@ -71,10 +66,10 @@ namespace Tests
 				Assert.Contains(" crestStyleId=2 ", Game.Sent("GuildService.editCrest"));
 				Assert.Contains(" crestEmblem=2 ", Game.Sent("GuildService.editCrest"));
 
-				Assert.Equal("Dawn Wardens", Label(Main + "mainPageView/guildNameLabel"));
+				Assert.Equal("Dawn Wardens", Game.Label(Main + "mainPageView/guildNameLabel"));
 				Player.Click(Main + "buttonGrp/membersBtn");
-				Assert.Equal("Rowan", Label(Members + "table/itemPrefab(Clone)#3/nameLabel"));
-				Assert.Equal("Member", Label(Members + "table/itemPrefab(Clone)#3/titleLabel"));
+				Assert.Equal("Rowan", Game.Label(Members + "table/itemPrefab(Clone)#3/nameLabel"));
+				Assert.Equal("Member", Game.Label(Members + "table/itemPrefab(Clone)#3/titleLabel"));
 			}
 			finally
 			{
@@ -97,7 +92,7 @@ namespace Tests
 				{
 					Player.Type(Create + "nameInput", name);
 					Player.Click(Create + "createButton");
-					Assert.Equal("3 to 16 letters", Label(Confirm + "descLabel"));
+					Assert.Equal("3 to 16 letters", Game.Label(Confirm + "descLabel"));
 					Player.Click(Confirm + "okButton");
 				}
 				Assert.Null(Game.Sent("GuildService.createGuild"));
@@ -122,18 +117,18 @@ namespace Tests
 				Assert.NotNull(Player.Find(Members + "kickBtn"));
 				Game.ClearSent();
 				Player.Click(Members + "promoteBtn");
-				Assert.Equal("Promote Rowan?", Label(Confirm + "descLabel"));
+				Assert.Equal("Promote Rowan?", Game.Label(Confirm + "descLabel"));
 				Player.Click(Confirm + "cancelButton");
 				Assert.Null(Game.Sent("GuildService.promote"));
 				Player.Click(Members + "table/itemPrefab(Clone)#3");
 				Player.Click(Members + "promoteBtn");
 				Player.Click(Confirm + "okButton");
 				Assert.Contains(" to=10003 ", Game.Sent("GuildService.promote"));
-				Assert.Equal("Officer", Label(Members + "table/itemPrefab(Clone)#3/titleLabel"));
+				Assert.Equal("Officer", Game.Label(Members + "table/itemPrefab(Clone)#3/titleLabel"));
 				Player.Click(Members + "table/itemPrefab(Clone)#2");
 				Assert.NotNull(Player.Find(Members + "demoteBtn"));
 				Player.Click(Members + "promoteBtn");
-				Assert.Equal("Make Mira the leader?", Label(Confirm + "descLabel"));
+				Assert.Equal("Make Mira the leader?", Game.Label(Confirm + "descLabel"));
 				Player.Click(Confirm + "cancelButton");
 				Leave();
 
@@ -172,13 +167,13 @@ namespace Tests
 			{
 				Player.Click(Guild);
 				Player.Click(Main + "buttonGrp/giftBtn");
-				Assert.Equal("Bronze chest", Label(Gifts + "giftGrid/itemPrefab(Clone)#1/nameLabel"));
-				Assert.Equal("Collected", Label(Gifts + "giftGrid/itemPrefab(Clone)#2/collectLabel"));
+				Assert.Equal("Bronze chest", Game.Label(Gifts + "giftGrid/itemPrefab(Clone)#1/nameLabel"));
+				Assert.Equal("Collected", Game.Label(Gifts + "giftGrid/itemPrefab(Clone)#2/collectLabel"));
 				Player.Click(Gifts + "giftGrid/itemPrefab(Clone)#1/collectButton");
 				Assert.Contains(" id=71 ", Game.Sent("GuildService.collectChest"));
-				Assert.Equal("x 500", Label(Gifts + "chestGiftView/grid/itemPrefab(Clone)#2/itemCount"));
+				Assert.Equal("x 500", Game.Label(Gifts + "chestGiftView/grid/itemPrefab(Clone)#2/itemCount"));
 				Player.Click(Gifts + "chestGiftView/closeButton");
-				Assert.Equal("Collected", Label(Gifts + "giftGrid/itemPrefab(Clone)#1/collectLabel"));
+				Assert.Equal("Collected", Game.Label(Gifts + "giftGrid/itemPrefab(Clone)#1/collectLabel"));
 			}
 			finally
 			{
@@ -203,13 +198,13 @@ namespace Tests
 				Player.Click(Raid + "childBoss#1");
 				Assert.Contains(" battleId=813 childId=1 continue=0 ", Game.Sent("GuildService.battle"));
 				Player.Run(20f);
-				Assert.Equal("924", Label(Raid + "myPerformance"));
+				Assert.Equal("924", Game.Label(Raid + "myPerformance"));
 				Player.Click(Raid + "stageStat");
 				Assert.Contains(" battleId=813 ", Game.Sent("GuildService.viewBoss"));
-				Assert.Equal("Victory", Label("MainScene/guildBossResultView/battleResult"));
+				Assert.Equal("Victory", Game.Label("MainScene/guildBossResultView/battleResult"));
 				Player.Click("MainScene/guildBossResultView/rollPanel");
 				Assert.Contains(" battleId=812 ", Game.Sent("GuildService.roll"));
-				Assert.Equal("57", Label("MainScene/guildBossResultView/rollNum"));
+				Assert.Equal("57", Game.Label("MainScene/guildBossResultView/rollNum"));
 			}
 			finally
 			{

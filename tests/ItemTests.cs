@@ -13,11 +13,6 @@ namespace Tests
 		const string VaultSlot = "MainScene/InventoryGlobalViewObj/DraggablePages/PagePrefab(Clone)/ItemsRoot/ItemPrefab(Clone)#";
 		const string Use = "MainScene/InventoryViewObj/UseItemTrigger";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static ItemProxy Items
 		{
 			get { return ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy; }
@@ -44,25 +39,25 @@ namespace Tests
 				OpenInventory();
 				Assert.NotNull(Game.Sent("ItemService.getItemConfig"));
 				Assert.NotNull(Game.Sent("ItemService.getPrivateInventoryEx"));
-				Assert.Equal("x2", Label(Slot + "1/number"));
-				Assert.Equal("x1", Label(Slot + "2/number"));
+				Assert.Equal("x2", Game.Label(Slot + "1/number"));
+				Assert.Equal("x1", Game.Label(Slot + "2/number"));
 
 				Assert.True(Player.Click(Slot + "1"));
-				Assert.StartsWith("[FFF1A4]Energy Potion", Label("MainScene/InventoryViewObj/DescriptionLabel"));
+				Assert.StartsWith("[FFF1A4]Energy Potion", Game.Label("MainScene/InventoryViewObj/DescriptionLabel"));
 				Assert.True(Player.Click(Use));
 				Assert.Contains(" itemId=1 itemCount=1 source=module_inventory ", Game.Sent("ItemService.useItemEx"));
-				Assert.Equal("x1", Label(Slot + "1/number"));
+				Assert.Equal("x1", Game.Label(Slot + "1/number"));
 				// The gauge that shows it is hidden in the inventory, as ModuleSwitchedCommad has it.
 				Assert.Equal("12/15", MainContainer._instance.apBp.bpLabel.text);
 
 				Assert.True(Player.Click(SideBar2));
 				Assert.NotNull(Game.Sent("PackService.getCardVault"));
-				Assert.Equal("x2", Label(VaultSlot + "1/number"));
-				Assert.Equal("x1", Label(VaultSlot + "2/number"));
+				Assert.Equal("x2", Game.Label(VaultSlot + "1/number"));
+				Assert.Equal("x1", Game.Label(VaultSlot + "2/number"));
 				Assert.True(Player.Click(VaultSlot + "1"));
 				Assert.True(Player.Click("MainScene/InventoryGlobalViewObj/LootTrigger"));
 				Assert.Contains(" content=2_1003:1:1 ", Game.Sent("PackService.collectCardtoDeck"));
-				Assert.Equal("x1", Label(VaultSlot + "1/number"));
+				Assert.Equal("x1", Game.Label(VaultSlot + "1/number"));
 			}
 			finally
 			{
@@ -82,8 +77,8 @@ namespace Tests
 				reward.fixData();
 				ApplicationFacade.Instance.SendNotification("notification_item_browser", reward);
 				Player.Settle();
-				Assert.Equal("Energy Potion", Label("MainScene/itemBrowserView/l_name"));
-				Assert.Equal("x2", Label("MainScene/itemBrowserView/l_num"));
+				Assert.Equal("Energy Potion", Game.Label("MainScene/itemBrowserView/l_name"));
+				Assert.Equal("x2", Game.Label("MainScene/itemBrowserView/l_num"));
 				Assert.True(Player.Click("MainScene/toolBarPanel/train/template(Clone)#1"));
 				Assert.Null(Player.Find("MainScene/itemBrowserView"));
 				Assert.NotNull(Player.Find("MainScene/homePanel"));
@@ -105,7 +100,7 @@ namespace Tests
 			{
 				OpenInventory();
 				Assert.True(Player.Click(Use));
-				Assert.Equal("", Label(Slot + "1/number"));
+				Assert.Equal("", Game.Label(Slot + "1/number"));
 				Game.ClearSent();
 				// Nothing left to select: the button is off, and the view's own count check refuses too.
 				Assert.False(Player.Click(Use));
@@ -118,7 +113,7 @@ namespace Tests
 				Game.ClearSent();
 				Player.Click(Use);
 				Assert.Null(Game.Sent("ItemService.useItemEx"));
-				Assert.Equal("Your energy is full.", Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal("Your energy is full.", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 			}
 			finally
 			{
@@ -140,16 +135,16 @@ namespace Tests
 			{
 				OpenInventory();
 				// Seven potions stack by five; the three shared ones fill the last stack first.
-				Assert.Equal("x5", Label(Slot + "1/number"));
-				Assert.Equal("x2", Label(Slot + "2/number"));
+				Assert.Equal("x5", Game.Label(Slot + "1/number"));
+				Assert.Equal("x2", Game.Label(Slot + "2/number"));
 				Player.Click(Slot + "1");
-				Assert.Contains("Shared: 1\n[E08000]Here: 4", Label("MainScene/InventoryViewObj/DescriptionLabel"));
+				Assert.Contains("Shared: 1\n[E08000]Here: 4", Game.Label("MainScene/InventoryViewObj/DescriptionLabel"));
 				Player.Click(Slot + "2");
-				Assert.Contains("Shared: 2\n", Label("MainScene/InventoryViewObj/DescriptionLabel"));
+				Assert.Contains("Shared: 2\n", Game.Label("MainScene/InventoryViewObj/DescriptionLabel"));
 				Assert.Equal(2, Inventory.DraggablePages.MaxPageNum());
 
 				ApplicationFacade.Instance.SendNotification("module_unlock_new_page");
-				Assert.Equal("50", Label("MainScene/InventoryViewObj/addPromotePrefab(Clone)/gems"));
+				Assert.Equal("50", Game.Label("MainScene/InventoryViewObj/addPromotePrefab(Clone)/gems"));
 				Assert.True(Player.Click("MainScene/InventoryViewObj/addPromotePrefab(Clone)/okButton"));
 				Assert.NotNull(Game.Sent("ItemService.unLockInventorySlots"));
 				Assert.Equal(3, Inventory.DraggablePages.MaxPageNum());
@@ -158,7 +153,7 @@ namespace Tests
 				Game.ClearSent();
 				ApplicationFacade.Instance.SendNotification("module_unlock_new_page");
 				Player.Settle();
-				Assert.Equal("No more slots to unlock.", Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal("No more slots to unlock.", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Assert.Null(Game.Sent("ItemService.unLockInventorySlots"));
 			}
 			finally

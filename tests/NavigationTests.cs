@@ -14,11 +14,6 @@ namespace Tests
 			return (ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy).PeekModule();
 		}
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		// The action restarts the game (LoadingScene again, a new facade), which signs in and reaches home.
 		static void RestartsToHome(Action action)
 		{
@@ -45,9 +40,9 @@ namespace Tests
 			{
 				Player.Click("MainScene/homePanel/LeadAvatar");
 				Assert.Equal("module_player_info", Top());
-				Assert.Equal("Tester", Label("MainScene/playerInfoPanel/playerName"));
-				Assert.Equal("5", Label("MainScene/playerInfoPanel/topLeftBarPrefab(Clone)/level"));
-				Assert.Equal("5000", Label("MainScene/playerInfoPanel/gold"));
+				Assert.Equal("Tester", Game.Label("MainScene/playerInfoPanel/playerName"));
+				Assert.Equal("5", Game.Label("MainScene/playerInfoPanel/topLeftBarPrefab(Clone)/level"));
+				Assert.Equal("5000", Game.Label("MainScene/playerInfoPanel/gold"));
 				Assert.Null(Player.Find("MainScene/toolBarPanel/train/template(Clone)#9"));
 
 				// An empty name is refused before anything is sent; a new one goes to the server and shows.
@@ -58,7 +53,7 @@ namespace Tests
 				Player.Click("MainScene/playerInfoPanel/changeName");
 				Player.Type("MainScene/playerInfoPanel/nameInput", "SirTester");
 				Assert.Contains(" name=SirTester ", Game.Sent("UserService.changeName"));
-				Assert.Equal("SirTester", Label("MainScene/playerInfoPanel/playerName"));
+				Assert.Equal("SirTester", Game.Label("MainScene/playerInfoPanel/playerName"));
 
 				// Back: the escape key answers with the tool bar's home button, which brings the home menu back.
 				Back();
@@ -79,9 +74,9 @@ namespace Tests
 			List<bool> answers = new List<bool>();
 			ApplicationFacade.Instance.SendNotification("showConfirmation", new ConfirmationVO("Leave?", "Tip", ConfirmationVO.BUTTON_OK_CANCEL, answers.Add));
 			ApplicationFacade.Instance.SendNotification("showConfirmation", new ConfirmationVO("Sure?", "Tip", ConfirmationVO.BUTTON_OK_CANCEL, answers.Add));
-			Assert.Equal("Leave?", Label("MainScene/confirmDialogPanel/descLabel"));
+			Assert.Equal("Leave?", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 			Player.Click("MainScene/confirmDialogPanel/okButton");
-			Assert.Equal("Sure?", Label("MainScene/confirmDialogPanel/descLabel"));
+			Assert.Equal("Sure?", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 			Player.Click("MainScene/confirmDialogPanel/cancelButton");
 
 			Assert.Equal(new[] { true, false }, answers);
@@ -90,7 +85,7 @@ namespace Tests
 
 			// Back on the home screen asks whether to leave the game; no keeps it.
 			Back();
-			Assert.Equal(DataStr.getString("common.restartGame"), Label("MainScene/confirmDialogPanel/descLabel"));
+			Assert.Equal(DataStr.getString("common.restartGame"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 			Player.Click("MainScene/confirmDialogPanel/cancelButton");
 			Assert.Null(Player.Find("MainScene/confirmDialogPanel"));
 			Assert.False(UnityEngine.Application.QuitRequested);
@@ -106,7 +101,7 @@ namespace Tests
 				// A code above 10000 shows error.<code>; for 10006 the player is taken home after OK.
 				Game.Answer("QuestService.getMaps", "{\"success\":false,\"code\":10006}");
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#2");
-				Assert.Equal(DataStr.getString("error.10006"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("error.10006"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Game.ClearSent();
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 				Assert.NotNull(Game.Sent("UserService.loadInfo"));
@@ -115,7 +110,7 @@ namespace Tests
 				// A code up to 10000 that ErrorCommand does not name restarts the game after its notice.
 				Game.Answer("QuestService.getMaps", "{\"success\":false,\"code\":500}");
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#2");
-				Assert.Equal(DataStr.getString("error.fatal", 500), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("error.fatal", 500), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Game.ClearSent();
 				RestartsToHome(() => Player.Click("MainScene/confirmDialogPanel/okButton"));
 				Assert.NotNull(Game.Sent("UserService.signin"));
@@ -136,13 +131,13 @@ namespace Tests
 			{
 				Game.Answer("UserService.loadInfo", "{\"success\":false,\"code\":3001}");
 				Game.Home();
-				Assert.Equal(DataStr.getString("common.ban.info"), Label("MainScene/userBanDialog/lb_desc"));
+				Assert.Equal(DataStr.getString("common.ban.info"), Game.Label("MainScene/userBanDialog/lb_desc"));
 				Assert.Null(Player.Find("MainScene/userBanDialog/go_timer"));
 
 				Game.Answer("UserService.loadInfo", "{\"success\":false,\"code\":3002,\"extra\":{\"banDownCount\":9}}");
 				Game.Home();
-				Assert.Equal(DataStr.getString("common.suspend.info"), Label("MainScene/userBanDialog/lb_desc"));
-				Assert.StartsWith("00:00:0", Label("MainScene/userBanDialog/lb_hms"));
+				Assert.Equal(DataStr.getString("common.suspend.info"), Game.Label("MainScene/userBanDialog/lb_desc"));
+				Assert.StartsWith("00:00:0", Game.Label("MainScene/userBanDialog/lb_hms"));
 				Game.Forget("UserService.loadInfo");
 				RestartsToHome(() => Player.Run(9.5f));
 			}
@@ -167,9 +162,9 @@ namespace Tests
 				Game.Answer("UserService.loadInfo", maintenance);
 				Game.Answer("GameService.updateSeed", maintenance);
 				Game.Home();
-				string notice = Label("MainScene/confirmDialogPanel/descLabel");
+				string notice = Game.Label("MainScene/confirmDialogPanel/descLabel");
 				Player.Run(2f);
-				Assert.NotEqual(notice, Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.NotEqual(notice, Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Game.Forget("UserService.loadInfo");
 				Game.Forget("GameService.updateSeed");
 				RestartsToHome(() => Player.Run(20f));

@@ -11,11 +11,6 @@ namespace Tests
 		const string ThirdButton = "MainScene/toolBarPanel/train/template(Clone)#3";
 		const string Area = "MainScene/questPanel/areaListView/dragPanel/areaListItemPrefab(Clone)#";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static void OpenMap(string map)
 		{
 			Game.Start();
@@ -31,15 +26,15 @@ namespace Tests
 			{
 				OpenMap("map_1");
 				Assert.Contains(" id=1 ", Game.Sent("QuestService.getAreas"));
-				Assert.Equal("Meadow Road", Label(Area + "1/areaName"));
+				Assert.Equal("Meadow Road", Game.Label(Area + "1/areaName"));
 				Player.Click(Area + "1");
 				Assert.Contains(" id=1_1 ", Game.Sent("QuestService.enter"));
-				Assert.Equal("40%", Label("MainScene/questingPanel/progress"));
+				Assert.Equal("40%", Game.Label("MainScene/questingPanel/progress"));
 				Player.Click(ThirdButton);
 				Assert.Contains(" id=1_1 ", Game.Sent("QuestService.move"));
-				Assert.Equal("17/30", Label("MainScene/apBp/apLabel"));
+				Assert.Equal("17/30", Game.Label("MainScene/apBp/apLabel"));
 				// At the walk's end the progress follows the answer.
-				Assert.Equal("60%", Label("MainScene/questingPanel/progress"));
+				Assert.Equal("60%", Game.Label("MainScene/questingPanel/progress"));
 			}
 			finally
 			{
@@ -57,7 +52,7 @@ namespace Tests
 				Player.Click(Quest);
 				Game.ClearSent();
 				Player.Click("MainScene/questPanel/mapPanel/map_2");
-				Assert.Equal(DataStr.getString("quest.map.lock"), Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal(DataStr.getString("quest.map.lock"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				Assert.Null(Game.Sent("QuestService.getAreas"));
 				Player.Click("MainScene/confirmDialogPanel/okButton");
 			}
@@ -79,7 +74,7 @@ namespace Tests
 				Game.ClearSent();
 				Player.Click(ThirdButton);
 				Assert.Null(Game.Sent("QuestService.move"));
-				Assert.Equal(DataStr.getString("item.name.2"), Label("MainScene/useItemPromptPanel/name"));
+				Assert.Equal(DataStr.getString("item.name.2"), Game.Label("MainScene/useItemPromptPanel/name"));
 				Player.Click("MainScene/useItemPromptPanel/closeObj");
 			}
 			finally
@@ -113,15 +108,15 @@ namespace Tests
 				Player.Click(Area + "1");
 				Player.Click(ThirdButton);
 				// The end of the walk (QuestingMediator.ShowLevelUp) plays the queued level-up, once.
-				Assert.Equal(up.level.ToString(), Label("MainScene/levelUpAnimPanel/CurrentLevel"));
+				Assert.Equal(up.level.ToString(), Game.Label("MainScene/levelUpAnimPanel/CurrentLevel"));
 				Assert.False(PlayerInfoProxy.Instance().LevelUpEventProcess());
 
 				Player.Click("MainScene/levelUpAnimPanel");
-				Assert.Equal("3", Label("MainScene/pointDispatchPopUpPanel/points"));
+				Assert.Equal("3", Game.Label("MainScene/pointDispatchPopUpPanel/points"));
 				Player.Click("MainScene/pointDispatchPopUpPanel/PointDispatchRows/rowPrefab(Clone)#1/Plus");
 				Player.Click("MainScene/pointDispatchPopUpPanel/SaveButton");
 				Assert.Contains(" AP=1 BP=0 ", Game.Sent("UserService.allocatePoints"));
-				Assert.Equal(assigned.curAP + "/" + assigned.maxAP, Label("MainScene/apBp/apLabel"));
+				Assert.Equal(assigned.curAP + "/" + assigned.maxAP, Game.Label("MainScene/apBp/apLabel"));
 			}
 			finally
 			{
@@ -140,21 +135,21 @@ namespace Tests
 				OpenMap("map_3");
 				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getAreas"));
 				Assert.Equal(QuestType.cityEvent, (ApplicationFacade.Instance.RetrieveProxy(QuestProxy.NAME) as QuestProxy).areaListVO.type);
-				Assert.Equal("Harvest Fair", Label("MainScene/questPanel/cityEventDetails/Name"));
-				Assert.Equal("Pumpkin Patch", Label(Area + "1/cityEventAreaItem/Name"));
+				Assert.Equal("Harvest Fair", Game.Label("MainScene/questPanel/cityEventDetails/Name"));
+				Assert.Equal("Pumpkin Patch", Game.Label(Area + "1/cityEventAreaItem/Name"));
 
 				// The Ranking button; an alliance event (type 1) asks for both lists and shows the alliances'.
 				Player.Click(ThirdButton);
 				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getRankList"));
 				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getAllianceRankList"));
-				Assert.Equal("Iron Oaks", Label("MainScene/questPanel/rankingDialog/go_list/itemPrefab(Clone)#1/l_name"));
+				Assert.Equal("Iron Oaks", Game.Label("MainScene/questPanel/rankingDialog/go_list/itemPrefab(Clone)#1/l_name"));
 				Player.Find("MainScene/questPanel/rankingDialog").GetComponent<CityEventRankingDialog>().onCloseClick();
 
 				// The Rewards button lists the rank rewards, each with its ranks.
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#4");
 				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getRankRewards"));
 				string rewards = "MainScene/questPanel/cityEventDetails/CityEventRewardDialogPrefab(Clone)";
-				Assert.Equal(DataStr.getString("Arena.rankReq", 4, 10), Label(rewards + "/dragPanel/itemPrefab(Clone)#2/lb_rankTip"));
+				Assert.Equal(DataStr.getString("Arena.rankReq", 4, 10), Game.Label(rewards + "/dragPanel/itemPrefab(Clone)#2/lb_rankTip"));
 				Player.Find(rewards).GetComponent<CityEventRewardDialog>().onCloseClick();
 			}
 			finally

@@ -17,11 +17,6 @@ namespace Tests
 			return (ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy).PeekModule();
 		}
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static bool Checked(string path)
 		{
 			return Player.Find(path).GetComponent<UICheckbox>().isChecked;
@@ -58,11 +53,11 @@ namespace Tests
 				// Help, from the settings' side bar: the table's groups and topics, the first topic shown, another chosen.
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#4");
 				const string Topics = "MainScene/helpView/sideList/dragPanel/";
-				Assert.Equal(new[] { "Cards", "Quests", "Contact us" }, new[] { Label(Topics + "topic_1/name"), Label(Topics + "topic_2/name"), Label(Topics + "topic_99/name") });
-				Assert.Equal("Cards", Label("MainScene/helpView/titleLabel"));
+				Assert.Equal(new[] { "Cards", "Quests", "Contact us" }, new[] { Game.Label(Topics + "topic_1/name"), Game.Label(Topics + "topic_2/name"), Game.Label(Topics + "topic_99/name") });
+				Assert.Equal("Cards", Game.Label("MainScene/helpView/titleLabel"));
 				Player.Click(Topics + "topic_2");
-				Assert.Equal("Quests", Label("MainScene/helpView/titleLabel"));
-				Assert.Equal("Clear an area to open the next.", Label("MainScene/helpView/contentList/dragPanel/paragraphPrefab(Clone)#2/name"));
+				Assert.Equal("Quests", Game.Label("MainScene/helpView/titleLabel"));
+				Assert.Equal("Clear an area to open the next.", Game.Label("MainScene/helpView/contentList/dragPanel/paragraphPrefab(Clone)#2/name"));
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#1");
 				Assert.Equal("module_setting", Top());
 
@@ -71,7 +66,7 @@ namespace Tests
 				Player.Click(SideBar2);
 				Player.Click("MainScene/settingLangView/uiTable/itemPrefab(Clone)#2");
 				Player.Click(SideBar2);
-				Assert.Equal("La langue change au redémarrage du jeu.", Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal("La langue change au redémarrage du jeu.", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 				IFacade before = ApplicationFacade.Instance;
 				Game.ClearSent();
 				Player.Click("MainScene/confirmDialogPanel/okButton");
@@ -120,10 +115,10 @@ namespace Tests
 				Game.Answer("UserService.signupPrivetor", "{\"success\":false,\"code\":10002}");
 				SignUpWith("tester.example.com", "secret12", "secret12");
 				Assert.Contains(" email=tester.example.com password=secret12 ", Game.Sent("UserService.signupPrivetor"));
-				Assert.Equal(DataStr.getString("error.signup.email.invaild"), Label(SignUp + "tip_server_reply"));
+				Assert.Equal(DataStr.getString("error.signup.email.invaild"), Game.Label(SignUp + "tip_server_reply"));
 				Game.Answer("UserService.signupPrivetor", "{\"success\":false,\"code\":10001}");
 				SignUpWith("tester@example.com", "secret12", "secret12");
-				Assert.Equal(DataStr.getString("error.signup.exist"), Label(SignUp + "tip_server_reply"));
+				Assert.Equal(DataStr.getString("error.signup.exist"), Game.Label(SignUp + "tip_server_reply"));
 
 				// Closed, the settings show again and open again the next time.
 				Player.Click(SignUp + "OnClickClose");

@@ -11,11 +11,6 @@ namespace Tests
 		const string Shop = "MainScene/toolBarPanel/train/template(Clone)#7";
 		const string BuyMore = "MainScene/toolBarPanel/btnBuyMore";
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		[Fact]
 		public void BuyingAShopItemSendsItsIdAndCountAndShowsTheNewBalance()
 		{
@@ -24,12 +19,12 @@ namespace Tests
 			try
 			{
 				Assert.True(Player.Click(Shop));
-				Assert.Equal("Energy Potion", Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_name"));
+				Assert.Equal("Energy Potion", Game.Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_name"));
 				Assert.True(Player.Click("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/btn_buy"));
 
 				Assert.Contains(" itemId=1 itemCount=1 ", Game.Sent("ItemService.buyItem"));
-				Assert.Equal("110", Label("MainScene/toolBarPanel/userGems"));
-				Assert.Contains("[ff8800]3[-]", Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_own"));
+				Assert.Equal("110", Game.Label("MainScene/toolBarPanel/userGems"));
+				Assert.Contains("[ff8800]3[-]", Game.Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_own"));
 			}
 			finally
 			{
@@ -50,14 +45,14 @@ namespace Tests
 
 				Assert.Null(Game.Sent("ItemService.buyItem"));
 				Assert.Contains(" source=module_shop ", Game.Sent("PayService.payouts"));
-				Assert.Equal("100+10", Label("MainScene/paymentPanel/table/itemPrefab(Clone)#3/gems"));
+				Assert.Equal("100+10", Game.Label("MainScene/paymentPanel/table/itemPrefab(Clone)#3/gems"));
 				Assert.Null(Player.Find("MainScene/paymentPanel/table/itemPrefab(Clone)#4"));
 
-				string gems = Label("MainScene/paymentPanel/lb_userGems");
+				string gems = Game.Label("MainScene/paymentPanel/lb_userGems");
 				Assert.True(Player.Click("MainScene/paymentPanel/btn_buy"));
 				Assert.Contains(" type=3003 ", Game.Sent("GameService.clientError"));
 				Assert.Null(Game.Sent("PayService.verifyReceipt"));
-				Assert.Equal(gems, Label("MainScene/paymentPanel/lb_userGems"));
+				Assert.Equal(gems, Game.Label("MainScene/paymentPanel/lb_userGems"));
 			}
 			finally
 			{
@@ -76,17 +71,17 @@ namespace Tests
 				Assert.True(Player.Click(BuyMore));
 				Game.Answer("PayService.verifyReceipt", "{\"success\": true, \"result\": {\"success\": \"false\"}, \"gems\": 999}");
 				Player.Click("MainScene/paymentPanel/table/itemPrefab(Clone)#2");
-				string gems = Label("MainScene/paymentPanel/lb_userGems");
+				string gems = Game.Label("MainScene/paymentPanel/lb_userGems");
 				Player.Click("MainScene/paymentPanel/btn_buy");
 
 				string sent = Game.Sent("PayService.verifyReceipt");
 				Assert.Contains(" cents=499 ", sent);
 				Assert.Contains(" externalTrkid=trk-10001 payoutid=2 productid=com.privetor.thg.tier5 ", sent);
-				Assert.Equal(gems, Label("MainScene/paymentPanel/lb_userGems"));
+				Assert.Equal(gems, Game.Label("MainScene/paymentPanel/lb_userGems"));
 
 				Game.Answer("PayService.verifyReceipt", "{\"success\": true, \"result\": {\"success\": \"true\"}, \"gems\": 999}");
 				Player.Click("MainScene/paymentPanel/btn_buy");
-				Assert.Equal("999", Label("MainScene/paymentPanel/lb_userGems"));
+				Assert.Equal("999", Game.Label("MainScene/paymentPanel/lb_userGems"));
 			}
 			finally
 			{
@@ -112,7 +107,7 @@ namespace Tests
 				Assert.Equal("trk-2", PaymentProxy.payoutResponse.result.externalTrkid);
 				Assert.Equal(new[] { "com.privetor.thg.tier30", "com.privetor.thg.tier3" }, PaymentProxy.allProducts.ConvertAll(p => p.productIdentifier).ToArray());
 				Assert.Equal(7, Assert.Single(PaymentProxy.payoutList).payoutid);
-				Assert.Equal("500", Label("MainScene/paymentPanel/table/itemPrefab(Clone)#1/gems"));
+				Assert.Equal("500", Game.Label("MainScene/paymentPanel/table/itemPrefab(Clone)#1/gems"));
 				Assert.Null(Player.Find("MainScene/paymentPanel/table/itemPrefab(Clone)#2"));
 			}
 			finally

@@ -15,14 +15,9 @@ namespace Tests
 			return (ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy).PeekModule();
 		}
 
-		static string Label(string path)
-		{
-			return Player.Find(path).GetComponent<UILabel>().text;
-		}
-
 		static string GuideText()
 		{
-			return Label("MainScene/ftePanel/guideText");
+			return Game.Label("MainScene/ftePanel/guideText");
 		}
 
 		// The answer with the new player of variant new_player in place of the sample one.
@@ -72,7 +67,7 @@ namespace Tests
 				Assert.Equal(DataStr.getString("fte.step.2"), GuideText());
 				Assert.Null(Game.Sent("QuestService.getMaps"));
 				Player.Click(Hint);
-				Assert.Equal("Meadow Road", Label("MainScene/questPanel/areaListView/dragPanel/areaListItemPrefab(Clone)#1/areaName"));
+				Assert.Equal("Meadow Road", Game.Label("MainScene/questPanel/areaListView/dragPanel/areaListItemPrefab(Clone)#1/areaName"));
 				Assert.Null(Game.Sent("QuestService.getAreas"));
 				Assert.Equal(DataStr.getString("fte.step.3"), GuideText());
 
