@@ -403,7 +403,6 @@ namespace UnityEngine
 		// are not written); deeper arrays stay empty, as nested placeholders are only partly filled.
 		const int ArrayLength = 12;
 
-		// The type a blank child of this field type gets, or null when the field is not a scene object.
 		// A field back up to an owner of its type (or a subtype) refers to that owner, as a prefab's references into itself do.
 		static Component Owner(GameObject go, Type ft, HashSet<Type> path)
 		{
@@ -413,6 +412,7 @@ namespace UnityEngine
 			return null;
 		}
 
+		// The type a blank child of this field type gets, or null when the field is not a scene object.
 		static Type Fillable(Type ft, HashSet<Type> path)
 		{
 			if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft)) ft = Concrete(ft);
