@@ -213,12 +213,6 @@ public class MainContainer : MonoBehaviour
 		PrideRo.Utils.BindButtonClickEvent(sellCardView.button_sell.gameObject, "HandleSell", sellCardView.gameObject);
 		foreach (EvolveEnterItem entry in new EvolveEnterItem[] { evolveHomeView.item_enhance, evolveHomeView.item_evolve, evolveHomeView.item_sell })
 			PrideRo.Utils.BindButtonClickEvent(entry.gameObject, "onClick", entry.gameObject);
-		// These views were awake in the scene before they hid: their mediators fill them before showing them.
-		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel })
-		{
-			awake.gameObject.SetActive(true);
-			awake.gameObject.SetActive(false);
-		}
 		// As the scene's button messages do, the home screen's button chain opens the inbox and the gift box
 		// (the chain holds no field for its gift box button: a blank one stands in).
 		HomeButtonChain chain = homePanel.homeButtonChain;
@@ -375,11 +369,14 @@ public class MainContainer : MonoBehaviour
 		UIEventListener.Get(dailyQuestView.MonthCardItem.jump);
 		foreach (DailyQuestTaskItem task in dailyQuestView.TaskItems)
 			UIEventListener.Get(task.jump);
-		// The daily quest view is filled before it shows (DailyQuestMediator): it woke with the scene.
-		dailyQuestView.gameObject.SetActive(true);
-		dailyQuestView.gameObject.SetActive(false);
 		// An achievement's reward cards have no EXP slider (a reward card carries no EXP).
 		DestroyImmediate(achievementView.ItemPrefab1.CardPrefab.slider_exp.gameObject);
+		// These views were awake in the scene before they hid: their mediators fill them before showing them.
+		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel, dailyQuestView })
+		{
+			awake.gameObject.SetActive(true);
+			awake.gameObject.SetActive(false);
+		}
 	}
 
 	static void PickerFromPrefab(ref UICardPage picker, UICardPage prefab)
