@@ -1,5 +1,7 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
-// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in, also inside one),
+// (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in, also inside one;
+// a name may hold a field, "{{@areas/{{id}}}}"), or, once an action A has been asked, with <data>/after/A/<action>.json filled from
+// A's last request (the latest A that has one), so an answer can stand on what the player did before;
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
 // Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
 // folders joined by ':' are looked through in order, so a folder of other answers can stand before the sample).
@@ -17,10 +19,13 @@ public static class Program
 {
 	static readonly Regex ActionPath = new Regex(@"(^|/)(gateway\.php|api/[^/]+/[^/]+\.php)$");
 	static readonly Regex ActionName = new Regex(@"^[A-Za-z0-9_.]+$");
-	static readonly Regex Include = new Regex("\"\\{\\{@([A-Za-z0-9_]+)\\}\\}\"");
+	static readonly Regex Include = new Regex("\"\\{\\{@([^\"{}]+)\\}\\}\"");
+	static readonly Regex IncludeByAbsentField = new Regex("\"\\{\\{@[^\"]*\\{\\{[^\"]*\\}\\}\\}\\}\"");
 
 	static string[] dataDirs;
 	static Dictionary<string, string> vars = new Dictionary<string, string>();
+	// This run's last request of each action, the latest first.
+	static readonly List<KeyValuePair<string, Dictionary<string, string>>> asked = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
 	public static void Main()
 	{
@@ -73,11 +78,17 @@ public static class Program
 	{
 		foreach (string dir in dataDirs)
 		{
-			string file = Path.GetFullPath(Path.Combine(dir, relative));
-			if (file.StartsWith(dir) && File.Exists(file))
+			string file = Locate(dir, relative);
+			if (file != null)
 				return file;
 		}
 		return null;
+	}
+
+	static string Locate(string dir, string relative)
+	{
+		string file = Path.GetFullPath(Path.Combine(dir, relative));
+		return file.StartsWith(dir) && File.Exists(file) ? file : null;
 	}
 
 	static void Handle(HttpListenerContext ctx)
@@ -126,7 +137,30 @@ public static class Program
 	// the error shape the client parses (code 15, no such action) if there is no file.
 	static string Answer(string action, Dictionary<string, string> fields)
 	{
-		string file = ActionName.IsMatch(action) ? Locate(action + ".json") : null;
+		string file = null;
+		Dictionary<string, string> with = fields;
+		lock (asked)
+		{
+			foreach (string dir in ActionName.IsMatch(action) ? dataDirs : new string[0])
+			{
+				foreach (KeyValuePair<string, Dictionary<string, string>> before in asked)
+				{
+					file = Locate(dir, Path.Combine("after", before.Key, action + ".json"));
+					if (file != null)
+					{
+						with = new Dictionary<string, string>(fields);
+						foreach (KeyValuePair<string, string> kv in before.Value)
+							with[kv.Key] = kv.Value;
+						break;
+					}
+				}
+				file = file ?? Locate(dir, action + ".json");
+				if (file != null)
+					break;
+			}
+			asked.RemoveAll(kv => kv.Key == action);
+			asked.Insert(0, new KeyValuePair<string, Dictionary<string, string>>(action, fields));
+		}
 		if (file == null)
 		{
 			JObject err = new JObject();
@@ -136,7 +170,7 @@ public static class Program
 			err["message"] = "No such action: " + action;
 			return err.ToString(Formatting.None);
 		}
-		string text = Fill(File.ReadAllText(file, Encoding.UTF8), fields);
+		string text = Fill(File.ReadAllText(file, Encoding.UTF8), with);
 		JsonTextReader reader = new JsonTextReader(new StringReader(text));
 		reader.DateParseHandling = DateParseHandling.None;
 		reader.FloatParseHandling = FloatParseHandling.Decimal;
@@ -147,17 +181,27 @@ public static class Program
 		return json.ToString(Formatting.None);
 	}
 
-	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json (which may include others);
-	// "{{NAME}}" as a whole JSON string becomes a bare number when the value is a number;
-	// {{NAME}} inside a string becomes the value's text. A NAME that is not the stand-in's is the request's field.
+	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json (which may include others), and null
+	// when its name holds a field the request doesn't carry; "{{NAME}}" as a whole JSON string becomes a bare number when
+	// the value is a number; {{NAME}} inside a string becomes the value's text. A NAME that is not the stand-in's is the
+	// request's field. Fields are filled before the includes they name are read.
 	static string Fill(string text, Dictionary<string, string> fields)
 	{
-		while (Include.IsMatch(text))
-			text = Include.Replace(text, m => File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8));
 		Dictionary<string, string> now = new Dictionary<string, string>(fields);
 		foreach (KeyValuePair<string, string> kv in vars)
 			now[kv.Key] = kv.Value;
 		now["NOW"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+		text = FillValues(text, now);
+		while (Include.IsMatch(text) || IncludeByAbsentField.IsMatch(text))
+		{
+			text = IncludeByAbsentField.Replace(text, "null");
+			text = Include.Replace(text, m => FillValues(File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8), now));
+		}
+		return text;
+	}
+
+	static string FillValues(string text, Dictionary<string, string> now)
+	{
 		foreach (KeyValuePair<string, string> kv in now)
 		{
 			long n;
