@@ -273,6 +273,21 @@ public class MainContainer : MonoBehaviour
 			guildTabs[i].functionName = guildPages[i];
 		}
 		guildMainView.mainBtn.startsChecked = true;
+		// The join rule's three boxes on the create screen and the options page, as the scene had them: one group, each
+		// telling its JoinTypeItem the rule checked; the create screen's first checked from the start.
+		foreach (JoinTypeItem joinType in new JoinTypeItem[] { guildCreateView.joinType, guildMainView.optionsPageView.joinTypeItem })
+		{
+			UICheckbox[] rules = { joinType.check1, joinType.check2, joinType.check3 };
+			for (int i = 0; i < rules.Length; i++)
+			{
+				rules[i].radioButtonRoot = joinType.transform;
+				rules[i].eventReceiver = joinType.gameObject;
+				rules[i].functionName = "On" + (i + 1) + "Activate";
+			}
+		}
+		guildCreateView.joinType.check1.startsChecked = true;
+		// The options page's description is typed into its input, whose label it is.
+		guildMainView.optionsPageView.guildDesc.label = guildMainView.optionsPageView.descLabel;
 		// As the scene had it, the home screen holds no card reward intro: the tutorial makes it from its prefab.
 		Destroy(homePanel.FTECardRewardIntroViewObj.gameObject);
 		homePanel.FTECardRewardIntroViewObj = null;
