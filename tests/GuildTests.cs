@@ -53,11 +53,12 @@ namespace Tests
 				Player.Click("MainScene/guildJoinView/closeButton");
 				Player.Click(Guild);
 				Assert.True(Player.Click("MainScene/guildGateView/createButton"));
-				Player.Type(Create + "nameInput", "Dawn Wardens");
-				// From the founding on, the stand-in finds the player in the guild.
-				Game.Answer("GuildService.getGuild", InGuild);
+				Player.Type(Create + "nameInput", "Ember Pact");
+				Player.Type(Create + "descInput", "Forged in the deep mines.");
+				// The join rule checked is the one sent: "Needs approval".
+				Player.Click(Create + "joinType/check2");
 				Player.Click(Create + "createButton");
-				Assert.Contains(" name=Dawn Wardens ", Game.Sent("GuildService.createGuild"));
+				Assert.Contains(" name=Ember Pact description=Forged in the deep mines. type=2 ", Game.Sent("GuildService.createGuild"));
 
 				Player.Click(Crest + "styleGrid/styleItemPrefab(Clone)#2");
 				Player.Click(Crest + "camelotEmblemGrid/emblemPrefab(Clone)#2");
@@ -66,15 +67,21 @@ namespace Tests
 				Assert.Contains(" crestStyleId=2 ", Game.Sent("GuildService.editCrest"));
 				Assert.Contains(" crestEmblem=2 ", Game.Sent("GuildService.editCrest"));
 
-				Assert.Equal("Dawn Wardens", Game.Label(Main + "mainPageView/guildNameLabel"));
+				// From the founding on, the stand-in finds the player in the guild founded, its founder its only member.
+				Assert.Equal("Ember Pact", Game.Label(Main + "mainPageView/guildNameLabel"));
 				Player.Click(Main + "buttonGrp/membersBtn");
-				Assert.Equal("Rowan", Game.Label(Members + "table/itemPrefab(Clone)#3/nameLabel"));
-				Assert.Equal("Member", Game.Label(Members + "table/itemPrefab(Clone)#3/titleLabel"));
+				Assert.Equal("Tester", Game.Label(Members + "table/itemPrefab(Clone)#1/nameLabel"));
+				Assert.Null(Player.Find(Members + "table/itemPrefab(Clone)#2"));
+				Player.Click(Main + "buttonGrp/optionsBtn");
+				Assert.Equal("Forged in the deep mines.", Game.Label(Main + "optionsPageView/descLabel"));
+				Assert.True(Player.Find(Main + "optionsPageView/joinTypeItem/check2").GetComponent<UICheckbox>().isChecked);
 			}
 			finally
 			{
-				Game.Forget("GuildService.getGuild");
-				Leave();
+				// The stand-in keeps the guild founded for later tests until the player leaves it (from the main page).
+				Player.Click(Main + "buttonGrp/mainBtn");
+				(ApplicationFacade.Instance.RetrieveProxy("GuildProxy") as GuildProxy).leaveGuild();
+				Game.Home();
 			}
 		}
 
