@@ -111,7 +111,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ALeaderPromotesAfterTheConfirmAndOtherRanksGetFewerActions()
+		public void ALeaderPromotesAndKicksAfterTheConfirmAndOtherRanksGetFewerActions()
 		{
 			Game.Start();
 			Game.Home();
@@ -137,6 +137,14 @@ namespace Tests
 				Player.Click(Members + "promoteBtn");
 				Assert.Equal("Make Mira the leader?", Game.Label(Confirm + "descLabel"));
 				Player.Click(Confirm + "cancelButton");
+				// Rowan, kicked after the confirm, leaves the list.
+				Player.Click(Members + "table/itemPrefab(Clone)#3");
+				Player.Click(Members + "kickBtn");
+				Assert.Equal("Remove Rowan from the guild?", Game.Label(Confirm + "descLabel"));
+				Player.Click(Confirm + "okButton");
+				Assert.Contains(" to=10003 ", Game.Sent("GuildService.kick"));
+				Assert.Equal("Mira", Game.Label(Members + "table/itemPrefab(Clone)#2/nameLabel"));
+				Assert.Null(Player.Find(Members + "table/itemPrefab(Clone)#3"));
 				Leave();
 
 				// An officer may only kick a member, and has nothing but battle against another officer.
