@@ -218,7 +218,8 @@ namespace Tests
 				Assert.Contains(" battleId=813 ", Game.Sent("GuildService.viewBoss"));
 				Assert.Equal("Victory", Game.Label("MainScene/guildBossResultView/battleResult"));
 				Player.Click("MainScene/guildBossResultView/rollPanel");
-				Assert.Contains(" battleId=812 ", Game.Sent("GuildService.roll"));
+				// The roll goes to the battle fought.
+				Assert.Contains(" battleId=813 ", Game.Sent("GuildService.roll"));
 				Assert.Equal("57", Game.Label("MainScene/guildBossResultView/rollNum"));
 			}
 			finally
