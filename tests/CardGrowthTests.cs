@@ -161,14 +161,14 @@ namespace Tests
 
 				Refused(Sell, 2, "card.status.inParty");
 				Refused(Sell, 5, "card.status.wasLocked");
-				Swipe(Sell, 4);
+				Swipe(Sell, 3);
 				Swipe(Sell, 12);
-				Assert.Equal("+900", Game.Label("MainScene/sellCardView/lb_cost"));
+				Assert.Equal("+1300", Game.Label("MainScene/sellCardView/lb_cost"));
 				Player.Click("MainScene/sellCardView/button_sell");
-				Assert.Contains(" cards=4,12 ", Game.Sent("CardService.sellCards"));
+				Assert.Contains(" cards=3,12 ", Game.Sent("CardService.sellCards"));
 				Assert.Equal(DataStr.getString("upgrade.Sell.succeed"), Game.Label(Dialog + "descLabel"));
 				Player.Click(Dialog + "okButton");
-				Assert.Null(Item(Sell, 4));
+				Assert.Null(Item(Sell, 3));
 				Assert.Null(Item(Sell, 12));
 				Assert.NotNull(Item(Sell, 11));
 			}
