@@ -102,16 +102,17 @@ namespace Tests
 				Assert.Equal(DataStr.getString("card.name.1004"), Game.Label(Page + "/pageItemPrefab(Clone)#1/card/lb_name"));
 				Assert.Equal(DataStr.getString("card.name.1006"), Game.Label(Page + "/pageItemPrefab(Clone)#5/card/lb_name"));
 
-				Player.Click(PageItem(6));
-				Assert.Equal(DataStr.getString("card.name.1006"), Game.Label("MainScene/cardBrowserPanel/nameLabel"));
+				Player.Click(PageItem(3));
+				Assert.Equal(DataStr.getString("card.name.1003"), Game.Label("MainScene/cardBrowserPanel/nameLabel"));
 				Assert.Null(Player.Find("MainScene/cardBrowserPanel/lockSprite"));
 				Player.Click("MainScene/cardBrowserPanel/lockButton");
-				Assert.Contains(" gid=6 ", Game.Sent("CardService.toogleCardLockState"));
+				Assert.Contains(" gid=3 ", Game.Sent("CardService.toogleCardLockState"));
 				Assert.NotNull(Player.Find("MainScene/cardBrowserPanel/lockSprite"));
 
+				// Stone Archer's plain border, where Iron Colossus has the gold one.
 				Player.Click("MainScene/cardBrowserPanel/detailButton");
-				Assert.Contains(" id=1006 ", Game.Sent("CardService.getCardDetail"));
-				Assert.Equal("BigCardBorderg", Player.Find("MainScene/cardDetailPanel/border").GetComponent<UISprite>().spriteName);
+				Assert.Contains(" id=1003 ", Game.Sent("CardService.getCardDetail"));
+				Assert.Equal("BigCardBorder", Player.Find("MainScene/cardDetailPanel/border").GetComponent<UISprite>().spriteName);
 			}
 			finally
 			{
