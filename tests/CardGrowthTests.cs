@@ -50,7 +50,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ABaseCardEnhancedWithTwoMaterialsShowsTheAnswersLevel()
+		public void ABaseCardEnhancedWithTwoMaterialsShowsThatCardInTheResult()
 		{
 			Game.Start();
 			Game.Home();
@@ -60,19 +60,19 @@ namespace Tests
 				foreach (int gid in new[] { 1, 2, 3, 4, 5, 6, 10, 11, 12 })
 					Assert.NotNull(Item(Enhance, gid));
 
-				Swipe(Enhance, 1);
-				Assert.Equal(Name(1001), Game.Label("MainScene/EnhanceViewObj/BaseCard/slotRoot/template(Clone)/cardPrefab(Clone)/lb_name"));
+				Swipe(Enhance, 3);
+				Assert.Equal(Name(1003), Game.Label("MainScene/EnhanceViewObj/BaseCard/slotRoot/template(Clone)/cardPrefab(Clone)/lb_name"));
 				Refused(Enhance, 2, "card.status.inParty");
 				Refused(Enhance, 5, "card.status.wasLocked");
 				Swipe(Enhance, 10);
 				Swipe(Enhance, 4);
 				Player.Click("MainScene/EnhanceViewObj/EnhanceTrigger");
-				Assert.Contains(" enhanced=1 enhancer=10,4 ", Game.Sent("CardService.enhanceCard"));
+				Assert.Contains(" enhanced=3 enhancer=10,4 ", Game.Sent("CardService.enhanceCard"));
 
-				Assert.Equal("8", Game.Label("MainScene/upgradeCardAnimPanel/cardHolder#3/cardPrefab(Clone)/lb_level"));
+				Assert.Equal(Name(1003), Game.Label("MainScene/upgradeCardAnimPanel/cardHolder#3/cardPrefab(Clone)/lb_name"));
 				Player.Click("MainScene/upgradeCardAnimPanel");
-				Assert.Equal("5", Game.Label("MainScene/cardMergeResultPanel/originLevel"));
-				Assert.Equal("8", Game.Label("MainScene/cardMergeResultPanel/finalLevel"));
+				Assert.Equal(Name(1003), Game.Label("MainScene/cardMergeResultPanel/leftPanel/cardPrefab(Clone)/lb_name"));
+				Assert.Equal("1", Game.Label("MainScene/cardMergeResultPanel/originLevel"));
 			}
 			finally
 			{
@@ -122,17 +122,19 @@ namespace Tests
 				Assert.Equal(DataStr.getString("item.name.24"), Game.Label("MainScene/CardFoilView/tipContainer/name"));
 				Player.Click("MainScene/CardFoilView/tipContainer/closeObj");
 
-				Swipe(Foil, 1);
-				Player.Click("MainScene/CardFoilView/EvolveTrigger");
-				Assert.Contains(" target=1 count=1 ", Game.Sent("FoilService.foil"));
-				Player.Click("MainScene/upgradeCardAnimPanel");
-				Assert.Equal(Name(1008), Game.Label("MainScene/foilResultView/go_card/cardPrefab(Clone)/lb_name"));
-
-				Player.Click(ToolBar + "1");
-				Game.Answer("FoilService.foil", "{\"success\": true, \"newCard\": {\"gid\": 10, \"id\": 1001, \"foil\": false}}");
+				// The level 1 copy, not the level 5 one.
 				Swipe(Foil, 10);
 				Player.Click("MainScene/CardFoilView/EvolveTrigger");
 				Assert.Contains(" target=10 count=1 ", Game.Sent("FoilService.foil"));
+				Player.Click("MainScene/upgradeCardAnimPanel");
+				Assert.Equal(Name(1008), Game.Label("MainScene/foilResultView/go_card/cardPrefab(Clone)/lb_name"));
+				Assert.Equal("1", Game.Label("MainScene/foilResultView/go_card/cardPrefab(Clone)/lb_level"));
+
+				Player.Click(ToolBar + "1");
+				Game.Answer("FoilService.foil", "{\"success\": true, \"newCard\": {\"gid\": 1, \"id\": 1001, \"foil\": false}}");
+				Swipe(Foil, 1);
+				Player.Click("MainScene/CardFoilView/EvolveTrigger");
+				Assert.Contains(" target=1 count=1 ", Game.Sent("FoilService.foil"));
 				Assert.Null(Player.Find("MainScene/foilResultView"));
 				Assert.Null(Player.Find("MainScene/upgradeCardAnimPanel"));
 			}
