@@ -51,9 +51,9 @@ namespace Tests
 				Player.Type("MainScene/playerInfoPanel/nameInput", "");
 				Assert.Null(Game.Sent("UserService.changeName"));
 				Player.Click("MainScene/playerInfoPanel/changeName");
-				Player.Type("MainScene/playerInfoPanel/nameInput", "SirTester");
-				Assert.Contains(" name=SirTester ", Game.Sent("UserService.changeName"));
-				Assert.Equal("SirTester", Game.Label("MainScene/playerInfoPanel/playerName"));
+				Player.Type("MainScene/playerInfoPanel/nameInput", "Knight42");
+				Assert.Contains(" name=Knight42 ", Game.Sent("UserService.changeName"));
+				Assert.Equal("Knight42", Game.Label("MainScene/playerInfoPanel/playerName"));
 
 				// Back: the escape key answers with the tool bar's home button, which brings the home menu back.
 				Back();
