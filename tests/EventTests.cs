@@ -264,13 +264,14 @@ namespace Tests
 				Assert.Contains(" code=abc123 ", Game.Sent("FriendService.confirmCode"));
 				Assert.NotNull(Player.Find(Friends + "confirmedObj"));
 
-				// The side bar's invite page: one tier reached, one not.
+				// The side bar's invite page: two tiers reached, one not.
 				Assert.True(Player.Click("MainScene/toolBarPanel/train/template(Clone)#2"));
 				Assert.Equal("tst10001", Game.Label(Friends + "m_myCodeLb"));
-				Assert.False(Player.Click(Friends + "inviteDragPanel/InviteReward1/collectButton"));
-				Assert.True(Player.Click(Friends + "inviteDragPanel/InviteReward0/collectButton"));
-				Assert.Contains(" id=1 ", Game.Sent("FriendService.collectReward"));
-				Assert.NotNull(Player.Find(Friends + "inviteDragPanel/InviteReward0/collectedMark"));
+				Assert.False(Player.Click(Friends + "inviteDragPanel/InviteReward2/collectButton"));
+				Assert.True(Player.Click(Friends + "inviteDragPanel/InviteReward1/collectButton"));
+				Assert.Contains(" id=2 ", Game.Sent("FriendService.collectReward"));
+				Assert.NotNull(Player.Find(Friends + "inviteDragPanel/InviteReward1/collectedMark"));
+				Assert.NotNull(Player.Find(Friends + "inviteDragPanel/InviteReward0/collectButton"));
 			}
 			finally
 			{
