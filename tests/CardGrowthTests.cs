@@ -50,7 +50,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ABaseCardEnhancedWithTwoMaterialsShowsThatCardInTheResult()
+		public void ABaseCardEnhancedWithTwoMaterialsShowsThatCardAtTheAnswersLevel()
 		{
 			Game.Start();
 			Game.Home();
@@ -73,6 +73,7 @@ namespace Tests
 				Player.Click("MainScene/upgradeCardAnimPanel");
 				Assert.Equal(Name(1003), Game.Label("MainScene/cardMergeResultPanel/leftPanel/cardPrefab(Clone)/lb_name"));
 				Assert.Equal("1", Game.Label("MainScene/cardMergeResultPanel/originLevel"));
+				Assert.Equal("8", Game.Label("MainScene/cardMergeResultPanel/finalLevel"));
 			}
 			finally
 			{

@@ -1,6 +1,6 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
 // (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in, also inside one;
-// a name may hold a field, "{{@areas/{{id}}}}"), or, once an action A has been asked, with <data>/after/A/<action>.json filled from
+// a name may hold a field, "{{@areas/{{id}}}}"; an object's "..." takes the included object's other properties), or, once an action A has been asked, with <data>/after/A/<action>.json filled from
 // A's last request (the latest A that has one), so an answer can stand on what the player did before;
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
 // Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
@@ -175,10 +175,29 @@ public static class Program
 		reader.DateParseHandling = DateParseHandling.None;
 		reader.FloatParseHandling = FloatParseHandling.Decimal;
 		JToken json = JToken.ReadFrom(reader);
+		Spread(json);
 		JObject obj = json as JObject;
 		if (obj != null && obj["action"] == null)
 			obj.AddFirst(new JProperty("action", action));
 		return json.ToString(Formatting.None);
+	}
+
+	// An object's "..." property, an included object, lends it the properties it doesn't set itself
+	// ({"...": "{{@cards/{{gid}}}}", "level": 8}: the card picked, at the level the server gives).
+	static void Spread(JToken token)
+	{
+		foreach (JToken child in new List<JToken>(token.Children()))
+			Spread(child);
+		JObject obj = token as JObject;
+		JObject lent = obj == null ? null : obj["..."] as JObject;
+		if (lent == null)
+			return;
+		obj.Remove("...");
+		foreach (JProperty p in lent.Properties())
+		{
+			if (obj[p.Name] == null)
+				obj.Add(p.Name, p.Value);
+		}
 	}
 
 	// "{{@name}}" as a whole JSON string becomes the JSON in <data>/include/name.json (which may include others), and null
