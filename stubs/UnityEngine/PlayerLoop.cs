@@ -370,7 +370,9 @@ namespace UnityEngine
 		internal static void Fill(Component c)
 		{
 			GameObject go = c.m_gameObject;
-			HashSet<Type> path = go.m_fillPath == null ? new HashSet<Type>() : new HashSet<Type>(go.m_fillPath);
+			// Owners are the components above; a field of the component's own type (or a base of it) is another object.
+			HashSet<Type> above = go.m_fillPath ?? new HashSet<Type>();
+			HashSet<Type> path = new HashSet<Type>(above);
 			path.Add(c.GetType());
 			if (go.m_fillDepth >= MaxDepth) return;
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -379,20 +381,20 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
-						Type et = ft.IsArray && go.m_fillDepth <= 1 ? Fillable(ft.GetElementType(), path) : null;
+						Type et = ft.IsArray && go.m_fillDepth <= 1 ? Fillable(ft.GetElementType(), above) : null;
 						object v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), et == null ? 0 : ArrayLength) : Activator.CreateInstance(ft);
 						for (int i = 0; et != null && i < ArrayLength; i++) ((Array)v).SetValue(Child(go, f.Name, et, path), i);
 						f.SetValue(c, v);
 						continue;
 					}
-					Component owner = Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null ? Owner(go, ft, path) : null;
+					Component owner = Serialized(f) && !f.IsInitOnly && f.GetValue(c) == null ? Owner(go, ft, above) : null;
 					if (owner != null) { f.SetValue(c, owner); continue; }
 					// An array the code sizes itself gets a blank child in each empty slot.
 					Array sized = Serialized(f) && ft.IsArray ? f.GetValue(c) as Array : null;
-					Type st = sized != null ? Fillable(ft.GetElementType(), path) : null;
+					Type st = sized != null ? Fillable(ft.GetElementType(), above) : null;
 					for (int i = 0; st != null && i < sized.Length; i++)
 						if (Object.IsNull(sized.GetValue(i) as Object)) sized.SetValue(Child(go, f.Name, st, path), i);
-					ft = Fillable(ft, path);
+					ft = Fillable(ft, above);
 					if (ft == null || !Serialized(f) || f.IsInitOnly) continue;
 					if (f.GetValue(c) != null) continue;	// a destroyed object stays, as a missing reference does
 					f.SetValue(c, Child(go, f.Name, ft, path));
