@@ -60,6 +60,35 @@ namespace Tests
 			}
 		}
 
+		// The offer that load info names (variant offer-tool) shows over the home screen; its buy opens the payment panel.
+		[Fact]
+		public void TheOfferToolShowsItsOfferAndItsBuyOpensThePaymentPanel()
+		{
+			const string Offer = "MainScene/OfferToolViewObj/";
+			Game.Start();
+			Game.Answer("UserService.loadInfo", System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Repo, "stubs/GameServer/variants/offer-tool/UserService.loadInfo.json")));
+			Game.ClearSent();
+			try
+			{
+				Game.Home();
+				Assert.Contains(" offerId=7 ", Game.Sent("UserService.getOfferInfo"));
+				Assert.Equal("Weekend offer", Game.Label(Offer + "l_title"));
+				Assert.Equal("More gems for a weekend.", Game.Label(Offer + "l_desc"));
+				Assert.Equal("\n  1.   Gems x 110\n  2.   Gold x 2000", Game.Label(Offer + "l_itemName"));
+				Assert.Null(Game.Sent("GameService.clientError"));
+
+				Assert.True(Player.Click(Offer + "onClick"));
+				Assert.Contains(" source=module_offertool ", Game.Sent("PayService.payouts"));
+				Assert.Null(Player.Find("MainScene/OfferToolViewObj"));
+				Assert.NotNull(Player.Find("MainScene/paymentPanel"));
+			}
+			finally
+			{
+				Game.Forget("UserService.loadInfo");
+				Game.Home();
+			}
+		}
+
 		[Fact]
 		public void APaidPurchaseIsVerifiedAndOnlyASuccessfulAnswerAddsGems()
 		{

@@ -361,6 +361,9 @@ public class MainContainer : MonoBehaviour
 			StandInButton(chain, call);
 		foreach (string call in new[] { "OnClose", "OnKeep", "OnDiscard", "OnCloseConfirm" })
 			StandInButton(miniGameView, call);
+		// The offer tool's buy and close buttons, as the scene's button messages had them.
+		foreach (string call in new[] { "onClick", "onClose" })
+			StandInButton(OfferToolViewObj, call);
 		FriendRewardsViewObj.m_inviterCodeLb.gameObject.AddComponent<UIInput>().label = FriendRewardsViewObj.m_inviterCodeLb;
 		// The mini game's seed cost icon sits in a holder of its own, which the view shows or hides.
 		miniGameView.otaCostIcon.transform.parent = NGUITools.AddChild(miniGameView.gameObject).transform;
