@@ -213,6 +213,19 @@ public class MainContainer : MonoBehaviour
 		PrideRo.Utils.BindButtonClickEvent(sellCardView.button_sell.gameObject, "HandleSell", sellCardView.gameObject);
 		foreach (EvolveEnterItem entry in new EvolveEnterItem[] { evolveHomeView.item_enhance, evolveHomeView.item_evolve, evolveHomeView.item_sell })
 			PrideRo.Utils.BindButtonClickEvent(entry.gameObject, "onClick", entry.gameObject);
+		// The upgrade views' top bars as the scene's prefab had them: a status component for each value, with its setter.
+		string[] setters = { "SetGold", "SetCardNum", "SetCenterTitle", "SetFriendPoints", "SetInventoryStackNum" };
+		foreach (TopStatusBar bar in new TopStatusBar[] { EnhanceViewObj.TopBarPrefab, CardEvolveView.TopBarPrefab, CardFoilView.TopBarPrefab, sellCardView.topStatusBarPrefab })
+		{
+			bar.StatusComponents = new TopStatusBarComponent[setters.Length];
+			for (int i = 0; i < setters.Length; i++)
+			{
+				bar.StatusComponents[i] = NGUITools.AddChild(bar.gameObject).AddComponent<TopStatusBarComponent>();
+				bar.StatusComponents[i].name = ((EStatusComponentID)i).ToString();
+				bar.StatusComponents[i].ID = (EStatusComponentID)i;
+				bar.StatusComponents[i].SetterFunctionName = setters[i];
+			}
+		}
 		// As the scene's button messages do, the home screen's button chain opens the inbox and the gift box
 		// (the chain holds no field for its gift box button: a blank one stands in).
 		HomeButtonChain chain = homePanel.homeButtonChain;
