@@ -78,11 +78,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		// On a blank placeholder a missing concrete component is added (and filled) on request.
+		// On a blank placeholder a missing concrete component is added (and filled) on request; its collider is a BoxCollider,
+		// the one NGUI gives a widget.
 		public Component GetComponent(Type type)
 		{
 			Component c = FindComponent(type);
-			if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = AddComponent(type);
+			if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
 			return c;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
