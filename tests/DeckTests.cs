@@ -63,6 +63,33 @@ namespace Tests
 			}
 		}
 
+		// A card dragged out of the squad leaves it; its dragged copy goes with the drag, and the squad is saved without it.
+		[Fact]
+		public void ACardDraggedOutOfTheSquadLeavesItAndNothingStaysBehind()
+		{
+			const string Slot = "MainScene/newDeckEditPanelView/editor/storage/slotRoot/template(Clone)#";
+			Game.Start();
+			Game.Home();
+			try
+			{
+				EditSquad();
+				Assert.Equal(DataStr.getString("card.name.1002"), Game.Label(Slot + "2/cardPrefab(Clone)/lb_name"));
+				Assert.True(Player.Drag(Slot + "2", 200f, 0f));
+
+				Assert.Null(Player.Find(Slot + "2/cardPrefab(Clone)"));
+				Assert.Equal(DataStr.getString("card.name.1001"), Game.Label(Slot + "1/cardPrefab(Clone)/lb_name"));
+				Assert.Null(Player.Find("template(Clone)(Clone)"));
+				Assert.Equal(0, Player.Find("MainScene/uiCursor/m_cursorRoot").transform.childCount);
+				Player.Click(ToolBar + "1");
+				Player.Click(ToolBar + "4");
+				Assert.Contains(" deck=1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1 ", Game.Sent("CardService.setDeck"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
 		[Fact]
 		public void ACopyOfASquadCardOrASquadPastTheLeadershipIsRefusedWithTheTip()
 		{
