@@ -8,11 +8,12 @@ public class DeckStatus : MonoBehaviour
 	public UILabel numLabel;
 
 	/// <summary>
-	/// Shows the player's current card count and capacity.
+	/// Shows the player's current card count and capacity (as the top bar's gold, from the player info proxy's own data:
+	/// a view woken while a restart builds the facade anew finds no proxy registered).
 	/// </summary>
 	public void UpdateCardNum()
 	{
-		PlayerInfo info = PlayerInfoProxy.GetPlayerInfo();
+		PlayerInfo info = PlayerInfoProxy.Instance() == null ? null : PlayerInfoProxy.Instance().data;
 		if (info != null)
 		{
 			SetValue(info.maxCard, info.curCard);
