@@ -62,13 +62,14 @@ public static class Player
 		Settle();
 	}
 
-	// As NGUI's camera, a click (press, release, click) reaches only objects whose collider (if any) is on.
-	// False if nothing was clicked.
+	// As NGUI's camera, a click (press, release, click) reaches only objects whose collider (if any) is on; an object
+	// without one of its own is touched through those of its children (a tool bar button through its button), so it is
+	// not reached when all of theirs are off. False if nothing was clicked.
 	public static bool Click(string path)
 	{
 		return Act(path, go => {
 			Collider collider = Get<Collider>(go.transform);
-			if (collider != null && !collider.enabled)
+			if (collider != null && !collider.enabled || collider == null && Colliders(go.transform, false) > 0 && Colliders(go.transform, true) == 0)
 			{
 				Console.WriteLine("? disabled: " + path);
 				return false;
@@ -78,6 +79,20 @@ public static class Player
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			return true;
 		});
+	}
+
+	// The colliders (those on, or all) of the object's active children and theirs.
+	static int Colliders(Transform t, bool on)
+	{
+		int n = 0;
+		foreach (Transform child in t)
+		{
+			if (!child.gameObject.activeSelf)
+				continue;
+			Collider collider = Get<Collider>(child);
+			n += (collider != null && (!on || collider.enabled) ? 1 : 0) + Colliders(child, on);
+		}
+		return n;
 	}
 
 	// A swipe from the object, as NGUI's camera sends it: a press, a drag of (dx, dy) pixels within one frame, a release.
