@@ -14,6 +14,7 @@ namespace Tests
 		const string Evolve = "MainScene/CardEvolveView/__CARD_PAGE_PARENT/CardPickerPrefab(Clone)";
 		const string Foil = "MainScene/CardFoilView/__CARD_PAGE_PARENT/CardPickerPrefab(Clone)";
 		const string Sell = "MainScene/sellCardView/cardPagePrefab(Clone)";
+		const string UpgradeHome = "MainScene/evolveHomeView/";
 
 		static string Name(int id)
 		{
@@ -57,6 +58,7 @@ namespace Tests
 			try
 			{
 				Player.Click(ToolBar + "4");
+				Player.Click(UpgradeHome + "item_enhance");
 				foreach (int gid in new[] { 1, 2, 3, 4, 5, 6, 10, 11, 12 })
 					Assert.NotNull(Item(Enhance, gid));
 
@@ -88,7 +90,7 @@ namespace Tests
 			try
 			{
 				Player.Click(ToolBar + "4");
-				Player.Click(ToolBar + "3");
+				Player.Click(UpgradeHome + "item_evolve");
 				Assert.Null(Item(Evolve, 3));
 				Swipe(Evolve, 11);
 				Swipe(Evolve, 12);
@@ -105,7 +107,7 @@ namespace Tests
 			}
 		}
 
-		// A player who got mockingjay cards is shown the foil tutorial and the mockingjay tip first.
+		// A player who got mockingjay cards (variant foil-tutorial) is shown the foil tutorial and the mockingjay tip first.
 		[Fact]
 		public void TheFoilTutorialThenAFoiledCardAndAnAnswerThatFoilsNothing()
 		{
@@ -113,8 +115,9 @@ namespace Tests
 			Game.Home();
 			try
 			{
-				Game.Answer("CardService.getCards", System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Repo, "stubs/GameServer/data/CardService.getCards.json")).Replace("\"mockingjay\": false", "\"mockingjay\": true"));
+				Game.Answer("CardService.getCards", System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Repo, "stubs/GameServer/variants/foil-tutorial/CardService.getCards.json")));
 				Player.Click(ToolBar + "4");
+				Player.Click(UpgradeHome + "item_enhance");
 				Player.Click(ToolBar + "4");
 				Assert.Contains(" foil=true ", Game.Sent("CardService.getCards"));
 				Assert.Equal(Name(7), Game.Label("MainScene/cardFoilFTEView/normalCardHolder/cardPrefab(Clone)/lb_name"));
@@ -144,7 +147,8 @@ namespace Tests
 			}
 		}
 
-		// The upgrade home (the side bar's module_evolve_home) leads to the sell screen.
+		// The upgrade home (the home tool bar's Upgrade) leads to the sell screen, whose top bar shows the player's gold
+		// and card count; with nothing chosen its sell button and the tool bar's greyed confirm send nothing.
 		[Fact]
 		public void NothingChosenSellsNothingAndTheChosenCardsAreSold()
 		{
@@ -153,10 +157,13 @@ namespace Tests
 			Game.ClearSent();
 			try
 			{
-				ApplicationFacade.Instance.SendNotification(ApplicationFacade.SIDE_BAR_CLICK, ApplicationFacade.MODULE_EVOLVE_HOME);
-				Player.Settle();
-				Player.Click("MainScene/evolveHomeView/item_sell");
+				Player.Click(ToolBar + "4");
+				Player.Click(UpgradeHome + "item_sell");
+				PlayerInfo player = PlayerInfoProxy.GetPlayerInfo();
+				Assert.Equal(player.gold.ToString(), Game.Label("MainScene/sellCardView/topStatusBarPrefab(Clone)/ESC_Gold/VisualComponent"));
+				Assert.Equal(player.curCard + "/" + player.maxCard, Game.Label("MainScene/sellCardView/topStatusBarPrefab(Clone)/ESC_CardNum/VisualComponent/numLabel"));
 				Assert.False(Player.Click("MainScene/sellCardView/button_sell"));
+				Assert.False(Player.Click(ToolBar + "8"));
 				Assert.Null(Game.Sent("CardService.sellCards"));
 
 				Refused(Sell, 2, "card.status.inParty");
