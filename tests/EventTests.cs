@@ -78,7 +78,7 @@ namespace Tests
 
 				// Day 2's reward is an item: a tap on it shows it in the item browser.
 				Assert.True(Player.Click(LoginReward + "table/itemPrefab(Clone)#2"));
-				Assert.Equal("Energy Potion", Game.Label("MainScene/itemBrowserView/l_name"));
+				Assert.Equal("Stamina Tonic", Game.Label("MainScene/itemBrowserView/l_name"));
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#1");
 				Assert.True(Player.Click(LoginReward + "btn_close"));
 				Assert.Null(Player.Find("MainScene/loginRewardView"));

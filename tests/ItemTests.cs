@@ -30,7 +30,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BothInventoriesListTheirItemsAndUsingAnEnergyPotionRaisesTheEnergy()
+		public void BothInventoriesListTheirItemsAndUsingAStaminaTonicRaisesTheStamina()
 		{
 			Game.Start();
 			Game.Home();
@@ -43,7 +43,7 @@ namespace Tests
 				Assert.Equal("x1", Game.Label(Slot + "2/number"));
 
 				Assert.True(Player.Click(Slot + "1"));
-				Assert.StartsWith("[FFF1A4]Energy Potion", Game.Label("MainScene/InventoryViewObj/DescriptionLabel"));
+				Assert.StartsWith("[FFF1A4]Stamina Tonic", Game.Label("MainScene/InventoryViewObj/DescriptionLabel"));
 				Assert.True(Player.Click(Use));
 				Assert.Contains(" itemId=1 itemCount=1 source=module_inventory ", Game.Sent("ItemService.useItemEx"));
 				Assert.Equal("x1", Game.Label(Slot + "1/number"));
@@ -77,7 +77,7 @@ namespace Tests
 				reward.fixData();
 				ApplicationFacade.Instance.SendNotification("notification_item_browser", reward);
 				Player.Settle();
-				Assert.Equal("Energy Potion", Game.Label("MainScene/itemBrowserView/l_name"));
+				Assert.Equal("Stamina Tonic", Game.Label("MainScene/itemBrowserView/l_name"));
 				Assert.Equal("x2", Game.Label("MainScene/itemBrowserView/l_num"));
 				Assert.True(Player.Click("MainScene/toolBarPanel/train/template(Clone)#1"));
 				Assert.Null(Player.Find("MainScene/itemBrowserView"));
@@ -90,7 +90,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AnItemThePlayerHasNoneOfOrEnergyAlreadyFullIsNotUsed()
+		public void AnItemThePlayerHasNoneOfOrStaminaAlreadyFullIsNotUsed()
 		{
 			Game.Start();
 			Game.Home();
@@ -113,7 +113,7 @@ namespace Tests
 				Game.ClearSent();
 				Player.Click(Use);
 				Assert.Null(Game.Sent("ItemService.useItemEx"));
-				Assert.Equal("Your energy is full.", Game.Label("MainScene/confirmDialogPanel/descLabel"));
+				Assert.Equal("Your stamina is full.", Game.Label("MainScene/confirmDialogPanel/descLabel"));
 			}
 			finally
 			{
@@ -173,12 +173,14 @@ namespace Tests
 			Game.Answer("ItemService.useItemEx", "{\"success\": true, \"added\": [{\"type\": 1, \"subtype\": 2, \"count\": 3}, {\"type\": 1, \"subtype\": 42, \"count\": 1}]}");
 			try
 			{
-				// The prompt's use: the answer's counts replace the held ones.
-				ApplicationFacade.Instance.SendNotification("module_use_item_prompt", new UseItemConfirmationVO(string.Empty, 1, 1, true));
+				// The prompt's buy and use of the energy refill, which the player holds none of: the answer's count
+				// replaces the held one and its player has the energy refilled.
+				ApplicationFacade.Instance.SendNotification("module_use_item_prompt", new UseItemConfirmationVO(string.Empty, 2, 1, true));
 				Player.Settle();
-				Assert.True(Player.Click("MainScene/useItemPromptPanel/UseButton"));
-				Assert.Contains(" itemId=1 itemCount=1 source=module_home ", Game.Sent("ItemService.useItem"));
-				Assert.Equal(1, Items.GetItemCount(1));
+				Assert.True(Player.Click("MainScene/useItemPromptPanel/BuyAndUseButton"));
+				Assert.Contains(" itemId=2 itemCount=1 source=module_home ", Game.Sent("ItemService.useItem"));
+				Assert.Equal(0, Items.GetItemCount(2));
+				Assert.Equal(PlayerInfoProxy.Instance().data.maxAP, PlayerInfoProxy.Instance().data.curAP);
 
 				// A used chest's contents add to the held items, new ones join the list.
 				OpenInventory();

@@ -10,6 +10,8 @@ namespace Tests
 	{
 		const string Shop = "MainScene/toolBarPanel/train/template(Clone)#7";
 		const string BuyMore = "MainScene/toolBarPanel/btnBuyMore";
+		// The shop's second item, the energy refill.
+		const string Potion = "MainScene/shopPanel/itemTable/itemPrefab(Clone)#2/";
 
 		[Fact]
 		public void BuyingAShopItemSendsItsIdAndCountAndShowsTheNewBalance()
@@ -19,12 +21,15 @@ namespace Tests
 			try
 			{
 				Assert.True(Player.Click(Shop));
-				Assert.Equal("Energy Potion", Game.Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_name"));
-				Assert.True(Player.Click("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/btn_buy"));
+				Assert.Equal("Energy Potion", Game.Label(Potion + "lb_name"));
+				Player.Click(Potion + "btn_plus");
+				Player.Click(Potion + "btn_plus");
+				Assert.True(Player.Click(Potion + "btn_buy"));
 
-				Assert.Contains(" itemId=1 itemCount=1 ", Game.Sent("ItemService.buyItem"));
+				Assert.Contains(" itemId=2 itemCount=3 ", Game.Sent("ItemService.buyItem"));
 				Assert.Equal("110", Game.Label("MainScene/toolBarPanel/userGems"));
-				Assert.Contains("[ff8800]3[-]", Game.Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_own"));
+				Assert.Contains("[ff8800]3[-]", Game.Label(Potion + "lb_own"));
+				Assert.Contains("[ff8800]0[-]", Game.Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_own"));
 			}
 			finally
 			{
