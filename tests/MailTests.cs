@@ -46,14 +46,14 @@ namespace Tests
 				Assert.Equal(new[] { "Trade?", "Guild invite", "Welcome" }, new[] { Title(0), Title(1), Title(2) });
 				Assert.Equal(2, Proxy.unreadMessage);
 
-				Player.Click(Inbox + "itemGrid/item0");
-				Assert.Contains("mailId=3 ", Game.Sent("MailService.getMail"));
-				Assert.Equal("Want to trade your Gale Scout for my Tide Warden?", Text("MainScene/readMailView/bodyLabel"));
+				Player.Click(Inbox + "itemGrid/item1");
+				Assert.Contains("mailId=2 ", Game.Sent("MailService.getMail"));
+				Assert.Equal("Our guild has room for one more. Send a request and I will let you in.", Text("MainScene/readMailView/bodyLabel"));
 				Assert.Equal(1, Proxy.unreadMessage);
 
 				Player.Click("MainScene/readMailView/blockButton");
 				Player.Click("MainScene/confirmDialogPanel/okButton");
-				Assert.Contains("uids=10005 ", Game.Sent("MailService.block"));
+				Assert.Contains("uids=10003 ", Game.Sent("MailService.block"));
 
 				// A delete the server refuses leaves the mail open and listed.
 				Game.Answer("MailService.delMail", "{\"success\": false, \"code\": 20000}");
@@ -61,8 +61,8 @@ namespace Tests
 				Assert.NotNull(Player.Find("MainScene/readMailView"));
 				Game.Forget("MailService.delMail");
 				Player.Click("MainScene/readMailView/deleteButton");
-				Assert.Contains("mailIds=3 ", Game.Sent("MailService.delMail"));
-				Assert.Equal(new[] { "Guild invite", "Welcome" }, new[] { Title(0), Title(1) });
+				Assert.Contains("mailIds=2 ", Game.Sent("MailService.delMail"));
+				Assert.Equal(new[] { "Trade?", "Welcome" }, new[] { Title(0), Title(1) });
 				Assert.Null(Player.Find(Inbox + "itemGrid/item2"));
 
 				Player.Click(Inbox + "blockListTab");
@@ -165,15 +165,15 @@ namespace Tests
 				Player.Click("MainScene/homePanel/homeButtonChain/giftBoxButton");
 				Assert.Equal("2/50", Text("MainScene/giftBoxPanel/giftsCount"));
 
-				Player.Click(Gifts + "1/button");
-				Assert.Contains("giftGid=1 ", Game.Sent("GiftBoxService.receiveGift"));
-				Assert.Equal(new[] { true, false }, new[] { Claimed(1), Claimed(2) });
+				Player.Click(Gifts + "2/button");
+				Assert.Contains("giftGid=2 ", Game.Sent("GiftBoxService.receiveGift"));
+				Assert.Equal(new[] { false, true }, new[] { Claimed(1), Claimed(2) });
 				Assert.Equal("1/50", Text("MainScene/giftBoxPanel/giftsCount"));
 
 				// The tool bar's "Claim all".
 				Player.Click("MainScene/toolBarPanel/train/template(Clone)#2");
 				Assert.NotNull(Game.Sent("GiftBoxService.receiveAllGifts"));
-				Assert.True(Claimed(2));
+				Assert.True(Claimed(1));
 			}
 			finally
 			{
