@@ -101,9 +101,6 @@ namespace Tests
 			Game.Answer("UserService.allocatePoints", "{\"success\": true, \"playerInfo\": " + JsonWriter.Serialize(assigned) + "}");
 			try
 			{
-				// The answer to allocatePoints refreshes the player info view, which makes its parts when first shown.
-				Game.Home();
-				ApplicationFacade.Instance.SendNotification("module_player_info");
 				OpenMap("map_1");
 				Player.Click(Area + "1");
 				Player.Click(ThirdButton);

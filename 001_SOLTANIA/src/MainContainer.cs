@@ -372,7 +372,7 @@ public class MainContainer : MonoBehaviour
 		// An achievement's reward cards have no EXP slider (a reward card carries no EXP).
 		DestroyImmediate(achievementView.ItemPrefab1.CardPrefab.slider_exp.gameObject);
 		// These views were awake in the scene before they hid: their mediators fill them before showing them.
-		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel, dailyQuestView })
+		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel, dailyQuestView, playerInfoPanel })
 		{
 			awake.gameObject.SetActive(true);
 			awake.gameObject.SetActive(false);
