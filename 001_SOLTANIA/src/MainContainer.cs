@@ -189,6 +189,10 @@ public class MainContainer : MonoBehaviour
 		GameObject rewardItem = rankRewards.itemPrefab.gameObject;
 		DestroyImmediate(rankRewards.itemPrefab);
 		rankRewards.itemPrefab = rewardItem.AddComponent<PVPRewardItem>();
+		// So does the result of an ended city event.
+		GameObject resultItem = questPanel.resultDialog.itemPrefab.gameObject;
+		DestroyImmediate(questPanel.resultDialog.itemPrefab);
+		questPanel.resultDialog.itemPrefab = resultItem.AddComponent<PVPRewardItem>();
 		// The box gacha's card page shows a box's cards in one row, as the scene had it; its cards (taken from the game
 		// data) have no EXP slider.
 		boxGachaCardView.boxGachaCardPagePrefab.row = 1;
