@@ -189,6 +189,10 @@ public class MainContainer : MonoBehaviour
 		GameObject rewardItem = rankRewards.itemPrefab.gameObject;
 		DestroyImmediate(rankRewards.itemPrefab);
 		rankRewards.itemPrefab = rewardItem.AddComponent<PVPRewardItem>();
+		// So does the result of an ended city event.
+		GameObject resultItem = questPanel.resultDialog.itemPrefab.gameObject;
+		DestroyImmediate(questPanel.resultDialog.itemPrefab);
+		questPanel.resultDialog.itemPrefab = resultItem.AddComponent<PVPRewardItem>();
 		// The box gacha's card page shows a box's cards in one row, as the scene had it; its cards (taken from the game
 		// data) have no EXP slider.
 		boxGachaCardView.boxGachaCardPagePrefab.row = 1;
@@ -403,7 +407,7 @@ public class MainContainer : MonoBehaviour
 		// An achievement's reward cards have no EXP slider (a reward card carries no EXP).
 		DestroyImmediate(achievementView.ItemPrefab1.CardPrefab.slider_exp.gameObject);
 		// These views were awake in the scene before they hid: their mediators fill them before showing them.
-		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel, dailyQuestView })
+		foreach (Component awake in new Component[] { EnhanceViewObj, sellCardView, upgradeCardAnimPanel, dailyQuestView, playerInfoPanel })
 		{
 			awake.gameObject.SetActive(true);
 			awake.gameObject.SetActive(false);
