@@ -35,22 +35,29 @@ namespace Tests
 				Game.Home();
 				Player.Click(Bar + 6);
 				Assert.Equal("Veteran Ring", Game.Label("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#2/lb_name"));
-				Player.Click("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#1");
-				Assert.Contains("bigArena=1 childArena=1", Game.Sent("ArenaService.enterSmallArena"));
+				// The first tap picks a room, the second enters it.
+				Player.Click("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#2");
+				Player.Click("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#2");
+				Assert.Contains("bigArena=1 childArena=2", Game.Sent("ArenaService.enterSmallArena"));
+				Assert.Equal("Veteran Ring", Game.Label("MainScene/smallArenaView/lb_name"));
 				Assert.Equal("Mira", Game.Label(Rival + "1/lb_name"));
 
 				Player.Click(Bar + 4);
 				Player.Click("MainScene/smallArenaView/refreshDlgPrefab(Clone)/btn_refresh");
-				Assert.NotNull(Game.Sent("ArenaService.refreshSmallArena"));
-				Assert.Equal("Odile", Game.Label(Rival + "1/lb_name"));
+				Assert.Contains("bigArena=1 childArena=2", Game.Sent("ArenaService.refreshSmallArena"));
+				Assert.Equal("Tavish", Game.Label(Rival + "2/lb_name"));
 
 				Player.Click(Bar + 3);
+				Assert.Contains("bigArena=1 childArena=2", Game.Sent("ArenaService.getRankList"));
 				Assert.Equal("Brannoc", Game.Label("MainScene/smallArenaView/rankingPrefab(Clone)/go_list/itemPrefab(Clone)#1/l_name"));
 
-				Battle(1);
-				Assert.Contains("rival=20003", Game.Sent("VSService.getVSInfo"));
-				// The fight goes to the rival of the versus answer, in the room entered last.
-				Assert.Contains("rival=20001 bigArena=1 childArena=1", Game.Sent("ArenaService.battle"));
+				Player.Click(Rival + "2/btn_battle");
+				Assert.Contains("rival=20004", Game.Sent("VSService.getVSInfo"));
+				Assert.Equal("Tavish", Game.Label("MainScene/versusAnimPanel/RightName"));
+				Player.Click(Bar + 2);
+				Player.Run(6);
+				// The fight goes to the rival picked, in the room entered last.
+				Assert.Contains("rival=20004 bigArena=1 childArena=2", Game.Sent("ArenaService.battle"));
 				Assert.Equal("Victory", Game.Label(Result + "itemRoot/itemPrefab(Clone)#1/lb_title"));
 				Assert.Equal("16", Game.Label(Result + "lb_totalMight"));
 
