@@ -22,15 +22,7 @@ namespace Tests
 		{
 			Game.Start();
 			Game.Home();
-			Game.Answer("VSService.getVSInfo", Variant("VSService.getVSInfo.json"));
 			Player.Click(Bar + "2");
-			Player.Click(Bar + "2");
-		}
-
-		// The first boss's versus screen, and on into the fight.
-		static void Attack()
-		{
-			Player.Click(Row + "1/btn_battle");
 			Player.Click(Bar + "2");
 		}
 
@@ -42,15 +34,18 @@ namespace Tests
 				OpenBossList();
 				Assert.Equal("Frost Giant", Game.Label(Row + "2/bossName"));
 				Assert.Equal("00:30:00", Game.Label(Row + "2/downCount"));
-				Attack();
-				Assert.Contains(" battleId=501 ", Game.Sent("VSService.getVSInfo"));
-				Assert.Contains(" battleId=501 ", Game.Sent("PVEService.battle"));
+				// The second boss's versus screen, and on into the fight.
+				Player.Click(Row + "2/btn_battle");
+				Assert.Contains(" battleId=502 ", Game.Sent("VSService.getVSInfo"));
+				Assert.Equal("Frost Giant", Game.Label("MainScene/versusAnimPanel/RightName"));
+				Player.Click(Bar + "2");
+				Assert.Contains(" battleId=502 ", Game.Sent("PVEService.battle"));
 				Player.Run(8f);
 				Player.Settle();
 				BossFightingPanelView fight = MainContainer._instance.bossFightingPanel;
-				Assert.Equal("0", fight.boss.lb_bossHP.text);
+				Assert.Equal("2600", fight.boss.lb_bossHP.text);
 				Assert.Equal("700", fight.host.armies[0].lb_hp.text);
-				Assert.Contains(" battleId=501 count=0 totalClick=0 ", Game.Sent("PVEService.submitPoints"));
+				Assert.Contains(" battleId=502 count=0 totalClick=0 ", Game.Sent("PVEService.submitPoints"));
 				Assert.Equal(DataStr.getString("pve.result.victory"), Game.Label(Result + "1/TitleLabel"));
 				Assert.Equal("60", Game.Label(Result + "1/CountLabel"));
 				Assert.Equal("350", Game.Label(Result + "2/CountLabel"));
@@ -60,7 +55,6 @@ namespace Tests
 			}
 			finally
 			{
-				Game.Forget("VSService.getVSInfo");
 				Game.Home();
 			}
 		}
@@ -95,7 +89,6 @@ namespace Tests
 			}
 			finally
 			{
-				Game.Forget("VSService.getVSInfo");
 				Game.Forget("PVEService.battle");
 				Game.Home();
 			}
