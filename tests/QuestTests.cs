@@ -1,4 +1,3 @@
-using System.IO;
 using JsonFx.Json;
 using Xunit;
 
@@ -65,12 +64,14 @@ namespace Tests
 		[Fact]
 		public void ExploringWithoutEnoughEnergyIsRefused()
 		{
-			Game.Start();
-			Game.Answer("QuestService.enter", File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/variants/noenergy/QuestService.enter.json")));
 			try
 			{
+				// Old Mill costs 25 energy; the player has 20.
 				OpenMap("map_1");
+				Assert.Equal("-25", Game.Label(Area + "2/actionCost"));
 				Player.Click(Area + "2");
+				Assert.Contains(" id=1_2 ", Game.Sent("QuestService.enter"));
+				Assert.Equal("Old Mill", Game.Label("MainScene/questingPanel/questName"));
 				Game.ClearSent();
 				Player.Click(ThirdButton);
 				Assert.Null(Game.Sent("QuestService.move"));
@@ -79,7 +80,6 @@ namespace Tests
 			}
 			finally
 			{
-				Game.Forget("QuestService.enter");
 				Game.Home();
 			}
 		}
@@ -128,7 +128,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ACityEventListsItsAreasAndItsAllianceRankList()
+		public void ACityEventListsItsAreasAndItsAllianceRankListAndExploresTheAreaPicked()
 		{
 			try
 			{
@@ -151,6 +151,13 @@ namespace Tests
 				string rewards = "MainScene/questPanel/cityEventDetails/CityEventRewardDialogPrefab(Clone)";
 				Assert.Equal(DataStr.getString("Arena.rankReq", 4, 10), Game.Label(rewards + "/dragPanel/itemPrefab(Clone)#2/lb_rankTip"));
 				Player.Find(rewards).GetComponent<CityEventRewardDialog>().onCloseClick();
+
+				// The Orchard is entered and explored as picked.
+				Player.Click(Area + "2");
+				Assert.Contains(" id=3_2 ", Game.Sent("CityEventService.enter"));
+				Assert.Equal("Orchard", Game.Label("MainScene/questingPanel/questName"));
+				Player.Click(ThirdButton);
+				Assert.Contains(" id=3_2 ", Game.Sent("CityEventService.move"));
 			}
 			finally
 			{
