@@ -39,9 +39,12 @@ namespace Tests
 				Assert.Contains("from=1 to=2 destination=3 subEvent=1 totalMovedSteps=0 totalStepsToDest=7", Game.Sent("CastleService.saveDest"));
 				Assert.Equal("Ravenmoor", Game.Label("MainScene/castleMarchingView/destinationLabel"));
 
-				// The march answer brings the marcher to Ravenmoor, which it enters.
+				// Each march answer brings the marcher over the road asked for: to Ashen Gate, then to Ravenmoor, which it enters.
 				Player.Click(Bar + 3);
 				Assert.Contains("from=1 to=2 destination=3", Game.Sent("CastleService.move"));
+				Assert.Equal("42%", Game.Label("MainScene/castleMarchingView/progressLabel"));
+				Player.Click(Bar + 3);
+				Assert.Contains("from=2 to=3 destination=3", Game.Sent("CastleService.move"));
 				Assert.Contains("castleId=3", Game.Sent("CastleService.enter"));
 				Assert.Equal("LV2  800  (1/3)", Game.Label(Castle + "wallLabel"));
 
@@ -81,6 +84,31 @@ namespace Tests
 				Player.Click(Bar + 2);
 				Assert.Null(Game.Sent("CastleService.saveDest"));
 				Assert.NotNull(Player.Find(Map + "castleRoot"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void OnesOwnCastleIsEnteredWithItsGarrisonAndUpgrades()
+		{
+			try
+			{
+				Game.Start();
+				OpenWorldMap();
+				// Greyhold, where the marcher stands, is entered from the tool bar.
+				Player.Click(Map + "castleRoot/castle_1");
+				Player.Click(Bar + 2);
+				Assert.Contains("castleId=1", Game.Sent("CastleService.enter"));
+				Assert.Equal("Greyhold", Game.Label(Castle + "nameLabel"));
+				Assert.Null(Player.Find(Castle + "claimButton"));
+				Player.Click(Castle + "upgradeWallButton");
+				Assert.Contains("castleId=1 defenseType=0", Game.Sent("CastleService.upgrade"));
+				Assert.Equal("LV3  1500  (3/3)", Game.Label(Castle + "wallLabel"));
+				Player.Click(Castle + "garrisonButton");
+				Assert.Contains("castleId=1 op=1", Game.Sent("CastleService.garrison"));
 			}
 			finally
 			{
