@@ -183,15 +183,22 @@ public static class Program
 	}
 
 	// An object's "..." property, an included object, lends it the properties it doesn't set itself
-	// ({"...": "{{@cards/{{gid}}}}", "level": 8}: the card picked, at the level the server gives).
+	// ({"...": "{{@cards/{{gid}}}}", "level": 8}: the card picked, at the level the server gives); lending null, the
+	// object is null (an include named by a field the request doesn't carry).
 	static void Spread(JToken token)
 	{
 		foreach (JToken child in new List<JToken>(token.Children()))
 			Spread(child);
 		JObject obj = token as JObject;
-		JObject lent = obj == null ? null : obj["..."] as JObject;
-		if (lent == null)
+		if (obj == null || obj["..."] == null)
 			return;
+		JObject lent = obj["..."] as JObject;
+		if (lent == null)
+		{
+			if (obj.Parent != null)
+				obj.Replace(JValue.CreateNull());
+			return;
+		}
 		obj.Remove("...");
 		foreach (JProperty p in lent.Properties())
 		{
