@@ -217,9 +217,10 @@ public class MainContainer : MonoBehaviour
 		PrideRo.Utils.BindButtonClickEvent(sellCardView.button_sell.gameObject, "HandleSell", sellCardView.gameObject);
 		foreach (EvolveEnterItem entry in new EvolveEnterItem[] { evolveHomeView.item_enhance, evolveHomeView.item_evolve, evolveHomeView.item_sell })
 			PrideRo.Utils.BindButtonClickEvent(entry.gameObject, "onClick", entry.gameObject);
-		// The upgrade views' top bars as the scene's prefab had them: a status component for each value, with its setter.
+		// The top bars as the scene's prefab had them: a status component for each value, with its setter.
 		string[] setters = { "SetGold", "SetCardNum", "SetCenterTitle", "SetFriendPoints", "SetInventoryStackNum" };
-		foreach (TopStatusBar bar in new TopStatusBar[] { EnhanceViewObj.TopBarPrefab, CardEvolveView.TopBarPrefab, CardFoilView.TopBarPrefab, sellCardView.topStatusBarPrefab })
+		foreach (TopStatusBar bar in new TopStatusBar[] { EnhanceViewObj.TopBarPrefab, CardEvolveView.TopBarPrefab, CardFoilView.TopBarPrefab, sellCardView.topStatusBarPrefab,
+			InventoryViewObj.TopBarPrefab, InventoryGlobalViewObj.TopBarPrefab, dailyQuestView.TopBarPrefab, GallaryViewObj.TopBarPrefab, boxGachaCardView.TopBarPrefab })
 		{
 			bar.StatusComponents = new TopStatusBarComponent[setters.Length];
 			for (int i = 0; i < setters.Length; i++)
