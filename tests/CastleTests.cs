@@ -62,6 +62,12 @@ namespace Tests
 			}
 			finally
 			{
+				// The stand-in keeps the marcher where its last march took it: it marches back to Greyhold for later tests.
+				OpenWorldMap();
+				Player.Click(Map + "castleRoot/castle_1");
+				Player.Click(Bar + 2);
+				Player.Click(Bar + 3);
+				Player.Click(Bar + 3);
 				Game.Home();
 			}
 		}
