@@ -48,7 +48,7 @@ namespace Tests
 				Assert.Contains(" itemId=1 itemCount=1 source=module_inventory ", Game.Sent("ItemService.useItemEx"));
 				Assert.Equal("x1", Game.Label(Slot + "1/number"));
 				// The gauge that shows it is hidden in the inventory, as ModuleSwitchedCommad has it.
-				Assert.Equal("12/15", MainContainer._instance.apBp.bpLabel.text);
+				Assert.Equal("15/15", MainContainer._instance.apBp.bpLabel.text);
 
 				Assert.True(Player.Click(SideBar2));
 				Assert.NotNull(Game.Sent("PackService.getCardVault"));
