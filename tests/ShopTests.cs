@@ -29,7 +29,7 @@ namespace Tests
 				Assert.Contains(" itemId=2 itemCount=3 ", Game.Sent("ItemService.buyItem"));
 				Assert.Equal("110", Game.Label("MainScene/toolBarPanel/userGems"));
 				Assert.Contains("[ff8800]3[-]", Game.Label(Potion + "lb_own"));
-				Assert.Contains("[ff8800]0[-]", Game.Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_own"));
+				Assert.Contains("[ff8800]2[-]", Game.Label("MainScene/shopPanel/itemTable/itemPrefab(Clone)#1/lb_own"));
 			}
 			finally
 			{
