@@ -1,3 +1,4 @@
+using System.IO;
 using JsonFx.Json;
 using Xunit;
 
@@ -158,6 +159,28 @@ namespace Tests
 			}
 			finally
 			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void AnEndedCityEventsResultSwitchesToItsRanksAndCloses()
+		{
+			const string Result = "MainScene/questPanel/resultDialog";
+			Game.Start();
+			Game.Answer("QuestService.getMaps", File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/variants/cityevent-ended/QuestService.getMaps.json")));
+			try
+			{
+				OpenMap("map_3");
+				Assert.Contains(" eventId=3 ", Game.Sent("CityEventService.getRank"));
+				Player.Click(Result + "/soloRankBtn");
+				Assert.Equal("Isolde", Game.Label(Result + "/dragPanel/cityEventRankingDialogPrefab(Clone)/go_list/itemPrefab(Clone)#2/l_name"));
+				Player.Click(Result + "/closeBtn");
+				Assert.Null(Player.Find(Result));
+			}
+			finally
+			{
+				Game.Forget("QuestService.getMaps");
 				Game.Home();
 			}
 		}

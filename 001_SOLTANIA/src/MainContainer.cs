@@ -193,6 +193,18 @@ public class MainContainer : MonoBehaviour
 		GameObject resultItem = questPanel.resultDialog.itemPrefab.gameObject;
 		DestroyImmediate(questPanel.resultDialog.itemPrefab);
 		questPanel.resultDialog.itemPrefab = resultItem.AddComponent<PVPRewardItem>();
+		// Its tabs, as the scene had them: one group, each showing its page through its button message, the solo
+		// rewards' checked from the start; its close button closes it.
+		CityEventResultDialogNew result = questPanel.resultDialog;
+		ToggleButton[] resultTabs = { result.soloRewardBtn, result.soloRankBtn, result.allianceRewardbtn, result.allianceRankBtn };
+		string[] resultPages = { "OnClickMight", "OnClickRank", "OnClickMightAlliance", "OnClickRankAlliance" };
+		for (int i = 0; i < resultTabs.Length; i++)
+		{
+			resultTabs[i].radioButtonRoot = result.transform;
+			PrideRo.Utils.BindButtonClickEvent(resultTabs[i].gameObject, resultPages[i], result.gameObject);
+		}
+		result.soloRewardBtn.startsChecked = true;
+		PrideRo.Utils.BindButtonClickEvent(result.closeBtn.gameObject, "onCloseClick", result.gameObject);
 		// The box gacha's card page shows a box's cards in one row, as the scene had it; its cards (taken from the game
 		// data) have no EXP slider.
 		boxGachaCardView.boxGachaCardPagePrefab.row = 1;
