@@ -217,6 +217,8 @@ namespace Tests
 				Player.Click(Raid + "stageStat");
 				Assert.Contains(" battleId=813 ", Game.Sent("GuildService.viewBoss"));
 				Assert.Equal("Victory", Game.Label("MainScene/guildBossResultView/battleResult"));
+				// Each group lists its members.
+				Assert.Equal("Mira", Game.Label("MainScene/guildBossResultView/groupList/ItemPrefab(Clone)#2/ItemPrefab(Clone)/name"));
 				Player.Click("MainScene/guildBossResultView/rollPanel");
 				// The roll goes to the battle fought.
 				Assert.Contains(" battleId=813 ", Game.Sent("GuildService.roll"));

@@ -323,13 +323,14 @@ public class MainContainer : MonoBehaviour
 		homePanel.FTECardRewardIntroViewObj = null;
 		// The guild main page makes its crest from crestPrefab when it first shows one.
 		guildMainView.mainPageView.DestroyCrest();
-		// The guild boss list's rows and the guild raid's reward and group rows (a group lists its members), as their
-		// prefabs had them.
+		// The guild boss list's rows and the guild raid's reward, group and member rows (a group lists its members), as
+		// their prefabs had them.
 		GuildBossListItem bossRow = questPanel.guildBossListView.bossList.ItemPrefab.AddComponent<GuildBossListItem>();
 		PrideRo.Utils.BindButtonClickEvent(bossRow.actionButton.gameObject, "OnClickButton", bossRow.gameObject);
 		guildBossView.giftResultList.ItemPrefab.AddComponent<CommonReward>();
 		GuildBossResultGroupView groupRow = guildBossResultView.groupList.ItemPrefab.AddComponent<GuildBossResultGroupView>();
 		groupRow.memberList = groupRow.gameObject.AddComponent<CommonList>();
+		groupRow.memberList.ItemPrefab.AddComponent<GuildBossResultMemberView>();
 		// A tap on the raid's stage stats closes them; one on the raid result's roll panel rolls.
 		PrideRo.Utils.BindButtonClickEvent(guildBossView.stageStat, "CloseStageStat", guildBossView.gameObject);
 		PrideRo.Utils.BindButtonClickEvent(guildBossResultView.rollPanel, "OnRoll", guildBossResultView.gameObject);
