@@ -8,6 +8,7 @@ public class ModuleSwitchedCommad : SimpleCommand
     public static Dictionary<string, string> menuMap = new Dictionary<string, string>()
                                                                                             {
                                                                                                 {"module_home", "home"},
+                                                                                                {"module_evolve_home", "home"},
                                                                                                 {"module_quest", "quest_map"},
                                                                                                 {"module_questing", "questing"},
                                                                                                 {"module_gacha", "gacha"},
