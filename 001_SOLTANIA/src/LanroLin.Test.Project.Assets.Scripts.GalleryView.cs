@@ -206,7 +206,7 @@ public class GalleryView : MonoBehaviour {
     {
         int unlockCadnNum = GallaryPage.GetUnlockCardCount();
         int totalCardNum = GallaryPage.GetCardCount(); 
-        object[] leftNumAndTotalNum = { totalCardNum, unlockCadnNum };
+        object[] leftNumAndTotalNum = { unlockCadnNum, totalCardNum };
         TopBar.SetStatusValue(EStatusComponentID.ESC_CardNum, new object[] { leftNumAndTotalNum });
     }
 
