@@ -521,7 +521,7 @@ public class MainContainer : MonoBehaviour
 	/// show: a request starts (retry re-sends it) or, without retry, the overlay is asked for;
 	/// answers false while a timed-out request waits for the player's retry. Not show: the request
 	/// whose retry this is got its answer; answers false when it had already timed out. Without
-	/// retry the overlay and all waiting requests are dropped.
+	/// retry only the overlay asked for without retry hides; waiting requests wait on.
 	/// </summary>
 	public static bool ShowConnecting(bool show, ConfirmationVO.ConfirmCallback retry = null, IDictionary<string, string> request = null)
 	{
@@ -541,7 +541,6 @@ public class MainContainer : MonoBehaviour
 		}
 		else if (retry == null)
 		{
-			pendingRequests.Clear();
 			connectingShown = false;
 		}
 		else if (!pendingRequests.Remove(retry))
