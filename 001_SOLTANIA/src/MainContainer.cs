@@ -193,6 +193,18 @@ public class MainContainer : MonoBehaviour
 		GameObject resultItem = questPanel.resultDialog.itemPrefab.gameObject;
 		DestroyImmediate(questPanel.resultDialog.itemPrefab);
 		questPanel.resultDialog.itemPrefab = resultItem.AddComponent<PVPRewardItem>();
+		// Its tabs, as the scene had them: one group, each showing its page through its button message, the solo
+		// rewards' checked from the start; its close button closes it.
+		CityEventResultDialogNew result = questPanel.resultDialog;
+		ToggleButton[] resultTabs = { result.soloRewardBtn, result.soloRankBtn, result.allianceRewardbtn, result.allianceRankBtn };
+		string[] resultPages = { "OnClickMight", "OnClickRank", "OnClickMightAlliance", "OnClickRankAlliance" };
+		for (int i = 0; i < resultTabs.Length; i++)
+		{
+			resultTabs[i].radioButtonRoot = result.transform;
+			PrideRo.Utils.BindButtonClickEvent(resultTabs[i].gameObject, resultPages[i], result.gameObject);
+		}
+		result.soloRewardBtn.startsChecked = true;
+		PrideRo.Utils.BindButtonClickEvent(result.closeBtn.gameObject, "onCloseClick", result.gameObject);
 		// The box gacha's card page shows a box's cards in one row, as the scene had it; its cards (taken from the game
 		// data) have no EXP slider.
 		boxGachaCardView.boxGachaCardPagePrefab.row = 1;
@@ -311,13 +323,14 @@ public class MainContainer : MonoBehaviour
 		homePanel.FTECardRewardIntroViewObj = null;
 		// The guild main page makes its crest from crestPrefab when it first shows one.
 		guildMainView.mainPageView.DestroyCrest();
-		// The guild boss list's rows and the guild raid's reward and group rows (a group lists its members), as their
-		// prefabs had them.
+		// The guild boss list's rows and the guild raid's reward, group and member rows (a group lists its members), as
+		// their prefabs had them.
 		GuildBossListItem bossRow = questPanel.guildBossListView.bossList.ItemPrefab.AddComponent<GuildBossListItem>();
 		PrideRo.Utils.BindButtonClickEvent(bossRow.actionButton.gameObject, "OnClickButton", bossRow.gameObject);
 		guildBossView.giftResultList.ItemPrefab.AddComponent<CommonReward>();
 		GuildBossResultGroupView groupRow = guildBossResultView.groupList.ItemPrefab.AddComponent<GuildBossResultGroupView>();
 		groupRow.memberList = groupRow.gameObject.AddComponent<CommonList>();
+		groupRow.memberList.ItemPrefab.AddComponent<GuildBossResultMemberView>();
 		// A tap on the raid's stage stats closes them; one on the raid result's roll panel rolls.
 		PrideRo.Utils.BindButtonClickEvent(guildBossView.stageStat, "CloseStageStat", guildBossView.gameObject);
 		PrideRo.Utils.BindButtonClickEvent(guildBossResultView.rollPanel, "OnRoll", guildBossResultView.gameObject);
@@ -508,7 +521,7 @@ public class MainContainer : MonoBehaviour
 	/// show: a request starts (retry re-sends it) or, without retry, the overlay is asked for;
 	/// answers false while a timed-out request waits for the player's retry. Not show: the request
 	/// whose retry this is got its answer; answers false when it had already timed out. Without
-	/// retry the overlay and all waiting requests are dropped.
+	/// retry only the overlay asked for without retry hides; waiting requests wait on.
 	/// </summary>
 	public static bool ShowConnecting(bool show, ConfirmationVO.ConfirmCallback retry = null, IDictionary<string, string> request = null)
 	{
@@ -528,7 +541,6 @@ public class MainContainer : MonoBehaviour
 		}
 		else if (retry == null)
 		{
-			pendingRequests.Clear();
 			connectingShown = false;
 		}
 		else if (!pendingRequests.Remove(retry))
