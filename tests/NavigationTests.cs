@@ -62,6 +62,9 @@ namespace Tests
 			}
 			finally
 			{
+				// The stand-in keeps the name given: the next tests start from the sample's.
+				PlayerInfoProxy.Instance().ChangeName("Tester");
+				Player.Settle();
 				Game.Home();
 			}
 		}
