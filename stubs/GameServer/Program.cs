@@ -1,6 +1,6 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
 // (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in, also inside one;
-// a name may hold a field, "{{@areas/{{id}}}}"; an object's "..." takes the included object's other properties), or, once an action A has been asked, with <data>/after/A/<action>.json filled from
+// a name may hold a field, "{{@areas/{{id}}}}"; inside an include, its own name is the one of the folders behind; an object's "..." takes the included object's other properties), or, once an action A has been asked, with <data>/after/A/<action>.json filled from
 // A's last request (the latest A that has one), so an answer can stand on what the player did before;
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
 // Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
@@ -221,9 +221,24 @@ public static class Program
 		while (Include.IsMatch(text) || IncludeByAbsentField.IsMatch(text))
 		{
 			text = IncludeByAbsentField.Replace(text, "null");
-			text = Include.Replace(text, m => FillValues(File.ReadAllText(Locate(Path.Combine("include", m.Groups[1].Value + ".json")), Encoding.UTF8), now));
+			text = Include.Replace(text, m => FillValues(ReadInclude(m.Groups[1].Value, 0), now));
 		}
 		return text;
+	}
+
+	// include/name.json from the first data folder, at or after the one given, that has it; inside it, "{{@name}}" (its own
+	// name) is the one of the folders behind, so a variant's file can lend the sample's and hold only its differences.
+	static string ReadInclude(string name, int from)
+	{
+		for (int i = from; i < dataDirs.Length; i++)
+		{
+			string file = Locate(dataDirs[i], Path.Combine("include", name + ".json"));
+			if (file == null)
+				continue;
+			string text = File.ReadAllText(file, Encoding.UTF8), self = "\"{{@" + name + "}}\"";
+			return text.Contains(self) ? text.Replace(self, ReadInclude(name, i + 1)) : text;
+		}
+		throw new FileNotFoundException("No include: " + name);
 	}
 
 	static string FillValues(string text, Dictionary<string, string> now)
