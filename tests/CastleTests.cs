@@ -115,6 +115,9 @@ namespace Tests
 				Assert.Equal("LV3  1500  (3/3)", Game.Label(Castle + "wallLabel"));
 				Player.Click(Castle + "garrisonButton");
 				Assert.Contains("castleId=1 op=1", Game.Sent("CastleService.garrison"));
+				// The tool bar's Back leaves the castle for the world map, as the castle's own back button does.
+				Player.Click(Bar + 1);
+				Assert.Equal("Greyhold", Game.Label(Map + "destinationLabel"));
 			}
 			finally
 			{

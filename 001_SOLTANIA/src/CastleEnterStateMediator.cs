@@ -40,6 +40,7 @@ public class CastleEnterStateMediator : GameModuleMediator
 		IList<string> list = base.ListNotificationInterests();
 		list.Add("module_castle_enter_state");
 		list.Add("notification_close_castle_enter_state");
+		list.Add(ApplicationFacade.NOTIFICATION_Back_CASTLE_MINI_MAP);
 		list.Add("module_castle_garrison_battle_result");
 		return list;
 	}
@@ -62,6 +63,12 @@ public class CastleEnterStateMediator : GameModuleMediator
 				if (isActive)
 				{
 					Pop(false);
+				}
+				break;
+			case ApplicationFacade.NOTIFICATION_Back_CASTLE_MINI_MAP:
+				if (isActive)
+				{
+					handleAction(CastleEnterStateView.AC_BACK, null, enterStateView);
 				}
 				break;
 			case "module_castle_garrison_battle_result":
