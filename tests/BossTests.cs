@@ -60,6 +60,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AQuestMapBossFightShowsItsResultBeforeTheMapComesBack()
+		{
+			try
+			{
+				Game.Start();
+				Game.Home();
+				Player.Click(Bar + "2");
+				Player.Click("MainScene/questPanel/mapPanel/map_1");
+				// The map's boss quest (QuestPanelMediator marks its areas to be fetched again) and its fight.
+				Player.Click("MainScene/questPanel/areaListView/dragPanel/areaListItemPrefab(Clone)#3");
+				Player.Click(Bar + "2");
+				Player.Run(8f);
+				Player.Settle();
+				Assert.Equal(DataStr.getString("pve.result.victory"), Game.Label(Result + "1/TitleLabel"));
+				Game.ClearSent();
+				Player.Click(Bar + "1");
+				Assert.Contains(" id=1 ", Game.Sent("QuestService.getAreas"));
+				Assert.Equal("Meadow Road", Game.Label("MainScene/questPanel/areaListView/dragPanel/areaListItemPrefab(Clone)#1/areaName"));
+			}
+			finally
+			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
 		public void ASkippedLostFightWithoutTheTapGameGoesToItsResultWithoutSubmittingPoints()
 		{
 			// Twenty light blows first, so the fight is still on when the player skips it.

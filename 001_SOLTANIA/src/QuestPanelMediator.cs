@@ -105,9 +105,14 @@ public class QuestPanelMediator : ModuleMediator , IActionHandler
         if (dataIsDirty)
         {
 			// The refetch runs in a delayed callback, is skipped when no city is selected, and
-			// clears the dirty flag only when it fires.
+			// clears the dirty flag only when it fires while the panel is still shown; once another
+			// module (a fight's result) is shown over it, it waits for the next switch-in.
 			FPSDisplay.SetTimeout (350, ()=>
 			{
+				if (!isActive)
+				{
+					return;
+				}
         		QuestProxy qp = Facade.RetrieveProxy("QuestProxy") as QuestProxy;
 				if(!String.IsNullOrEmpty(selectedCityId))
 				{
