@@ -149,10 +149,7 @@ public class DataStr {
     }
 
     public static string getLocalString(string key) {
-        if (_instance != null) {
-            return _instance._getLocalString(key);
-        }
-        return string.Empty;
+        return instance._getLocalString(key);
     }
 
     //带多个参数
@@ -223,7 +220,7 @@ public class DataStr {
     }
 
     public static int GetStrKeyTick() {
-        return ++ _instance._stringKeyTick;
+        return ++ instance._stringKeyTick;
     }
 
     public static void ResetCurrentStrKeyList() {
