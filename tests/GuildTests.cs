@@ -209,7 +209,7 @@ namespace Tests
 				Player.Click("MainScene/questPanel/mapPanel/map_4");
 				Assert.Contains(" id=4 ", Game.Sent("GuildService.getGuildBoss"));
 				Player.Click("MainScene/questPanel/guildBossListView/bossList/ItemPrefab(Clone)#1/actionButton");
-				Assert.Contains(" bossId=1 ", Game.Sent("GuildService.unleashBoss"));
+				Assert.Contains(" bossId=3 ", Game.Sent("GuildService.unleashBoss"));
 				Player.Click(Raid + "childBoss#1");
 				Assert.Contains(" battleId=813 childId=1 continue=0 ", Game.Sent("GuildService.battle"));
 				Player.Run(20f);
