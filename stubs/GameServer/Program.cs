@@ -1,7 +1,8 @@
 // Stand-in for the game's server (not rebuilt): answers each action with the JSON file <data>/<action>.json
 // (placeholders {{SERVER}}, {{CHAT_PORT}}, {{NOW}}, {{field}} = the request's field and "{{@name}}" = <data>/include/name.json filled in, also inside one;
 // a name may hold a field, "{{@areas/{{id}}}}"; inside an include, its own name is the one of the folders behind; an object's "..." takes the included object's other properties), or, once an action A has been asked, with <data>/after/A/<action>.json filled from
-// A's last request (the latest A that has one), so an answer can stand on what the player did before;
+// A's last request (the latest A that has one), so an answer can stand on what the player did before; so does an include,
+// <data>/after/A/include/name.json standing before include/name.json, each A's over the one before it;
 // serves CDN files from <data>/cdn/, answers JSON-RPC push pings on /push and relays chat lines (ChatRelay).
 // Settings: GAMESERVER_PORT (8642), GAMESERVER_CHAT_PORT (8643), GAMESERVER_DATA (stubs/GameServer/data; several
 // folders joined by ':' are looked through in order, so a folder of other answers can stand before the sample).
@@ -221,24 +222,43 @@ public static class Program
 		while (Include.IsMatch(text) || IncludeByAbsentField.IsMatch(text))
 		{
 			text = IncludeByAbsentField.Replace(text, "null");
-			text = Include.Replace(text, m => FillValues(ReadInclude(m.Groups[1].Value, 0), now));
+			text = Include.Replace(text, m => FillValues(ReadInclude(m.Groups[1].Value), now));
 		}
 		return text;
 	}
 
-	// include/name.json from the first data folder, at or after the one given, that has it; inside it, "{{@name}}" (its own
-	// name) is the one of the folders behind, so a variant's file can lend the sample's and hold only its differences.
-	static string ReadInclude(string name, int from)
+	// include/name.json: once an action A has been asked, after/A/include/name.json (filled from A's last request, the
+	// latest A first) stands before the data folders' own, so what A saved stays in every answer that includes it.
+	static string ReadInclude(string name)
 	{
-		for (int i = from; i < dataDirs.Length; i++)
+		List<KeyValuePair<string, Dictionary<string, string>>> layers = new List<KeyValuePair<string, Dictionary<string, string>>>();
+		lock (asked)
 		{
-			string file = Locate(dataDirs[i], Path.Combine("include", name + ".json"));
-			if (file == null)
-				continue;
-			string text = File.ReadAllText(file, Encoding.UTF8), self = "\"{{@" + name + "}}\"";
-			return text.Contains(self) ? text.Replace(self, ReadInclude(name, i + 1)) : text;
+			foreach (KeyValuePair<string, Dictionary<string, string>> before in asked)
+				foreach (string dir in dataDirs)
+					AddLayer(layers, Locate(dir, Path.Combine("after", before.Key, "include", name + ".json")), before.Value);
 		}
-		throw new FileNotFoundException("No include: " + name);
+		foreach (string dir in dataDirs)
+			AddLayer(layers, Locate(dir, Path.Combine("include", name + ".json")), null);
+		return ReadInclude(name, layers, 0);
+	}
+
+	static void AddLayer(List<KeyValuePair<string, Dictionary<string, string>>> layers, string file, Dictionary<string, string> fields)
+	{
+		if (file != null)
+			layers.Add(new KeyValuePair<string, Dictionary<string, string>>(file, fields));
+	}
+
+	// The layer given; inside it, "{{@name}}" (its own name) is the next one, so a variant's file can lend the sample's and
+	// an after/A/ one what stood before A, each holding only its differences.
+	static string ReadInclude(string name, List<KeyValuePair<string, Dictionary<string, string>>> layers, int i)
+	{
+		if (i == layers.Count)
+			throw new FileNotFoundException("No include: " + name);
+		string text = File.ReadAllText(layers[i].Key, Encoding.UTF8), self = "\"{{@" + name + "}}\"";
+		if (layers[i].Value != null)
+			text = FillValues(text, layers[i].Value);
+		return text.Contains(self) ? text.Replace(self, ReadInclude(name, layers, i + 1)) : text;
 	}
 
 	static string FillValues(string text, Dictionary<string, string> now)
