@@ -99,6 +99,8 @@ namespace Tests
 			try
 			{
 				OpenInventory();
+				// Home keeps the stamina a tonic used before refilled: this use starts from none.
+				PlayerInfoProxy.Instance().data.curBP = 0;
 				Assert.True(Player.Click(Use));
 				Assert.Equal("", Game.Label(Slot + "1/number"));
 				Game.ClearSent();
