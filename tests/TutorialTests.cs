@@ -42,7 +42,7 @@ namespace Tests
 			try
 			{
 				Game.Answer("UserService.signin", NewPlayer("stubs/GameServer/variants/new_player/UserService.signin.json"));
-				Game.Answer("UserService.loadInfo", NewPlayer("stubs/GameServer/data/UserService.loadInfo.json"));
+				Game.Answer("UserService.loadInfo", NewPlayer("stubs/GameServer/data/include/loadinfo.json"));
 				UnityEngine.PlayerPrefs.SetInt("fteComplete", 0);
 				Restart();
 				Player.Click("MainScene/storyBoardPanel/skipButton");
