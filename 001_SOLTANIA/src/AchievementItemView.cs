@@ -192,6 +192,9 @@ public class AchievementItemView : MonoBehaviour
 		if (RewardsList == null) {
 			RewardsList = new List<GameObject> ();
 		} else {
+			foreach (var oldReward in RewardsList) {
+				Destroy (oldReward);
+			}
 			RewardsList.RemoveRange (0, RewardsList.Count);
 		}
 		
