@@ -232,6 +232,11 @@ public class AchievementItemView1 : MonoBehaviour
 		if (RewardsList == null) {
 			RewardsList = new List<GameObject> ();
 		} else {
+			foreach (var oldReward in RewardsList) {
+				if (oldReward != null) {
+					Destroy (oldReward);
+				}
+			}
 			RewardsList.RemoveRange (0, RewardsList.Count);
 		}
 		
@@ -266,6 +271,7 @@ public class AchievementItemView1 : MonoBehaviour
 		
 		// Layout and tween registration run after both loops so every reward object is already in
 		// RewardsList.
+		RewardsListRoot.SetActive(true);
 		ItemsAutoLayout();
 		SetRewardsScaleEffect (RewardsScaleEffect);
 
