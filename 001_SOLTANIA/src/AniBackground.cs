@@ -62,7 +62,7 @@ public class AniBackground : MonoBehaviour
         // throws a NullReferenceException.
         _instance = this ;
     }
-    void OnDestory()
+    void OnDestroy()
     {
         _instance = null;
     }
@@ -153,6 +153,7 @@ public class AniBackground : MonoBehaviour
                 Resources.UnloadAsset(bgRender.sharedMaterial.mainTexture);
                 bgRender.sharedMaterial.mainTexture = null;
             }
+            Destroy(bgRender.sharedMaterial);
             bgRender.sharedMaterial = null;
         }
 
