@@ -115,7 +115,7 @@ public class AppPauseCommand : SimpleCommand
         // 300 - 20 = 160 minutes.
         if (dt.Hour < ND_EARLY)
             minus = ND_EARLY*60 - 60*dt.Hour - dt.Minute; // minus min between ND_EARLY and dt
-        else if (dt.Hour > ND_LATE) minus = 600 - 60*dt.Hour - dt.Minute;
+        else if (dt.Hour > ND_LATE) minus = (24 + ND_EARLY)*60 - 60*dt.Hour - dt.Minute;
         dt = dt.AddMinutes(minus);
         return dt;
     }
