@@ -605,9 +605,10 @@ public class ApplicationProxy : Proxy
         try
         {
             CleanCacheDir(CacheFileDir(cacheType));
-            StreamWriter sw = new StreamWriter(filePath,false,System.Text.Encoding.Default);
-            sw.Write(fileContent);
-            sw.Close();
+            using (StreamWriter sw = new StreamWriter(filePath,false,System.Text.Encoding.Default))
+            {
+                sw.Write(fileContent);
+            }
             return true;
         }
         catch (Exception e)
