@@ -173,7 +173,7 @@ public class ArenaLobby : MonoBehaviour
             if( n == 1)
                 OnArenaSelected(ae, null);
 
-            if (PVPProxy.eventBigArenaId == item.childId)
+            if (PVPProxy.eventBigArenaId == item.childId && mCurrentArena != item)
             {
                 OnArenaSelected(ae, null);
 
@@ -556,7 +556,7 @@ public class ArenaLobby : MonoBehaviour
     {
         lb_openDownCounting.text = go_timer.GetFormatTimer();
 
-        if (go_timer.timeSecs == 0)
+        if (go_timer.timeSecs == 0 && mCurrentArena != null && mCurrentArena.arenaStatus == 3)
         {
             mCurrentArena.arenaStatus = 1;
             UpdateStatus();
