@@ -77,6 +77,7 @@ public class ArenaRivalListItem : MonoBehaviour {
 		otaDummyIcon.gameObject.SetActive(false);
 		
 		lb_cost.gameObject.SetActive(true);
+		buttonBg.SetActive(true);
 		iconBattle.transform.localPosition = new Vector3(60, iconBattle.transform.localPosition.y, iconBattle.transform.localPosition.z);
 		
 		
