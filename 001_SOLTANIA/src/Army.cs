@@ -155,8 +155,17 @@ public class Army : MonoBehaviour
     {
         foreach (ComboItemView view in skillTable.items)
         {
+            if (view.mSkillType == skillType)
+            {
+                view.SetSkillIcon(skillType);
+                view.PlayAni(1);
+                return;
+            }
+        }
+        foreach (ComboItemView view in skillTable.items)
+        {
             //null means empty
-            if (view.mSkillType == null || view.mSkillType == skillType)
+            if (view.mSkillType == null)
             {
                 view.SetSkillIcon(skillType);
                 view.PlayAni(1);
