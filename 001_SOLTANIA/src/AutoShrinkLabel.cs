@@ -31,7 +31,7 @@ public class AutoShrinkLabel : MonoBehaviour
             if (w > 280)
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder(txt);
-                sb.Remove(sb.Length - 4, 3);
+                sb.Remove(sb.Length - 3, 3);
                 sb.Append("...");
                   
                 while (lbl.font.CalculatePrintedSize(sb.ToString(), false, UIFont.SymbolStyle.None).x * lbl.font.size  > 280 && sb.Length >0)
