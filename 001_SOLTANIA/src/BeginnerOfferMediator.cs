@@ -151,7 +151,10 @@ public class BeginnerOfferMediator : GameModuleMediator
     public override void OnModuleSwitchedIn()
     {
         var BeginnerOfferVO = this.homeProxy.beginnerVO;
-        this.boView.DoEnable(BeginnerOfferVO.otaFlag);
+        if (BeginnerOfferVO != null)
+        {
+            this.boView.DoEnable(BeginnerOfferVO.otaFlag);
+        }
 
         base.OnModuleSwitchedIn();
         MainContainer.SetBackground("Bg/bg_deck");
