@@ -45,7 +45,7 @@ public class BossListPanelView : MonoBehaviour {
 		data = vo;
 		// Old rows are cleared before rebuilding so repeated calls don't duplicate bosses.
 		scrollList.RemoveAll();
-		var bossNum = vo.bossList.Length;
+		var bossNum = vo.bossList != null ? vo.bossList.Length : 0;
 		int i = 0;
 		for (i = 0; i < bossNum; i++) 
 		{
