@@ -72,7 +72,7 @@ public class CardFoilMediator : GameModuleMediator
 				break;
 			case "foil_card_reply":
 				EvolveResultVO eVO = body as EvolveResultVO;
-				if (eVO != null && eVO.success && eVO.newCard.IsFoil)
+				if (eVO != null && eVO.success && eVO.newCard != null && eVO.newCard.IsFoil)
 				{
 					if (eVO.newCard != null && eVO.newCard.imgID == 0)
 					{
