@@ -31,9 +31,13 @@ public class CardMultiLayer : MonoBehaviour
         get { return this.cardImgID_; }
         set
         {
-            if (cardImgID_ != value && this.gameObject.activeInHierarchy)
+            if (cardImgID_ != value)
             {
                 this.cardImgID_ = value;
+                if (!this.gameObject.activeInHierarchy)
+                {
+                    return;
+                }
                 ReleaseRes();
                 StopAllCoroutines();
                 StartCoroutine(StartDownloadImage());
