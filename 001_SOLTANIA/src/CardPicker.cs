@@ -132,8 +132,9 @@ public class CardPicker
             SortingCard.TwiceSort(grid.elements, mProp1, mDesc1, mProp2, mDesc2);
             this.grid.repositionNow = true;
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            Debug.LogException(e);
         }
     }
 
