@@ -5,7 +5,19 @@ public class CardUtils : MonoBehaviour
     static void SetSharder(UITexture ut)
     {
 		Shader s = Shader.Find("Unlit/Transparent Colored");
-        ut.material = new Material(s);
+        Material m = new Material(s);
+        m.name = "CardUtils";
+        SetMaterial(ut, m);
+    }
+
+    static void SetMaterial(UITexture ut, Material m)
+    {
+        Material old = ut.material;
+        ut.material = m;
+        if (old != null && old.name == "CardUtils")
+        {
+            Destroy(old);
+        }
     }
 
     static void SetArgs(UITexture ut, UIWidget.Pivot pivot, bool bMakePixarPerfect)
@@ -46,7 +58,7 @@ public class CardUtils : MonoBehaviour
 
     public static void SetCardNull(UITexture ut)
     {
-        ut.material = null;
+        SetMaterial(ut, null);
     }
     
 }
