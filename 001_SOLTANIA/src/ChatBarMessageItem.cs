@@ -70,6 +70,7 @@ public class ChatBarMessageItem : UIPanel
 					}
 					num = num3 + 1;
 				}
+				text2 = text.Substring(0, Mathf.Max(num2, 0));
 				Label.text = text2 + "... ";
 			}
 			else
