@@ -279,6 +279,7 @@ public class CityEventCityDetailsView : MonoBehaviour
 		countdown.gameObject.SetActive(true);
 		go_timer.gameObject.SetActive(true);
 		go_timer.timeSecs = timeLeft;
+		go_timer.updateHandler -= OnBeat;
 		go_timer.updateHandler += OnBeat;
 	}
 	void OnBeat(object sender, SimpleEventArgs args)
