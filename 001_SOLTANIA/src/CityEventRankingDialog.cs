@@ -92,7 +92,7 @@ public class CityEventRankingDialog : MonoBehaviour{
 			count = bSoloList ? arenaRankData.result.Count : 0;
 		}
 		if (mData!=null && mData.guildresult != null) {
-			count = bSoloList ? arenaRankData.result.Count : mData.guildresult.Count;
+			count = bSoloList ? (arenaRankData.result != null ? arenaRankData.result.Count : 0) : mData.guildresult.Count;
 		} 
 		int total = Mathf.Min(count, nMax);
 		int arnaID = arenaRankData.scoreId;
