@@ -98,6 +98,7 @@ public class CityEventResultDialogNew : MonoBehaviour
 	public void ShowResult (CityEventResultVO vo)
 	{
 		this.resultVO = vo;
+		activeBtn = soloRewardBtn;
 		
 		vo.rankList.mergeSelfData();
 		if(vo.allianceRankList != null)
