@@ -6,6 +6,8 @@ public class CommonInfoView : MonoBehaviour
 {
     private CommonInfoTipVO data;
 
+    private float? defaultDelay;
+
     public UILabel desc;
 
 	#region 生命周期
@@ -35,8 +37,12 @@ public class CommonInfoView : MonoBehaviour
         pos.z = data.z;
         this.gameObject.transform.localPosition = pos;
         desc.text = data.infoText;
+        if (defaultDelay == null)
+            defaultDelay = this.gameObject.GetComponent<TweenAlpha>().delay;
         if (data.showTime > 0)
             this.gameObject.GetComponent<TweenAlpha>().delay = data.showTime;
+        else
+            this.gameObject.GetComponent<TweenAlpha>().delay = defaultDelay.Value;
     }
 
     public void FadeOutFinished()
