@@ -4,15 +4,22 @@ using PrideRo;
 public class CrestColorButton : MonoBehaviour
 {
 	public UITexture colorTint;
+	Material tintMaterial;
 
 	void Start ()
 	{
 		Shader transparentColour = Shader.Find("Unlit/Transparent Colored");
-		colorTint.material = new Material(transparentColour);	
+		tintMaterial = new Material(transparentColour);
+		colorTint.material = tintMaterial;
 	}
 	void Update ()
 	{
 	
+	}
+	void OnDestroy ()
+	{
+		if (tintMaterial != null)
+			Destroy(tintMaterial);
 	}
 	public void SetContent(int colorid)
 	{
