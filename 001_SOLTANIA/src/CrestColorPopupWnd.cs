@@ -24,7 +24,7 @@ public class CrestColorPopupWnd : MonoBehaviour
     {
     }
 
-    void OnEnalbe()
+    void OnEnable()
     {
         if (choosedVO != null)
         {
@@ -44,6 +44,7 @@ public class CrestColorPopupWnd : MonoBehaviour
             }
         }
         colorList.Clear();
+        choosedVO = null;
     }
 
 	// Update is called once per frame
