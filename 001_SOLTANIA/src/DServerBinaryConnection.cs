@@ -60,7 +60,10 @@ public class DServerBinaryConnection
 
         HDebug.Log("Encrypt Str:" + dataStrBody);
 
-        int len = KBEncrypt.kbEncodeStr2Byte(ENCRYPT_CHANEL, dataStrBody, encode_Cache, ENCODE_CACHE_SIZE, true);
+        int needSize = Encoding.Default.GetByteCount(dataStrBody) + ENCODE_CACHE_SIZE;
+        if (encode_Cache.Length < needSize)
+            encode_Cache = new byte[needSize];
+        int len = KBEncrypt.kbEncodeStr2Byte(ENCRYPT_CHANEL, dataStrBody, encode_Cache, encode_Cache.Length, true);
 
         MemoryStream memStr = new MemoryStream();
         memStr.Write(Encoding.Default.GetBytes(dataStrHead), 0, dataStrHead.Length);
