@@ -126,18 +126,20 @@ public class DServerConnection
 
 		if (dic == null)
 			dic = new Dictionary<string, string>();
+		else
+			dic = new Dictionary<string, string>(dic);
 
         int fteComplete = PlayerPrefs.GetInt("fteComplete", 0);
-        dic.Add("fteComplete", fteComplete.ToString());
+        dic["fteComplete"] = fteComplete.ToString();
 
 		if (!string.IsNullOrEmpty(ApplicationVO.uid))
-			dic.Add("uid", ApplicationVO.uid);
+			dic["uid"] = ApplicationVO.uid;
 		if (!string.IsNullOrEmpty(ApplicationVO.mobileId) && !dic.ContainsKey("mobileId"))
 			dic.Add("mobileId", ApplicationVO.mobileId);
 		if (!string.IsNullOrEmpty(ApplicationVO.world))
-			dic.Add("world", ApplicationVO.world);
+			dic["world"] = ApplicationVO.world;
 		if(!string.IsNullOrEmpty(ApplicationVO.loginToken))
-			dic.Add("loginToken", ApplicationVO.loginToken);
+			dic["loginToken"] = ApplicationVO.loginToken;
 		if (!dic.ContainsKey("gameVersion"))
 			dic.Add("gameVersion", ApplicationVO.gameVersion);
 		if (!dic.ContainsKey("stringVersion"))
@@ -248,7 +250,7 @@ public class DServerConnection
 					string queryString = "";
 					foreach (KeyValuePair<string, string> pair in dic)
 					{
-                        queryString += pair.Key + "=" + pair.Value + "&";
+                        queryString += WWW.EscapeURL(pair.Key) + "=" + WWW.EscapeURL(pair.Value ?? "") + "&";
 					}
 					
 					request<T>(url, null, queryString.Substring(0, queryString.Length - 1), completeCallBack, errorCallBack, bRetry, bReportErrorToServer);
@@ -311,6 +313,19 @@ public class DServerConnection
 			url_with_query_string = url + "?" + query_string;
 		}
 
+		ConfirmationVO.ConfirmCallback callback = delegate(bool ok)
+		{
+			container.StartCoroutine(WaitForRequest<T>(url, form, query_string, completeCallBack, errorCallBack, bRetry, false));
+		};
+		if (bRetry)
+		{
+			if (!MainContainer.ShowConnecting(true, callback, mLastDic))
+			{
+				HDebug.Log("#####################Can not create new connection before last connection return");
+				yield break;
+			}
+		}
+
 		WWW www;
 		if (null == form)
 		{
@@ -334,22 +349,9 @@ public class DServerConnection
 
 			string timeSeq = Encoding.UTF8.GetString(encypt_Key_Ret, 0, ret_String_Length);
 
-			form.AddField("timeSeq", timeSeq);
+			string postBody = Encoding.UTF8.GetString(form.data) + "&timeSeq=" + WWW.EscapeURL(timeSeq);
 
-			www = new WWW(ApplicationVO.apiServer + url_with_query_string, form.data);
-		}
-
-		ConfirmationVO.ConfirmCallback callback = delegate(bool ok)
-		{
-			container.StartCoroutine(WaitForRequest<T>(url, form, query_string, completeCallBack, errorCallBack, bRetry, false));
-		};
-		if (bRetry)
-		{
-			if (!MainContainer.ShowConnecting(true, callback, mLastDic))
-			{
-				HDebug.Log("#####################Can not create new connection before last connection return");
-				yield break;
-			}
+			www = new WWW(ApplicationVO.apiServer + url_with_query_string, Encoding.UTF8.GetBytes(postBody));
 		}
 
 		yield return www;
@@ -358,6 +360,7 @@ public class DServerConnection
 			if (!MainContainer.ShowConnecting(false, callback, mLastDic))
 			{
 				HDebug.Log("#####################Over Time response");
+				www.Dispose();
 				yield break;
 			}
 		}
@@ -365,6 +368,7 @@ public class DServerConnection
 		if ((www.error == null || www.error.Length == 0) && false == string.IsNullOrEmpty(www.text))
 		{
 			SuccessReceiveData<T>(www, completeCallBack, errorCallBack);
+			www.Dispose();
 			yield break;
 		}
 		
@@ -377,6 +381,7 @@ public class DServerConnection
 			HDebug.Log("======== something fxxking happened ===== \n");
 			ServerProxy.ReportClientError("get reply with empty body\n", "105", false);
 		}
+		www.Dispose();
 		if (bRetry)
 		{
 			ConfirmationVO vo = new ConfirmationVO(DataStr.getLocalString("common.network.retry"), "Error", 1, callback, false);
