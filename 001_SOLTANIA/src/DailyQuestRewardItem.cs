@@ -41,6 +41,7 @@ public class DailyQuestRewardItem : MonoBehaviour
         switch (vo.state)
         {
             case DailyQuestProxy.REWARD_STATE_NOFINISH:
+                noFinish.SetActive(true);
                 break;
             case DailyQuestProxy.REWARD_STATE_FINISH:
                 if (tweener!=null)
