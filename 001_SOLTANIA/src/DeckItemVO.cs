@@ -146,6 +146,12 @@ public class DeckItemVO
         foilId = o.foilId;
         maxPerfectEnvolveLevel = o.maxPerfectEnvolveLevel;
         maxPerfectATK = o.maxPerfectATK;
+        mockingjayCard = o.mockingjayCard;
+        foilLimit = o.foilLimit;
+        canExceed = o.canExceed;
+        multipleHP = o.multipleHP;
+        multipleATK = o.multipleATK;
+        count = o.count;
         return this;
     }
 
