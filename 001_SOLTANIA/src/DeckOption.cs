@@ -59,8 +59,10 @@ public class DeckOption : MonoBehaviour
             }
 
             ShowTip(false);
-        }catch(Exception)
-        {}
+        }catch(Exception e)
+        {
+            Debug.LogException(e, this);
+        }
     }
 
 	public void SetContentTip(int idx)
