@@ -208,6 +208,7 @@ public class DeckProxy : Proxy {
             foreach (var opt in deckProfile.profile.options) {
                 int i = 0;
                 int[] deck = opt.deck;
+                if (deck == null) continue;
                 for (i = 0; i < nTeamSize; i++) {
                     DeckItemVO card = cardSlots[i];
                     if (card == null) {
