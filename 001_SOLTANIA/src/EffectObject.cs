@@ -39,7 +39,13 @@ public class EffectObject : MonoBehaviour
 			return;
         }
 
+        if (go != null)
+        {
+            AssetPool.Instance.DestroyObjectAsset(go);
+        }
+
         go = Instantiate(t) as GameObject;
+        GameObject instance = go;
         go.transform.parent = transform;
 		go.transform.localScale = new Vector3(1f, 1f, 1f);
 		go.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -48,7 +54,10 @@ public class EffectObject : MonoBehaviour
         {
             FPSDisplay.SetTimeout(tick, () =>
             {
-                Stop();
+                if (go == instance)
+                {
+                    Stop();
+                }
             });
         }
         
@@ -65,6 +74,7 @@ public class EffectObject : MonoBehaviour
 		if(go != null)
 		{
 			AssetPool.Instance.DestroyObjectAsset(go);
+			go = null;
 			bLive = false;
 		}
 	}
