@@ -261,7 +261,7 @@ public class FTEProxy : Proxy
 		data.Add("ignoreFakeServer", "true");
         data.Add("clan", factionID.ToString());
         string retTime = string.Empty;
-        if (times != null)
+        if (times != null && times.Count > 0)
         {
             foreach (string t in times)
             {
@@ -300,9 +300,9 @@ public class FTEProxy : Proxy
         {
             return;
         }
-        FTEProxy.stepIdSet.Add(stepID);
         if (!string.IsNullOrEmpty(ApplicationVO.loginToken))
         {
+            FTEProxy.stepIdSet.Add(stepID);
             HDebug.Log("++++++++++++++++++++++++++++++++++++++SendBiStepLog......stageID:" + stageID + "    stepID:" + stepID);
             FTEProxy.currentStepId = stepID;
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
