@@ -7,6 +7,7 @@ public class FTEStep
     public FTEStepVO stepVO;
     public bool active;
     bool shouldSkip;
+    int stepSerial;
     public FTEStep(FTEStepVO s)
     {
         stepVO = s;
@@ -23,6 +24,7 @@ public class FTEStep
 		fte_proxy.SendBiStepLog(stageID, stepVO.stepID);
 
         active = true;
+        stepSerial++;
         ApplicationFacade.Instance.SendNotification("fte_begin_step", stepVO);
    
         if (shouldSkip)
@@ -145,13 +147,17 @@ public class FTEStep
 
     IEnumerator DelayHightEffect()
     {
+        int serial = stepSerial;
         yield return new WaitForSeconds(stepVO.delay);
-        HightLightHintObject();
+        if (serial == stepSerial)
+            HightLightHintObject();
     }
 
     public void LeaveStep()
     {
         ApplicationFacade.Instance.SendNotification("fte_end_step");
+        stepSerial++;
+        shouldSkip = false;
         HDebug.Log("fte leave step " + stepVO.stepID);
         
         if (!string.IsNullOrEmpty(stepVO.gotoModule))
