@@ -63,6 +63,7 @@ public class FollowerSlot : MaskSlot
         nFrameCount = 0;
         if (y - v.y < 0)
         {
+            bMoveUp = true;
             moveOffset = -moveOffset;            
         }
         else
