@@ -16,6 +16,8 @@ public class ForgotPwdScript : MonoBehaviour {
 
 	void OnPress(bool isDown)
 	{
+		if(isDown)
+			return;
 		PlayerInfo info=((Facade.Instance.RetrieveProxy("PlayerInfoProxy")) as PlayerInfoProxy).data;
 		string url="http://help.example/?data=";
 		string player_name=string.Empty;
@@ -40,7 +42,7 @@ public class ForgotPwdScript : MonoBehaviour {
 				+ string.Format("game_network_id={0}&", 2)
 				+ string.Format("release={0}", ApplicationVO.gameVersion)
 				;
-		byte[] buffer=System.Text.ASCIIEncoding.ASCII.GetBytes(data);
+		byte[] buffer=System.Text.Encoding.UTF8.GetBytes(data);
 		string base64=System.Convert.ToBase64String(buffer);
 		Application.OpenURL(url+base64);
 	}
