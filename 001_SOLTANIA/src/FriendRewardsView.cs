@@ -151,6 +151,8 @@ public class FriendRewardsView : MonoBehaviour
 
             if (vo.collectItems != null && vo.collectItems.Length > 0)
             {
+                inviteDragPanel.gameObject.SetActive(true);
+
                 for (int i = m_CollectItemList.Count; i < vo.collectItems.Length; ++i)
                 {
                     GameObject obj = Instantiate(inviteItemObj) as GameObject;
