@@ -56,7 +56,7 @@ public class GDSProxy : PureMVC.Patterns.Proxy
     public int calcFoilCost(DeckItemVO vo1, DeckItemVO vo2)
     {
         float cost = 0;
-        cost = gdsVO.evolveLevel[vo1.level.ToString()].foilPrice * getFoilPrice(vo1);
+        cost = gdsVO.evolveLevel[vo1.evolveLevel.ToString()].foilPrice * getFoilPrice(vo1);
         return (int)cost;
     }
 
