@@ -230,6 +230,7 @@ public class GachaItemView : MonoBehaviour
             if (data.isBoxGacha)
             {
                 go_timer.timeSecs = (int)data.count;
+                go_timer.updateHandler -= OnBeat;
                 go_timer.updateHandler += OnBeat;
             }
         }
