@@ -37,6 +37,8 @@ public class GachaPanelView : MonoBehaviour
 
     private List<GachaItemView> gachaItemList = new List<GachaItemView>();
 
+    private List<GachaItemVO> activeGacha = new List<GachaItemVO>();
+
     public bool RepositionNow = true;
 
     void Awake()
@@ -71,8 +73,8 @@ public class GachaPanelView : MonoBehaviour
         bool changed = false;
         if (gachaList == null) return;
 
-        List<GachaItemVO> adjustedGachaArr = new List<GachaItemVO>(gachaList.gacha);
-        for (int i = 0; i < gachaItemList.Count; i++)
+        List<GachaItemVO> adjustedGachaArr = activeGacha;
+        for (int i = 0; i < gachaItemList.Count && i < adjustedGachaArr.Count; i++)
         {
             if (gachaItemList[i].IsExpired)
             {
@@ -137,6 +139,7 @@ public class GachaPanelView : MonoBehaviour
         float furthestOffset = 0;
 
         gachaList = vo;
+        activeGacha = vo.gacha != null ? new List<GachaItemVO>(vo.gacha) : new List<GachaItemVO>();
 
         int focusIndex = -1;
         if (vo.gacha != null) {
