@@ -61,7 +61,7 @@ public class GameMessageProxy : PureMVC.Patterns.Proxy
 	{
 		get
 		{
-			return lastVO;
+			return mCachedMsg;
 		}
 	}	
 }
