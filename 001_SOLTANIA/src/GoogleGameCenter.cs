@@ -54,6 +54,7 @@ public class GoogleGameCenter : GameCenterBase, IActionHandler
 				{
 					UserSignout = true;
 					UnityEngine.Debug.Log("GoogleService.AC_LOGIN_RESULT  connect failed!");
+					ProcessAuthentication(false);
 				}
 				break;
 			}
