@@ -69,6 +69,10 @@ public class GuildBossList : BaseVO
 
 	public void ProcessData()
 	{
+		if(bosses == null)
+		{
+			return;
+		}
 		bool isInCoolDown = GetBossCoolDown() > 0;
 		foreach(GuildBossVO boss in this.bosses)
 		{
