@@ -574,7 +574,8 @@ public class GuildBossView : BaseFighting {
             Debug.LogError("Error on load scene " + BundleURL);
             www.Dispose();
             www = null;
-            SetContentDelay();
+            if (!callDelaySetContent || IsInvoking("SetContentDelay"))
+                SetContentDelay();
             yield break;
         }
 
@@ -583,7 +584,10 @@ public class GuildBossView : BaseFighting {
         bundle = www.assetBundle;
         if (bundle == null)
         {
-            SetContentDelay();
+            www.Dispose();
+            www = null;
+            if (!callDelaySetContent || IsInvoking("SetContentDelay"))
+                SetContentDelay();
             yield break;
         }
 
@@ -612,7 +616,7 @@ public class GuildBossView : BaseFighting {
             www.Dispose();
             www = null;
         }
-        if (callDelaySetContent)
+        if (callDelaySetContent && IsInvoking("SetContentDelay"))
             SetContentDelay();
     }
 
