@@ -5,6 +5,8 @@ public class GuildCrestCheer : MonoBehaviour
     public UITexture bg;
     public EXT_UITexture m1ray;
     public OTA_Crest mCrest;
+    private Material mBgMaterial;
+    private Material mRayMaterial;
     // Use this for initialization
     void Start()
     {
@@ -32,11 +34,21 @@ public class GuildCrestCheer : MonoBehaviour
         SoundHelper.PlaySFX( "SFX/Summon/ChestOpen" );
 
         Shader mshader = Shader.Find("Unlit/Transparent Colored");
-        bg.material = new Material(mshader);
+        if (mBgMaterial != null)
+        {
+            Destroy(mBgMaterial);
+        }
+        mBgMaterial = new Material(mshader);
+        bg.material = mBgMaterial;
         bg.color = new Color(0f, 0f, 0f, 1f);
 
         Shader mshader2 = Shader.Find("Unlit/Transparent Colored");
-        m1ray.material = new Material(mshader2);
+        if (mRayMaterial != null)
+        {
+            Destroy(mRayMaterial);
+        }
+        mRayMaterial = new Material(mshader2);
+        m1ray.material = mRayMaterial;
         m1ray.setTexturePath("Effect/box_light_big");
 
         TweenScale[] twees = GetComponentsInChildren<TweenScale>(true);
@@ -46,6 +58,18 @@ public class GuildCrestCheer : MonoBehaviour
             {
                 one.Play(true);
             }
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (mBgMaterial != null)
+        {
+            Destroy(mBgMaterial);
+        }
+        if (mRayMaterial != null)
+        {
+            Destroy(mRayMaterial);
         }
     }
 
