@@ -143,6 +143,9 @@ public class GuildLeaderboardPageView : MonoBehaviour {
             gp.getGuildLeaderboard(string.Empty, lookupVO.nextPage.ToString(), LOOKUP_COUNT, 3);
             rankType = 3;
         }
+        else {
+            gp.getGuildLeaderboard(string.Empty, lookupVO.nextPage.ToString(), LOOKUP_COUNT, rankType);
+        }
     }
 
     public void SetContent(GuildLookupVO vo) {
