@@ -142,6 +142,9 @@ public class GuildMainPageView : MonoBehaviour {
             crest.transform.localPosition = new Vector3(0, 0, 0);
             UIEventListener.Get(crest.GetMeshGameObject()).onClick = OnEditCrestClicked;
         }
+        if (guildVO == null) {
+            return;
+        }
         cs = new CrestSetting(guildVO.guildInfo.crestBaseColor, guildVO.guildInfo.crestPrimaryColor,
             guildVO.guildInfo.crestEmblem, guildVO.guildInfo.crestStyleId);
         cs.Log();
