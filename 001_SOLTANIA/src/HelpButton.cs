@@ -85,13 +85,17 @@ public class HelpButton : MonoBehaviour {
             byte[] tB=Encoding.Default.GetBytes(param);             
             string encodeBase64=Convert.ToBase64String(tB);
 
-            Application.OpenURL(urlPreFix+encodeBase64);
+            Application.OpenURL(urlPreFix+Uri.EscapeDataString(encodeBase64));
         }
         else if (id == 100)
         {
             PlayerInfoProxy playerInfoProxy = ApplicationFacade.Instance.RetrieveProxy(PlayerInfoProxy.NAME) as PlayerInfoProxy;
             PlayerInfo playerInfo = playerInfoProxy.data;
             GDSProxy gds_proxy = ApplicationFacade.Instance.RetrieveProxy("gds_proxy") as GDSProxy;
+            if (playerInfo == null)
+            {
+                return;
+            }
 
             
             int uid=int.Parse(playerInfo.uid);
