@@ -207,6 +207,7 @@ public class HomePanelMediator : GameModuleMediator
         list.Add("getEventList");
         list.Add("notification_achi_unclaim_num");
         list.Add("login_facebook_ok");
+        list.Add("command_update_inbox_unread");
         return list;
     }
 
