@@ -276,10 +276,8 @@ public class HomePanelView : MonoBehaviour, IActionHandler
     {
         MainContainer.ShowScreenMask(false, false, false, null, null, 0.6f);
         
+        Destroy(this.FTECardRewardIntroViewObj.gameObject);
         this.FTECardRewardIntroViewObj = null;
-        this.FTECardRewardIntroViewPrefab = null;
-        Destroy(this.FTECardRewardIntroViewObj);
-        Destroy(this.FTECardRewardIntroViewPrefab);
 
         UpdateBossAppeared(this.bBossAppeared);
     }
