@@ -235,7 +235,7 @@ public class InboxProxy : LocalStorageProxy
 		catch( Exception e )
 		{
 			HDebug.Log( e.StackTrace );
-			deleteFile( this.notificationPath );
+			deleteFile( filePath );
 		}
 
 		return Convert.ToInt32( str );
@@ -571,7 +571,7 @@ public class InboxProxy : LocalStorageProxy
 	//============================Sent==================================
 	public void SendMail( string name, string title, string body )
 	{
-		mLastSentMail = new MailItemVO();
+		var sentMail = mLastSentMail = new MailItemVO();
 		mLastSentMail.sendToName = name;
 		mLastSentMail.title = title;
 		mLastSentMail.body = body;
@@ -580,7 +580,7 @@ public class InboxProxy : LocalStorageProxy
 		param.Add( "name", name );
 		param.Add( "title", title );
 		param.Add( "body", body );
-		DServerConnection.instance.Post<SendMailVO>( "api/mail/sendmail.php", param, complteHandler_SendMail,null );
+		DServerConnection.instance.Post<SendMailVO>( "api/mail/sendmail.php", param, vo => { mLastSentMail = sentMail; complteHandler_SendMail( vo ); },null );
 	}
 
 	private void complteHandler_SendMail( SendMailVO vo )
