@@ -24,7 +24,12 @@ public class InterstitialAdsView : MonoBehaviour
 		// With no material, Update skips its reload check until a material is set again.
 		adTexture.texture.material = null;
 		AdPicName = vo.adPic;
-		adTexture.SetInterstitialAdsRes(vo.adPic, onAdsLoadComplete, AssetPoolId.DEFAULT);
+		adTexture.SetInterstitialAdsRes(vo.adPic, (tex) => {
+			onAdsLoadComplete(tex);
+			if (callback != null) {
+				callback();
+			}
+		}, AssetPoolId.DEFAULT);
 	}
 
 	public void Update()
