@@ -497,8 +497,8 @@ public class InventoryView : MonoBehaviour
 	{
 		ItemNumberLabel.text = current.ToString();
 		UseItemTrigger.isEnabled = (bCanUseHere && current >= 1f && TriggerCDTimer <= 0f);
-		NumberAdjustment.SetMinusEnable(false);
-		NumberAdjustment.SetPlusEnable(false);
+		NumberAdjustment.SetMinusEnable(current > NumberAdjustment.Min);
+		NumberAdjustment.SetPlusEnable(current < NumberAdjustment.Max);
 	}
 
 	public void UseItem(GameObject obj)
@@ -711,7 +711,7 @@ public class InventoryView : MonoBehaviour
 		if (index >= 0)
 		{
 			CurrentSelectedData = StackData[index];
-			int globalNum = NumbersOfGlobal[index];
+			int globalNum = (NumbersOfGlobal != null) ? NumbersOfGlobal[index] : 0;
 			int localNum = CurrentSelectedData.count - globalNum;
 			ItemPreviewObj.SetContentCustomly(CurrentSelectedData, true, false, true);
 			if (CurrentSelectedData.extra != null)
