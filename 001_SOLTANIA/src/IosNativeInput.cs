@@ -104,7 +104,7 @@ public class IosNativeInput : MonoBehaviour {
 
     public void OnDestroy()
     {
-        if (Application.platform == RuntimePlatform.IPhonePlayer && TextField.enable)
+        if (Application.platform == RuntimePlatform.IPhonePlayer && mIsSelected && TextField.enable)
         {
             TextField.destroy();
         }
@@ -116,6 +116,7 @@ public class IosNativeInput : MonoBehaviour {
         {
             return;
         }
+        bool wasSelected = mIsSelected;
         mIsSelected = isSelected;
         // Restarts the repositioning schedule in UpdateTextFieldFrame.
         nFrame = 0;
@@ -136,6 +137,20 @@ public class IosNativeInput : MonoBehaviour {
             TextField.setMaxChars(maxChars);
             TextField.setFontSize(fontSize);
             TextField.setActive(true);
+        }    else if (wasSelected && !mIsShow)    {
+            // No show event was seen yet, so the hide path would do nothing; restore the label,
+            // copy the text back and destroy the native field here.
+            if (mInput != null && mInput.label != null && mInput.label.renderer != null)
+            {
+                mInput.label.renderer.enabled = true;
+            }
+            if (TextField.enable)
+            {
+                mInput.selected = false;
+                mInput.text = TextField.text();
+                TextField.setActive(false);
+                TextField.destroy();
+            }
         }    else    {
             // Has an effect only if a show event was seen since the last hide, because
             // OnkeyboardHide checks mIsShow.
