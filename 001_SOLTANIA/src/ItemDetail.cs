@@ -16,6 +16,7 @@ public class ItemDetail : MonoBehaviour
 	string mCardImgID;
 	public Card.CardSizeT mSize;
 	AssetPoolId mPoolId = AssetPoolId.MAXID;
+	Material mUnknownMat;
 	
 	public void SetContent(object _vo) {
 		if (_vo == null)
@@ -85,8 +86,12 @@ public class ItemDetail : MonoBehaviour
 		{
 			if(image.material == null)
 			{
-				Shader shader = Shader.Find("Unlit/Transparent Colored");
-				image.material = new Material(shader);
+				if (mUnknownMat == null)
+				{
+					Shader shader = Shader.Find("Unlit/Transparent Colored");
+					mUnknownMat = new Material(shader);
+				}
+				image.material = mUnknownMat;
 			}
 			
 			image.material.mainTexture = Resources.Load("UI/unknow") as Texture2D;
@@ -127,6 +132,11 @@ public class ItemDetail : MonoBehaviour
 	
 	void Start() {
 		
+	}
+	
+	void OnDestroy() {
+		if (mUnknownMat != null)
+			Destroy(mUnknownMat);
 	}
 	
 	// Update is called once per frame
