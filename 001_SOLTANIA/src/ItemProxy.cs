@@ -51,6 +51,7 @@ public class ItemProxy : PureMVC.Patterns.Proxy
             switch(GetItemsConfigSince)
             {
                 case 1:
+                    GetItemsConfigSince = 0;
                     DoOpenInventory();
                     break;
                 case 0:
@@ -286,10 +287,8 @@ public class ItemProxy : PureMVC.Patterns.Proxy
 
         //Store the values so if successful we can give them to the client, and if not then
         //that means a previous version of the data was already added
-        if (CrtCollectedItemInInventory == null)
-        {
-            CrtCollectedItemInInventory = new CommonGoodsVO();
-        }
+        CrtCollectedItemInInventory = new CommonGoodsVO();
+        CommonGoodsVO collected = CrtCollectedItemInInventory;
 
         CrtCollectedItemInInventory.type = type;
         CrtCollectedItemInInventory.subtype = id;
@@ -306,7 +305,7 @@ public class ItemProxy : PureMVC.Patterns.Proxy
 
             data.Add("action", "PackService.collectCardtoDeck");
             data.Add("content", s);
-            DServerConnection.instance.Post<ItemCollectedResponseVO>("gateway.php", data, CollectGlobalInventoryItemCompleted, null);
+            DServerConnection.instance.Post<ItemCollectedResponseVO>("gateway.php", data, r => { CrtCollectedItemInInventory = collected; CollectGlobalInventoryItemCompleted(r); }, null);
        
         }
         else
@@ -325,7 +324,7 @@ public class ItemProxy : PureMVC.Patterns.Proxy
             data.Add("id", id.ToString());
             data.Add("count", num.ToString());
 
-            DServerConnection.instance.Post<BaseVO>("api/pack/movetoprivate.php", data, CollectGlobalInventoryItemCompleted, null);
+            DServerConnection.instance.Post<BaseVO>("api/pack/movetoprivate.php", data, r => { CrtCollectedItemInInventory = collected; CollectGlobalInventoryItemCompleted(r); }, null);
         }
     }
 
