@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
+using PureMVC.Observer;
 using PureMVC.Patterns;
 using ValnoVia.Core;
 using ValnoVia.Util;
@@ -147,6 +148,10 @@ public class KBChatMediator : Mediator,IActionHandler
 		case "chat_proxy_register":
 			// Shows the panel according to the last "show_chat" state once the proxy exists.
 			chatPanel.show(!chat_hidded);
+			if (bwaitProxy) {
+				bwaitProxy = false;
+				real_HandleNotification(new Notification("open_chat_panel", true, null));
+			}
 			break;
 		case "jon_chat_room":
 			break;
@@ -156,7 +161,7 @@ public class KBChatMediator : Mediator,IActionHandler
 			break;
 
 		case "open_chat_panel":
-			// Without a proxy, the requested open state is only stored in bwaitProxy.
+			// Without a proxy, the requested open state is stored in bwaitProxy until the proxy registers.
 			if (chatProxy != null) {
 				UpdateRoomsEnabledStatus(chatProxy.socketConnected);
 				isDialogOpened = (bool)noteBody;
