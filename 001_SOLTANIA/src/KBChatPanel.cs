@@ -153,7 +153,8 @@ public class KBChatPanel : MonoBehaviour{
 
 	public bool GetInputEnabledForRoom(ChatRoomType room)
 	{		
-        return roomInputEnabledStatus[room];
+        bool roomEnabled;
+        return roomInputEnabledStatus.TryGetValue(room, out roomEnabled) ? roomEnabled : this.msgInput.InputEnabled;
 	}
 
 	Dictionary<ChatRoomType, bool> roomInputEnabledStatus = new Dictionary<ChatRoomType, bool>();
