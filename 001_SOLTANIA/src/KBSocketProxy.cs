@@ -110,6 +110,7 @@ public class KBSocketProxy : Proxy {
                 s += (" " + String.Format("{0:X}", ic));
             }
             Debug.Log("Emoji:" + s);
+            throw;
         }
     }
 	
