@@ -222,7 +222,12 @@ public class GalleryView : MonoBehaviour {
     {
         if (item == null || multiCard == null || simpleCard == null)
         {
-            multiCard.gameObject.SetActive(false);
+            if (multiCard != null)
+                multiCard.gameObject.SetActive(false);
+            if (simpleCard != null)
+                simpleCard.gameObject.SetActive(false);
+            maskFrame.SetActive(false);
+            CardNameLabel.text = "";
             return;
         }
         if (item == GallaryPage.curSelectItem && !bRefresh)
