@@ -310,9 +310,9 @@ public class LoadingScene : MonoBehaviour
         }
         else
         {
-            // Each frame adds 10% of the remaining gap plus 0.1. Example: target 100 and current
-            // 50 gives 50 + 5 + 0.1 = 55.1.
-            curPercent += (targetPercent - curPercent) * 0.1f + 0.1f;
+            // Each frame adds 10% of the remaining gap plus 0.1, capped at the target. Example:
+            // target 100 and current 50 gives 50 + 5 + 0.1 = 55.1.
+            curPercent = Math.Min(targetPercent, curPercent + (targetPercent - curPercent) * 0.1f + 0.1f);
         }
         updateViewWithPercent(curPercent);
         // Completes only after finishLoading has been called and the value is within 0.1 of the
@@ -327,9 +327,9 @@ public class LoadingScene : MonoBehaviour
     {
         if(load != null)
         {
-            // load.progress runs from 0 to 1, so this stays between 0 and 0.5. The display shows
-            // its floor of 3 until the load is done and the target jumps to 50.
-            curPercent = load.progress * 50 / 100;
+            // load.progress runs from 0 to 1, so this stays between 0 and 50. The target becomes
+            // 50 when the load is done.
+            curPercent = load.progress * 50;
             if(load.isDone)
             {
                 sceneLoaded = true;
