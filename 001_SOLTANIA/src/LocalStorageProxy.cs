@@ -36,9 +36,10 @@ public class LocalStorageProxy : PureMVC.Patterns.Proxy
 	{
 		
 		try {
-			StreamWriter sw =  new StreamWriter(filePath, false ,Encoding.Default);
-			sw.Write(fileContent);
-			sw.Close();
+			using (StreamWriter sw =  new StreamWriter(filePath, false ,Encoding.Default)) {
+				sw.Write(fileContent);
+				sw.Close();
+			}
 			return true;
 		} catch (Exception e) {
 			HDebug.Log(e.StackTrace);
