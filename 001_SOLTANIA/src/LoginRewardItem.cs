@@ -16,6 +16,7 @@ public class LoginRewardItem : MonoBehaviour
     private int curDay;
     private int toDay;
     private DailyBonusVO bonusVO;
+    private Material checkMaskMaterial;
 
 	// Use this for initialization
 	void Start ()
@@ -33,14 +34,27 @@ public class LoginRewardItem : MonoBehaviour
 
     private void SetCheckMask()
     {
-        Shader shader = Shader.Find ("Unlit/Transparent Colored");
-        getBonusCheckMask.material = new Material(shader);
+        if (checkMaskMaterial == null)
+        {
+            Shader shader = Shader.Find ("Unlit/Transparent Colored");
+            checkMaskMaterial = new Material(shader);
+        }
+        getBonusCheckMask.material = checkMaskMaterial;
         getBonusCheckMask.color = new Color(0.1f,0.1f,0.1f,180f/255f);
         
     }
 	// Update is called once per frame
     void Update()
     {
+    }
+
+    void OnDestroy()
+    {
+        if (checkMaskMaterial != null)
+        {
+            Destroy(checkMaskMaterial);
+            checkMaskMaterial = null;
+        }
     }
 
 
@@ -51,7 +65,7 @@ public class LoginRewardItem : MonoBehaviour
         toDay = today;
         ActivateCard();
         //Logoin Reward的UI
-        if (vo.reward.card != null && vo.reward.card.Length > 0)
+        if (vo.reward != null && vo.reward.card != null && vo.reward.card.Length > 0)
         {
             
             cardItem.SetContent(vo.reward.card[0], null, false, false);
