@@ -178,6 +178,7 @@ public class LoginRewardView : MonoBehaviour
         }
         else
         {
+            VIPTips.gameObject.SetActive(true);
             string timeInSecs = Utils.ts2DHM(leftTimesInSecs);
             VIPTips.text = DataStr.getString("vip.login.text", new object[]{timeInSecs});
         }
