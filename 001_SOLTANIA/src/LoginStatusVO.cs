@@ -84,9 +84,11 @@ public class LoginStatusVO : BaseVO
                         {
                             var curItem = item.rewards[k];
                             curItem.fixData();
-                            curItem.getted = curItem.isEqual(reward);
-                            if (curItem.getted)
+                            if (curItem.isEqual(reward))
+                            {
+                                curItem.getted = true;
                                 fix_reward = curItem;
+                            }
                         }
                     }
                 }
