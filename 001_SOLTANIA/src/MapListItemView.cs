@@ -90,6 +90,9 @@ public class MapListItemView : MonoBehaviour
 		lightEffect.SetActive (false);
 		fullMark.SetActive (false);
 		PlayAnim (false);
+		countdown.gameObject.SetActive (false);
+		this.go_timer.gameObject.SetActive (false);
+		go_timer.updateHandler -= this.OnBeat;
 		status.gameObject.SetActive (true);
         crestRoot.SetActive(false);
         battleFlag.SetActive(false);
