@@ -264,6 +264,7 @@ public class MiniGameView : MonoBehaviour
             costNum.text = data.token.ToString();
             costDesc.text = DataStr.getString("mg.harvestMain.freeplay");
             openPayment = false;
+            costNum.color = Color.white;
         }
         else
         {
