@@ -46,6 +46,7 @@ public class MobileInfo
         osInfo.Add("wifi", wifi);
         osInfo.Add("carrierName", carrierName);
         osInfo.Add("mnc", mnc);
+        osInfo.Add("mcc", mcc);
         osInfo.Add("openUDID", openUDID);
         osInfo.Add("m_deviceIFA", m_deviceIFA);
         osInfo.Add("m_carrierName", m_carrierName);
