@@ -35,6 +35,7 @@ public class OTADownloadingView : MonoBehaviour
         public void SetContent(List<OTABundleVO> otaList, int mode  = 0)
         {
             int index = Time.frameCount % scenes.Length;
+            sceneIndex = index;
             for (int i = 0; i < scenes.Length; i++)
             {
                 if (scenes[i] != null)
