@@ -55,6 +55,9 @@ public class OTA_Crest : MonoBehaviour {
 
 		setting = _setting;
 
+		downLoadCount = 0;
+		gameObject.renderer.material.SetFloat("_Alpha", 0);
+
 		_baseTex = Resources.Load("Texture/Guild/CrestBase", typeof(Texture)) as Texture;
 		if (_baseTex != null) {
 			baseTexWidth = _baseTex.width;
