@@ -255,6 +255,22 @@ public class OTA_UITexture : MonoBehaviour
     }
 
     /// <summary>
+    /// Material last built by an OnLoad method, destroyed when the next one replaces it.
+    /// </summary>
+    private Material loadedMaterial_;
+
+    private void ReplaceLoadedMaterial(Material mat)
+    {
+        Material old = loadedMaterial_;
+        texture_.material = mat;
+        loadedMaterial_ = mat;
+        if (old != null && old != mat)
+        {
+            if (Application.isPlaying) Destroy(old); else DestroyImmediate(old);
+        }
+    }
+
+    /// <summary>
     /// Foil completion: adjusts the parent panel's clipping, builds a material from the foil
     /// shader, then binds the picture and the two helper textures. A null texture only logs, so the
     /// placeholder stays on screen.
@@ -265,7 +281,7 @@ public class OTA_UITexture : MonoBehaviour
         {
             ChangeParentPanelClip(texture_.gameObject);
             Shader shader = Shader.Find("Unlit/GuiTransforRotateUVsMaskGrey (AlphaClip)");
-            texture_.material = new Material(shader);
+            ReplaceLoadedMaterial(new Material(shader));
             PrepareFioMaterial(texture_.material, texture);
         }
         else if (texture == null)
@@ -325,7 +341,7 @@ public class OTA_UITexture : MonoBehaviour
         if (texture_ != null && texture != null)
         {
             Shader shader = Shader.Find("Unlit/Transparent Colored");
-            texture_.material = new Material(shader);
+            ReplaceLoadedMaterial(new Material(shader));
             texture_.material.mainTexture = texture as Texture2D;
         }
         else if (texture == null)
@@ -342,7 +358,7 @@ public class OTA_UITexture : MonoBehaviour
         if (texture_ != null && texture != null)
         {
             Shader shader = Shader.Find("Unlit/Transparent Colored (Gray)");
-            texture_.material = new Material(shader);
+            ReplaceLoadedMaterial(new Material(shader));
             texture_.material.mainTexture = texture as Texture2D;
         }
         else if (texture == null)
@@ -831,7 +847,7 @@ public class OTA_UITexture : MonoBehaviour
             if (texture.name == MainContainer.lastBGPath)
             {
                 Shader shader = Shader.Find("Unlit/Transparent Colored");
-                texture_.material = new Material(shader);
+                ReplaceLoadedMaterial(new Material(shader));
                 texture_.material.mainTexture = texture as Texture2D;
             }
             else
@@ -856,7 +872,7 @@ public class OTA_UITexture : MonoBehaviour
         if(texture_ != null && texture != null)
         {
             Shader shader = Shader.Find("Unlit/Transparent Colored");
-            texture_.material = new Material(shader);
+            ReplaceLoadedMaterial(new Material(shader));
             texture_.material.mainTexture = texture as Texture2D;
         }
         else if(texture == null)
@@ -874,7 +890,7 @@ public class OTA_UITexture : MonoBehaviour
         if (texture_ != null && texture != null)
         {
             Shader shader = Shader.Find("Unlit/Transparent Colored");
-            texture_.material = new Material(shader);
+            ReplaceLoadedMaterial(new Material(shader));
             texture_.material.mainTexture = texture as Texture2D;
 
             texture_.gameObject.SetActive(true);
@@ -909,12 +925,16 @@ public class OTA_UITexture : MonoBehaviour
     #region achievement icon
 
     /// <summary>
-    /// Uses texture_ without refetching it, so Awake must have run. The object is activated first
+    /// Fetches texture_ again when Awake has not run. The object is activated first
     /// and needActive is true, so SetMiscRes keeps it visible with the placeholder during the
     /// download.
     /// </summary>
     public void SetAchievementIcon(string name)
     {
+        if (texture_ == null)
+        {
+            texture_ = GetComponent<UITexture>();
+        }
         texture_.gameObject.SetActive(true);
 
         if (default_achievement_icon != null)
@@ -942,6 +962,10 @@ public class OTA_UITexture : MonoBehaviour
     /// </summary>
     public void SetDailyQuestIcon(string name)
     {
+        if (texture_ == null)
+        {
+            texture_ = GetComponent<UITexture>();
+        }
         texture_.gameObject.SetActive(true);
 
         if (default_achievement_icon != null)
@@ -985,6 +1009,10 @@ public class OTA_UITexture : MonoBehaviour
 
         string name = GetEventCenterIconResName(eventID);
 
+        if (texture_ == null)
+        {
+            texture_ = GetComponent<UITexture>();
+        }
         texture_.gameObject.SetActive(true);
         if (default_event_center_icon != null)
         {
@@ -1015,6 +1043,10 @@ public class OTA_UITexture : MonoBehaviour
         string url = GetTeamSkillComboIconResName(skillType);
         if (!string.IsNullOrEmpty(url))
         {
+            if (texture_ == null)
+            {
+                texture_ = GetComponent<UITexture>();
+            }
             texture_.gameObject.SetActive(true);
             if (default_combo_icon != null)
             {
