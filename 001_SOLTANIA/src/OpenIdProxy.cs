@@ -33,16 +33,17 @@ public class OpenIdProxy : Proxy
 
     void GetGameCenterInfoComplteHandler(OpenIdInfoVO vo)
     {
-        // Any exception thrown here is swallowed, including one raised by a listener of the
-        // notification, so the reply is simply not acted on.
+        // Any exception thrown here is logged and not rethrown, including one raised by a listener
+        // of the notification, so the reply is simply not acted on.
         try
         {
             HDebug.Log("OpenIdInfoVO: " + vo.success + vo);
             Facade.SendNotification("command_get_openid_info_ok", vo);
         }
-        catch (Exception)
+        catch (Exception e)
         {
             // if success switch vo convert failed don't process
+            Debug.LogException(e);
         }
     }
 
