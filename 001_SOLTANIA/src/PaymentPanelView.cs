@@ -346,6 +346,7 @@ public class PaymentPanelView : MonoBehaviour
                 DestroyImmediate(item.gameObject);
             }
 		}
+		itemObjList.Clear();
 	}
 	#endregion update
 	
