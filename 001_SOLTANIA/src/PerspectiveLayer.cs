@@ -113,9 +113,11 @@ public class PerspectiveLayer : MonoBehaviour
     {
         for (int i = 0; i < layers.Length; ++i)
         {
+            if (layers[i] == null) continue;
+            float scale = layerScales[Mathf.Min(i, layerScales.Length - 1)];
             Vector3 offset = Vector3.zero;
-            offset.x = offsetPos.x * layerScales[i] * margin.x;
-            offset.y = offsetPos.y * layerScales[i] * margin.y;
+            offset.x = offsetPos.x * scale * margin.x;
+            offset.y = offsetPos.y * scale * margin.y;
             layers[i].obj.transform.localPosition = layers[i].pos + offset;
         }
     }
