@@ -14,9 +14,9 @@ namespace PrideRo
             
 		}
         private static byte[] endSpliter = { (byte)'\r', (byte)'\n' };
-        private static int end_index = 0;
+        private int end_index = 0;
 
-        private static List<byte> list = new List<byte>();
+        private List<byte> list = new List<byte>();
 
         public string AppendToBuffer(byte data)
         {
