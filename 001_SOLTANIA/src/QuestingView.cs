@@ -593,7 +593,8 @@ public class QuestingView : MonoBehaviour
             {
                 Debug.LogWarning("!Can't find the target " + target);
                 this.gameObject.SendMessage(callback, this, SendMessageOptions.DontRequireReceiver);
-                return;
+                if (string.IsNullOrEmpty(spin))
+                    return;
             }
         }
 
