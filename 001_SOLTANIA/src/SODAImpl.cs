@@ -74,7 +74,8 @@ public class SODAImpl : Privetor.PrivetorSODA
         // Nothing is configured in the editor; SODAConfig must run before SODAInit.
         if( !Application.isEditor )
         {
-                IncreaseLogging();
+                if( bDevelop )
+                    IncreaseLogging();
                 Debug.Log("bDevelop = " + bDevelop);
                 if( bDevelop )
                 {
