@@ -74,7 +74,7 @@ public class SettingView : MonoBehaviour {
 			vScale.x = 40 + v1.x * 1.3f + 50;
 			googleLogoutBG.transform.localScale = vScale;
 			
-			Vector3 vPos = googleLoginLabel.transform.localPosition;
+			Vector3 vPos = googleLogoutLabel.transform.localPosition;
 			vPos.x = (vScale.x - 40) * 0.5f + 40 - vScale.x * 0.5f;
 			googleLogoutLabel.transform.localPosition = vPos;
 		}
@@ -91,7 +91,7 @@ public class SettingView : MonoBehaviour {
 	public void ClickLogoutGoogle() {
 		
 		GoogleGameCenter.Instance.Signout();
-		EnableGoogleGC(true);
+		EnableGoogleGC(false);
 	}
 	
 	
