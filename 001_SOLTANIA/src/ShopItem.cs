@@ -164,7 +164,9 @@ public class ShopItem : MonoBehaviour
 	public void OnSubmit()
 	{
 		int numValue = 1;
-		Int32.TryParse(inputCount.text,out numValue);
+		if(!Int32.TryParse(inputCount.text,out numValue))
+			numValue = 1;
+		inputCount.text = numValue.ToString();
 		
 		UpdateCost();
 	}
