@@ -88,6 +88,10 @@ public class SkillDialog : MonoBehaviour {
                 mComboCards[i].SetContent(i < vo.deckItems.Count ? vo.deckItems[i] : null, null, false, false);
                 mComboCards[i].gameObject.SetActive(i < vo.deckItems.Count);
             }
+        } else {
+            for (int i = 0, l = mComboCards.Count; i < l; ++i) {
+                mComboCards[i].gameObject.SetActive(false);
+            }
         }
     }
     
