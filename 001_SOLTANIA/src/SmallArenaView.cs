@@ -136,11 +136,12 @@ public class SmallArenaView : MonoBehaviour
 
     public void SetRivals(ArenaRivalItemVO[] rivals)
     {
-        if(rivalItems.Count == 0)
+        if(rivalItems.Count < rivals.Length)
         {
-            int i = 0;
-            foreach (ArenaRivalItemVO riv in rivals)
+            int i = rivalItems.Count;
+            while (i < rivals.Length)
             {
+                ArenaRivalItemVO riv = rivals[i];
                 var rival = Instantiate (rivalPrefab) as ArenaRivalListItem;
                 rival.transform.parent = go_list.transform;
                 rival.transform.localScale = Vector3.one;
@@ -153,10 +154,9 @@ public class SmallArenaView : MonoBehaviour
             }
         }
 
-        bool isActive = !(rivals.Length == 0);
-        foreach (ArenaRivalListItem rival in rivalItems)
+        for (int k = 0; k < rivalItems.Count; k++)
         {
-            rival.gameObject.SetActive(isActive);
+            rivalItems[k].gameObject.SetActive(k < rivals.Length);
         }
 
         int m = 0;
