@@ -18,13 +18,14 @@ public class SodaProxy : Proxy
 
 	public void Redeem(string signature, string receipt)
 	{
-		// Kept in a field so that complteHandler can read the receipt again. A second Redeem
-		// before the first reply arrives replaces it.
-		dic = new Dictionary<string, string>();
+		// Kept in a field so that complteHandler can read the receipt again. Each reply sets the
+		// field back to its own request before complteHandler runs.
+		Dictionary<string, string> requestDic = new Dictionary<string, string>();
+		dic = requestDic;
 		dic.Add("action", "GameService.redeem");
 		dic.Add("signature", signature);
 		dic.Add("receipt", receipt);
-		DServerConnection.instance.Post<RedeemV0>("api/game/redeem.php", dic, complteHandler);
+		DServerConnection.instance.Post<RedeemV0>("api/game/redeem.php", dic, vo => { dic = requestDic; complteHandler(vo); });
 	}
 
 	private void complteHandler(RedeemV0 vo)
