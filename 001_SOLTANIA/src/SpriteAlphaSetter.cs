@@ -12,7 +12,7 @@ public class SpriteAlphaSetter : MonoBehaviour {
 		foreach(tk2dBaseSprite t in BaseSpriteList)
 		{
 		    if (Mathf.Abs(Alpha - t.color.a) < float.Epsilon)
-		        return;
+		        continue;
 		
 		    Color c = t.color;
 		    c.a = Alpha;
