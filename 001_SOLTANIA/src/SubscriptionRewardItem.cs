@@ -18,6 +18,8 @@ public class SubscriptionRewardItem : MonoBehaviour
 
     private Vector3 checkOriginalScale;
 
+    private Material dimMaskMaterial;
+
     void Awake()
     {
         //init value
@@ -165,8 +167,18 @@ public class SubscriptionRewardItem : MonoBehaviour
     private void initDimMask()
     {
         Shader itemShader = Shader.Find("Unlit/Transparent Colored");
-        dimMask.material = new Material(itemShader);
+        dimMaskMaterial = new Material(itemShader);
+        dimMask.material = dimMaskMaterial;
 
         dimMask.color = new Color(0.1f, 0.1f, 0.1f, 0);
+    }
+
+    void OnDestroy()
+    {
+        if (dimMaskMaterial != null)
+        {
+            Destroy(dimMaskMaterial);
+            dimMaskMaterial = null;
+        }
     }
 }
