@@ -70,13 +70,20 @@ public class TierGachaRewardDialog : MonoBehaviour
 				if (ResourcePathConfig.IsOTAItem (eventItemId)) {
 					if (this.IconOTATex != null) {
 						this.IconOTATex.SetMiscRes (itemimagepath);
+						this.IconOTATex.gameObject.SetActive (true);
+					}
+					if (this.IconTex != null) {
+						this.IconTex.gameObject.SetActive (false);
 					}
 				} else {
 					if (this.IconTex != null) {
 						this.IconTex.setTexturePath (itemimagepath);
+						this.IconTex.gameObject.SetActive (true);
+					}
+					if (this.IconOTATex != null) {
+						this.IconOTATex.gameObject.SetActive (false);
 					}
 				}
-				this.IconTex.gameObject.SetActive (true);
 			}
 		} else {
 			this.CityEventRewardTitleRoot.SetActive (false);
