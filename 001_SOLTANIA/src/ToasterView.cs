@@ -68,6 +68,7 @@ public class ToasterView : MonoBehaviour
 		if (RewardsList == null) {
 			RewardsList = new List<GameObject>();
 		} else {
+			ReleaseItems();
 			RewardsList.RemoveRange(0, RewardsList.Count);
 		}
 		if(isMask){
