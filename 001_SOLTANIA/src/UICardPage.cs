@@ -195,8 +195,8 @@ public class UICardPage : MonoBehaviour {
                     }
                 }
             }
-        } catch (Exception) {
-            
+        } catch (Exception e) {
+            Debug.LogException(e);
         }
     }
 
@@ -911,6 +911,14 @@ public class UICardPage : MonoBehaviour {
                 if (item != null && item.id == cardID)
                 {
                     curPage = pageItem.GetPageIndex();
+                    //翻页后数据重新分配，需要再次查找显示该卡的item
+                    foreach (var p in pageItems)
+                    {
+                        if (p != null && p.GetInnerData() != null && p.GetInnerData().id == cardID)
+                        {
+                            return p.gameObject;
+                        }
+                    }
                     return pageItem.gameObject;
                 }
             }
