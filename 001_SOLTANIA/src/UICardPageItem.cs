@@ -160,8 +160,9 @@ public class UICardPageItem : UIClicker
 
     void OnDisable()
     {
+        if (CursorItem != null)
+            DestroyObject(CursorItem.gameObject);
         CursorItem = null;
-        DestroyObject(CursorItem);
     }
 
     void FirstDragX()
