@@ -124,8 +124,10 @@ public class UIDraggablePages: MonoBehaviour
                     int retrive = GetUnusedPageViewOf(page);
                     if (retrive == -1) {
                         OnNewPageView(ref hasViewObj);
-                        hasViewObj.transform.parent = transform;
-                        hasViewObj.transform.localScale = Vector3.one;
+                        if (hasViewObj != null) {
+                            hasViewObj.transform.parent = transform;
+                            hasViewObj.transform.localScale = Vector3.one;
+                        }
                     } else {
                         hasViewObj = PagesViewsMap[retrive];
                         PagesViewsMap.Remove(retrive);
@@ -146,7 +148,9 @@ public class UIDraggablePages: MonoBehaviour
         }
 
         if (OnSwitchPage != null) {
-            OnSwitchPage(CrtPage, PagesViewsMap[CrtPage]);
+            GameObject crtView = null;
+            PagesViewsMap.TryGetValue(CrtPage, out crtView);
+            OnSwitchPage(CrtPage, crtView);
         }
     }
 
