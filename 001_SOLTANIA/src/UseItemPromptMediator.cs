@@ -96,6 +96,7 @@ public class UseItemPromptMediator : ModuleMediator {
             int nRealCosted = itemData.GetPriceSale() * nRealNeedBuyCount;
             int playerHave = pproxy.GetResourceByName(itemData.GetCostType());
             if (playerHave < nRealCosted) {
+                _doCallback(false);
                 Pop(false);
 
                 var bproxy = ApplicationFacade.Instance.RetrieveProxy("PaymentProxy") as PaymentProxy;
