@@ -79,6 +79,7 @@ public class EventCenterPanel : MonoBehaviour
 
     private EventCenterVO eventsVo;
     private EventItem mActiveItem;
+    private List<EventItemInfo> eventInfos = new List<EventItemInfo>();
 
     public void SetContent(EventCenterVO vo, int eventId = 0)
     {
@@ -91,8 +92,8 @@ public class EventCenterPanel : MonoBehaviour
         {
             if (info == null)
                 continue;
-            // eventList is filled in EventItems order, and UpdateRightPanel and OnGoNowClick use a
-            // position in eventList directly as a position in EventItems.
+            // eventList and eventInfos are filled together, and UpdateRightPanel and OnGoNowClick use
+            // a position in eventList directly as a position in eventInfos.
             EventItem item = Instantiate(eventItemPrefab) as EventItem;
             item.gameObject.transform.parent = table.gameObject.transform;
             item.gameObject.transform.localPosition = new Vector3(0, 0, 0);
@@ -100,6 +101,7 @@ public class EventCenterPanel : MonoBehaviour
             item.SetContent(info);
             item.onEventItemClick = OnItemClick;
             eventList.Add(item);
+            eventInfos.Add(info);
             // This match and the focusPosId match below can both fire; each calls OnItemClick, so
             // the last match in list order stays selected.
             if (eventId != 0&&info.id == eventId)
@@ -125,10 +127,10 @@ public class EventCenterPanel : MonoBehaviour
         this.table.Reposition();
         this.dragPanel.ResetPosition();
         // A remembered event past the sixth entry scrolls the table by a fixed step for each full
-        // group of six in the whole list, not by the selected position. For example, 13 events
-        // give FloorToInt(13 / 6f) = 2, which adds 984 to y.
+        // group of six before the selected position. For example, position 13 gives
+        // FloorToInt(13 / 6f) = 2, which adds 984 to y.
         if (isUseEventPosId&&eventList.IndexOf(this.ActiveItem)>5){
-            this.table.gameObject.transform.localPosition = new Vector3(table.gameObject.transform.localPosition.x,table.gameObject.transform.localPosition.y+ 492*Mathf.FloorToInt(eventList.Count / 6f), table.gameObject.transform.localPosition.z);
+            this.table.gameObject.transform.localPosition = new Vector3(table.gameObject.transform.localPosition.x,table.gameObject.transform.localPosition.y+ 492*Mathf.FloorToInt(eventList.IndexOf(this.ActiveItem) / 6f), table.gameObject.transform.localPosition.z);
         }
     }
 
@@ -146,6 +148,7 @@ public class EventCenterPanel : MonoBehaviour
             }
         }
         eventList.Clear();
+        eventInfos.Clear();
         this.dragPanel.ResetPosition();
     }
 
@@ -186,19 +189,19 @@ public class EventCenterPanel : MonoBehaviour
         var index = eventList.IndexOf(item);
         if (index < 0)
             return;
-        banner.SetEventCenterIcon(eventsVo.EventItems[index].img3);
+        banner.SetEventCenterIcon(eventInfos[index].img3);
         // The label is emptied and the scroll view reset before the new text is set and again
         // after it, so a long description starts at its top.
         Utils.SetLabel(desText, string.Empty);
         textPanel.ResetPosition();
-        string conString = eventsVo.EventItems[index].content;
+        string conString = eventInfos[index].content;
 
         Utils.SetLabel(desText, conString);
         textPanel.ResetPosition();
-        string nameString = eventsVo.EventItems[index].name;
+        string nameString = eventInfos[index].name;
         Utils.SetLabel(eventName, nameString);
 
-        UpdateRewards(eventsVo.EventItems[index]);
+        UpdateRewards(eventInfos[index]);
     }
 
     public void OnItemClick(EventItem item)
@@ -237,10 +240,9 @@ public class EventCenterPanel : MonoBehaviour
                 }
             }
 
-            // rc counts every entry, skipped ones included. With 3 rewards, rewardCenter[3] is
-            // used; with 6 or more, rewardCenter[0]. rc > 0 always holds here because this branch
-            // requires a non-empty array.
-            var rc = info.rewards.Length;
+            // rc counts only the created items. With 3 rewards, rewardCenter[3] is
+            // used; with 0 or with 6 or more, rewardCenter[0].
+            var rc = eventRewardItemList.Count;
             if (rc > 0 && rc <= 5)
             {
                 this.grid.gameObject.transform.localPosition = new Vector3(rewardCenter[rc], this.grid.gameObject.transform.localPosition.y, this.grid.gameObject.transform.localPosition.z);
@@ -288,8 +290,8 @@ public class EventCenterPanel : MonoBehaviour
         // The mask is removed before the target is checked, so an event with an empty direct value
         // returns with the mask off and the panel still open.
         MainContainer.ShowScreenMask(false, false, false, null, null, 0.6f);
-        string goUrl = eventsVo.EventItems[index].direct;
-        string goPosId = eventsVo.EventItems[index].posID;
+        string goUrl = eventInfos[index].direct;
+        string goPosId = eventInfos[index].posID;
         if (string.IsNullOrEmpty(goUrl))
         {
             return;
