@@ -94,7 +94,7 @@ public class FileLogger : Logger {
     /// <param name="level">level of log</param>
     protected override void Out(object message, Level level) {
         string line = message + "-[" + level + "]\n";
-        _currentFileSize += Encoding.Unicode.GetBytes(line).Length;
+        _currentFileSize += Encoding.UTF8.GetBytes(line).Length;
         FileWriter.BaseStream.Seek(0, SeekOrigin.End);
         FileWriter.Write(line);
 
@@ -133,9 +133,10 @@ public class FileLogger : Logger {
         }
 
         var xmlSerializer = new XmlSerializer(typeof(int));
-        var fileStream = new FileStream(IndexPath, FileMode.Open);
-        _fileIndex = (int)xmlSerializer.Deserialize(fileStream);
-        fileStream.Close();
+        using (var fileStream = new FileStream(IndexPath, FileMode.Open)) {
+            _fileIndex = (int)xmlSerializer.Deserialize(fileStream);
+            fileStream.Close();
+        }
     }
     #endregion
 }
