@@ -59,7 +59,7 @@ public class GuiLogger : Logger {
 
         string newMessage = message + "-[" + level + "]";
         if (newMessage != _lastMessage) {
-            if (_lastMessageNumber != 1) {
+            if (_lastMessageNumber > 1) {
                 _messageQueue.Enqueue("\t(x" + _lastMessageNumber + ")");
             }
             _lastMessageNumber = 1;
