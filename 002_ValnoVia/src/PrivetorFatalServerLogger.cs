@@ -101,7 +101,7 @@ public class PrivetorFatalServerLogger : MonoBehaviour
     private void InternalFatal(ErrorType messageType, int errorCode, String messageBody)
     {
         String message = FormatMessage(messageType, errorCode, messageBody);
-        _fileSize += Encoding.Unicode.GetBytes(message).Length;
+        _fileSize += Encoding.UTF8.GetBytes(message).Length;
         FileWriter.BaseStream.Seek(0, SeekOrigin.End);
         FileWriter.Write(message);
         FileWriter.Flush();
@@ -166,6 +166,12 @@ public class PrivetorFatalServerLogger : MonoBehaviour
         }
 
         PrivetorLogger.Error("Error upload log: " + upload.error);
+
+        StreamWriter writer = FileWriter;
+        writer.BaseStream.Seek(0, SeekOrigin.End);
+        writer.Write(log);
+        writer.Flush();
+        _fileSize += Encoding.UTF8.GetBytes(log).Length;
     }
 
     static private String GetGameId()
