@@ -91,7 +91,7 @@ namespace ValnoVia.KPush
 			
 			try{
 				byte[] data = req.ms.ToArray();
-				string str = Encoding.ASCII.GetString( data );
+				string str = Encoding.UTF8.GetString( data );
 				Debug.Log("json Call Rec:" + str );
 				T result = JsonReader.Deserialize<T>(str);
 				
