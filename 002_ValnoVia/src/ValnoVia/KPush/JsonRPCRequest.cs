@@ -105,6 +105,7 @@ namespace ValnoVia.KPush
 		
 		protected void readDataCallback(IAsyncResult ar)
 		{			
+			try{
 			int read = responseStream.EndRead( ar );
 			
 			if (read > 0)
@@ -119,6 +120,9 @@ namespace ValnoVia.KPush
 				_code = 0;
 				_done = true;
 			}
+			}catch( Exception e ){
+				fail( e );
+			}
 		}
 		
 		protected void responseCallback(IAsyncResult ar)
@@ -131,11 +135,12 @@ namespace ValnoVia.KPush
 				return;
 			}
 			
+			try{
 			response = r.EndGetResponse(ar) as HttpWebResponse;
 			
 			if( response.StatusCode != HttpStatusCode.OK ){
-				response.Close();
 				_code = (int)response.StatusCode;
+				response.Close();
 				_done =true;
 				return;
 			}
@@ -143,6 +148,19 @@ namespace ValnoVia.KPush
 			responseStream = response.GetResponseStream();
 			
 			responseStream.BeginRead(Buffer, 0, BufferSize, new AsyncCallback(readDataCallback), this);
+			}catch( Exception e ){
+				fail( e );
+			}
+		}
+		
+		private void fail( Exception e ){
+			WebException we = e as WebException;
+			HttpWebResponse er = we != null ? we.Response as HttpWebResponse : null;
+			_code = er != null ? (int)er.StatusCode : 1;
+			if( er != null ) er.Close();
+			if( responseStream != null ) responseStream.Close();
+			if( response != null ) response.Close();
+			_done = true;
 		}
 		
 		
