@@ -31,7 +31,7 @@ namespace ValnoVia.KPush
 				kPush.doUpdate();
 			}
 		}
-		void OnDestory(){
+		void OnDestroy(){
 			if( kPush != null ){
 				kPush.behaviourDestroyed();
 			}
