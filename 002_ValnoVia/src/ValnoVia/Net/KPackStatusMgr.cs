@@ -29,7 +29,7 @@ namespace ValnoVia.Net {
 		}
 		
 		public bool ISLast{
-			get{return _curStep == _maxStep;}	
+			get{return _curStep == _maxStep - 1;}	
 		}
 		
 		protected int[] _stepSize;
