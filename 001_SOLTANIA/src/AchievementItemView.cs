@@ -231,6 +231,7 @@ public class AchievementItemView : MonoBehaviour
 		
 		// Layout and tween registration run after both loops so every reward object is already in
 		// RewardsList.
+		RewardsListRoot.SetActive(true);
 		ItemsAutoLayout();
 		SetRewardsScaleEffect (RewardsScaleEffect);
 
@@ -293,8 +294,7 @@ public class AchievementItemView : MonoBehaviour
 	
 	/// <summary>
 	/// Places visible rewards left to right: widths 80 and 100 with RewardItemsSpace 10 give x = 0
-	/// and 90. Inactive objects are skipped and keep their position, and that is all of them when
-	/// RewardsListRoot is inactive.
+	/// and 90. Inactive objects are skipped and keep their position.
 	/// </summary>
 	void ItemsAutoLayout () {
 		float posX = 0;
