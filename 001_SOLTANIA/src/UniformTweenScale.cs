@@ -34,6 +34,13 @@ public class UniformTweenScale : TweenScale
 	}
 
 	protected void UpdateTargets() {
+		// A target destroyed since (an achievement entry's old rewards) leaves with its scale.
+		for (int k = Targets.Count - 1; k >= 0; --k) {
+			if (Targets[k] == null) {
+				Targets.RemoveAt(k);
+				OriginalScale.RemoveAt(k);
+			}
+		}
 		int i = 0;
 		Vector3 scale = this.scale;
 		foreach (var target in Targets) {
