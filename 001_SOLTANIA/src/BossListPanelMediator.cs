@@ -63,7 +63,7 @@ public class BossListPanelMediator : ModuleMediator
 					return;
 				}
 			}
-			if (bossListVO.bossList.Length == 0)
+			if (bossListVO.bossList == null || bossListVO.bossList.Length == 0)
 			{
 				SendNotification("sideBarClick", "module_quest");
 			}
