@@ -141,6 +141,27 @@ namespace Tests
 			}
 		}
 
+		// An event's link to the first room listed picks it, as the lobby's first tap does, and enters nothing.
+		[Fact]
+		public void AnEventLinkToTheFirstRoomPicksItWithoutEntering()
+		{
+			Game.Start();
+			try
+			{
+				Game.Home();
+				Game.ClearSent();
+				ApplicationFacade.Instance.SendNotification("open_moduld_with_parameter", new OpenModuleWithParameterVO("module_pvp", "Arena_1"));
+				Player.Settle();
+				Assert.NotNull(Player.Find("MainScene/arenaLobby/go_list/entrancePrefab(Clone)#1"));
+				Assert.Null(Game.Sent("ArenaService.enterSmallArena"));
+			}
+			finally
+			{
+				PVPProxy.eventBigArenaId = 0;
+				Game.Home();
+			}
+		}
+
 		// PVPProxy fixes each room it gets: might tiers reached by the points, rank tiers holding the rank (bounds included).
 		[Fact]
 		public void RoomRewardTiersFollowPointsAndRank()
