@@ -184,5 +184,30 @@ namespace Tests
 				Game.Home();
 			}
 		}
+
+		// A solo event's result has no alliance rewards: their tab, tapped first, leaves the solo rewards' checked.
+		[Fact]
+		public void AnEndedSoloEventsResultKeepsItsRewardsTabWhenTheAlliancesIsTapped()
+		{
+			const string Result = "MainScene/questPanel/resultDialog/";
+			Game.Start();
+			Game.Answer("QuestService.getMaps", File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/variants/cityevent-ended/QuestService.getMaps.json")));
+			Game.Answer("CityEventService.getRank", "{\"success\": true, \"extraCityDetails\": {\"name\": \"Harvest Fair\", \"rank\": 7, \"type\": 0},"
+				+ " \"rankList\": {\"scoreId\": 1, \"top\": [], \"self\": {\"uid\": 10001, \"name\": \"Tester\", \"rank\": 7, \"points\": 150}},"
+				+ " \"cityEventRewards\": [{\"highRank\": 10, \"lowRank\": 1, \"extra\": [{\"type\": 1, \"subtype\": 1, \"count\": 5}]}]}");
+			try
+			{
+				OpenMap("map_3");
+				Player.Click(Result + "allianceRewardbtn");
+				Assert.True(Player.Find(Result + "soloRewardBtn").GetComponent<UICheckbox>().isChecked);
+				Assert.False(Player.Find(Result + "allianceRewardbtn").GetComponent<UICheckbox>().isChecked);
+			}
+			finally
+			{
+				Game.Forget("QuestService.getMaps");
+				Game.Forget("CityEventService.getRank");
+				Game.Home();
+			}
+		}
 	}
 }
