@@ -120,6 +120,25 @@ namespace Tests
 			}
 		}
 
+		// A boss list reply without its list (BossListVO leaves it null) has no bosses, as an empty one: back to the quest maps.
+		[Fact]
+		public void ABossListReplyWithoutItsListLeadsBackToTheQuestMaps()
+		{
+			Game.Start();
+			Game.Answer("PVEService.getBossList", "{\"success\": true}");
+			try
+			{
+				OpenBossList();
+				Assert.Null(Player.Find("MainScene/bossListPanel"));
+				Assert.NotNull(Player.Find("MainScene/questPanel/mapPanel"));
+			}
+			finally
+			{
+				Game.Forget("PVEService.getBossList");
+				Game.Home();
+			}
+		}
+
 		[Fact]
 		public void ACityEventWhoseTimeIsUpShowsTheTimeOutAlert()
 		{
