@@ -5,6 +5,8 @@ public class CrestItemCommonBase : MonoBehaviour
 
     public UITexture FgTex;
 
+    protected Material fgMaterial;
+
     public EXT_UITiledSprite choosedRingTex;
 
     public EXT_UITiledSprite premiumTex;
@@ -37,6 +39,12 @@ public class CrestItemCommonBase : MonoBehaviour
     
     }
 
+    void OnDestroy()
+    {
+        if (fgMaterial != null)
+            Destroy(fgMaterial);
+    }
+
     public virtual void SetContent(bool _isPremium, bool _isChoosed)
     {
         isPremium = _isPremium;
@@ -50,7 +58,7 @@ public class CrestItemCommonBase : MonoBehaviour
 	{
 		if ( texture != null && FgTex != null ) {
             Shader mshader = Shader.Find("Unlit/Transparent Colored");
-            FgTex.material = new Material(mshader);
+            FgTex.material = fgMaterial = new Material(mshader);
             FgTex.material.mainTexture = texture as Texture2D;
             HDebug.Log ( "main Texutre down: " + texture.name );
 		}
