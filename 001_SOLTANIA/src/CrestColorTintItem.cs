@@ -11,7 +11,7 @@ public class CrestColorTintItem : CrestItemCommonBase
     public override void Start()
     {
         Shader mshader = Shader.Find("Unlit/Transparent Colored");
-        FgTex.material = new Material(mshader);
+        FgTex.material = fgMaterial = new Material(mshader);
         UIEventListener.Get(gameObject).onClick = OnColorTintItemClick;
     }
     
