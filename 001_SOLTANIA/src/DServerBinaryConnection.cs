@@ -155,6 +155,7 @@ public class DServerBinaryConnection
         case 4:  break;
         default: break;
         }
+        wwwreq.Dispose();
     }
 
     #endregion
