@@ -44,6 +44,6 @@ public class ForgotPwdScript : MonoBehaviour {
 				;
 		byte[] buffer=System.Text.Encoding.UTF8.GetBytes(data);
 		string base64=System.Convert.ToBase64String(buffer);
-		Application.OpenURL(url+base64);
+		Application.OpenURL(url+System.Uri.EscapeDataString(base64));
 	}
 }
