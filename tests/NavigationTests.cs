@@ -117,6 +117,16 @@ namespace Tests
 				Game.ClearSent();
 				RestartsToHome(() => Player.Click("MainScene/confirmDialogPanel/okButton"));
 				Assert.NotNull(Game.Sent("UserService.signin"));
+
+				// A request that fails (a reply the stand-in cannot make) offers a retry, which sends it again as it was.
+				Game.Answer("QuestService.getMaps", "");
+				Player.Click("MainScene/toolBarPanel/train/template(Clone)#2");
+				Assert.Equal(DataStr.getLocalString("common.network.retry"), Game.Label("MainScene/confirmDialogPanel/descLabel"));
+				string failed = Game.Sent("QuestService.getMaps");
+				Game.Forget("QuestService.getMaps");
+				Game.ClearSent();
+				Player.Click("MainScene/confirmDialogPanel/okButton");
+				Assert.Equal(failed, Game.Sent("QuestService.getMaps"));
 			}
 			finally
 			{
