@@ -104,6 +104,7 @@ namespace Tests
 				Assert.Equal("Score: 50", Game.Label(Daily + "CurrentScore"));
 
 				// 80 points: not reached, nothing to claim. 20 points: claimed already.
+				Assert.NotNull(Player.Find(Daily + "RewardItems#3/noFinish"));
 				foreach (int reward in new[] { 3, 1 })
 				{
 					Player.Click(Daily + "RewardItems#" + reward);
