@@ -18,7 +18,7 @@ public class GuildBossListView : MonoBehaviour
 		titleName.text = DataStr.getString("quest.map.name." + vo.id);
 		guildName.text = vo.guildName;
 		actionHandler = handler;
-		if(vo.GetBossCoolDown() > 0)
+		if(vo.bosses != null && vo.GetBossCoolDown() > 0)
 		{
 			countDownTitle.gameObject.SetActive(true);
 			guildBossCountDown.gameObject.SetActive(true);
