@@ -15,6 +15,8 @@ public class ItemBrowser : MonoBehaviour
 
     private string mCardImgID;
 
+    private Material mUnknownMat;
+
     public Card.CardSizeT mSize;  //尺寸
 
 
@@ -92,8 +94,12 @@ public class ItemBrowser : MonoBehaviour
         {
             if (image.material == null)
             {
-                Shader s = Shader.Find("Unlit/Transparent Colored");
-                image.material = new Material(s);
+                if (mUnknownMat == null)
+                {
+                    Shader s = Shader.Find("Unlit/Transparent Colored");
+                    mUnknownMat = new Material(s);
+                }
+                image.material = mUnknownMat;
             }
             image.material.mainTexture = Resources.Load("UI/unknow") as Texture2D;
             return;
@@ -137,6 +143,14 @@ public class ItemBrowser : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+    }
+
+    void OnDestroy()
+    {
+        if (mUnknownMat != null)
+        {
+            Destroy(mUnknownMat);
+        }
     }
 
     // Update is called once per frame
