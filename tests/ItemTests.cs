@@ -143,6 +143,10 @@ namespace Tests
 				Assert.Contains("Shared: 1\n[E08000]Here: 4", Game.Label("MainScene/InventoryViewObj/DescriptionLabel"));
 				Player.Click(Slot + "2");
 				Assert.Contains("Shared: 2\n", Game.Label("MainScene/InventoryViewObj/DescriptionLabel"));
+				// The count to use goes up to the stack's two potions, and no further.
+				Assert.True(Player.Click("MainScene/InventoryViewObj/NumberAdjustment/PlusButton"));
+				Assert.Equal("2", Game.Label("MainScene/InventoryViewObj/ItemNumberLabel"));
+				Assert.False(Player.Click("MainScene/InventoryViewObj/NumberAdjustment/PlusButton"));
 				Assert.Equal(2, Inventory.DraggablePages.MaxPageNum());
 
 				ApplicationFacade.Instance.SendNotification("module_unlock_new_page");
