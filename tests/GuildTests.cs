@@ -1,10 +1,11 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-	// J12: the guild from the tool bar's Guild button (gate, guild list, founding one, crest, main page and members, chest
+	// J12: the guild from the tool bar's Guild button (gate, guild list, founding one, crest, main page, members, leaderboard, chest
 	// gifts) and the guild boss raid from the quest map.
 	public class GuildTests
 	{
@@ -193,6 +194,31 @@ namespace Tests
 			finally
 			{
 				Game.Forget("GuildService.getGuild");
+				Leave();
+			}
+		}
+
+		[Fact]
+		public void TheLeaderboardsSeeMoreAsksForTheNextPage()
+		{
+			Game.Start();
+			Game.Home();
+			Game.Answer("GuildService.getGuild", InGuild);
+			// A full page of guilds (16) has a see more at its end.
+			Game.Answer("GuildService.lookupGuild", "{\"success\": true, \"nextPage\": 1, \"guildInfo\": \"{{@guild}}\", \"guilds\": ["
+				+ string.Join(", ", Enumerable.Repeat("\"{{@guilds/501}}\"", 16)) + "]}");
+			try
+			{
+				Player.Click(Guild);
+				Player.Click(Main + "buttonGrp/leaderBtn");
+				Assert.Contains(" page=0 ", Game.Sent("GuildService.lookupGuild"));
+				Assert.True(Player.Click(Main + "leaderboardPageView/table/seemoreItemPrefab(Clone)"));
+				Assert.Contains(" page=1 ", Game.Sent("GuildService.lookupGuild"));
+			}
+			finally
+			{
+				Game.Forget("GuildService.getGuild");
+				Game.Forget("GuildService.lookupGuild");
 				Leave();
 			}
 		}
