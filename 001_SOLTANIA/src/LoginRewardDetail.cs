@@ -244,7 +244,7 @@ public class LoginRewardDetail : MonoBehaviour
             border1.spriteName = BorderSpriteName.normal1;
             border2.spriteName = BorderSpriteName.normal1;
             SetText(today.day);
-            if (today.reward.card != null && today.reward.card.Length > 0)
+            if (today.reward != null && today.reward.card != null && today.reward.card.Length > 0)
             {
                 border1.spriteName = BorderSpriteName.getSpriteByBorderType1(today.reward.card[0].borderType);
                 todayCard = Instantiate(cardPrefab) as Card;
@@ -258,7 +258,7 @@ public class LoginRewardDetail : MonoBehaviour
                     todayRewardQnyLabel.text = "X " + today.qny;
                 }
             }
-            else if (today.reward.extra != null && today.reward.extra.Length > 0)
+            else if (today.reward != null && today.reward.extra != null && today.reward.extra.Length > 0)
             {
                 LoginRewardVO temp = new LoginRewardVO();
                 temp.setValue(today.reward.extra[0].type, today.reward.extra[0].subtype, today.reward.extra[0].count);
@@ -272,7 +272,7 @@ public class LoginRewardDetail : MonoBehaviour
             }
 
 
-            if (tomo.reward.card != null && tomo.reward.card.Length > 0)
+            if (tomo.reward != null && tomo.reward.card != null && tomo.reward.card.Length > 0)
             {
                 border2.spriteName = BorderSpriteName.getSpriteByBorderType1(tomo.reward.card[0].borderType);
                 tomoCard = Instantiate(cardPrefab) as Card;
@@ -286,7 +286,7 @@ public class LoginRewardDetail : MonoBehaviour
                     tomoRewardQnyLabel.text = "X " + tomo.qny;
                 }
             }
-            else if (tomo.reward.extra != null && tomo.reward.extra.Length > 0)
+            else if (tomo.reward != null && tomo.reward.extra != null && tomo.reward.extra.Length > 0)
             {
                 if (tomoCard != null && tomoCard.gameObject!= null)
                 {
