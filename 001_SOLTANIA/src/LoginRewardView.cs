@@ -146,7 +146,7 @@ public class LoginRewardView : MonoBehaviour
         table.repositionNow = true;
         InitAdCard(vo[vo.Length - 1]);
         
-        if (vo[vo.Length - 1].reward.card[0] != null )
+        if (vo[vo.Length - 1].reward != null && vo[vo.Length - 1].reward.card[0] != null )
         {
             int adCardId = vo[vo.Length - 1].reward.card[0].id;
             adCardName = DataStr.getString("card.name." + adCardId);
