@@ -146,6 +146,7 @@ public class KBSocketConnection
 			if (IsConnectionSuccessful)
 			{
 				streamToServer = client.GetStream();
+				dataBuffer = new SocketDataBuffer(streamToServer);
 				SendLogin(loginString);
 				if (Connected!= null)
 				{
