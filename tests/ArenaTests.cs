@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -71,6 +72,32 @@ namespace Tests
 			}
 			finally
 			{
+				Game.Home();
+			}
+		}
+
+		[Fact]
+		public void ARefreshWithMoreOrFewerRivalsShowsJustThose()
+		{
+			Game.Start();
+			string refresh = File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/ArenaService.refreshSmallArena.json"));
+			try
+			{
+				EnterNoviceRing();
+				Game.Answer("ArenaService.refreshSmallArena", refresh.Replace("\"{{@rivals/20004}}\"", "\"{{@rivals/20004}}\", \"{{@rivals/20001}}\""));
+				Player.Click(Bar + 4);
+				Player.Click("MainScene/smallArenaView/refreshDlgPrefab(Clone)/btn_refresh");
+				Assert.Equal("Mira", Game.Label(Rival + "3/lb_name"));
+
+				Game.Answer("ArenaService.refreshSmallArena", refresh.Replace("\"{{@rivals/20003}}\",", ""));
+				Player.Click(Bar + 4);
+				Player.Click("MainScene/smallArenaView/refreshDlgPrefab(Clone)/btn_refresh");
+				Assert.Equal("Tavish", Game.Label(Rival + "1/lb_name"));
+				Assert.Null(Player.Find(Rival + "2"));
+			}
+			finally
+			{
+				Game.Forget("ArenaService.refreshSmallArena");
 				Game.Home();
 			}
 		}
