@@ -161,6 +161,19 @@ namespace Tests
 			Assert.Equal(new[] { "{\"type\":2,\"data\":\"é\"}", "{\"type\":20,\"data\":\"e30=\"}", "{\"type\":0,\"data\":\"\"}", "{\"type\":3,\"data\":\"x\"}" }, records.ToArray());
 		}
 
+		// Two connections' buffers, one holding part of a record while the other frames a whole one.
+		[Fact]
+		public void EachBufferFramesOnlyItsOwnBytes()
+		{
+			SocketDataBuffer old = new SocketDataBuffer(null), current = new SocketDataBuffer(null);
+			foreach (byte b in Encoding.UTF8.GetBytes("{\"type\":2,\"da"))
+				old.AppendToBuffer(b);
+			string record = null;
+			foreach (byte b in Encoding.UTF8.GetBytes("{\"type\":0,\"data\":\"\"}\r\n"))
+				record = current.AppendToBuffer(b) ?? record;
+			Assert.Equal("{\"type\":0,\"data\":\"\"}", record);
+		}
+
 		static KBChatProxy ConnectedProxy()
 		{
 			Until(() => ApplicationFacade.Instance.RetrieveProxy(KBChatProxy.NAME) is KBChatProxy && ((KBChatProxy)ApplicationFacade.Instance.RetrieveProxy(KBChatProxy.NAME)).socketConnected);
