@@ -163,6 +163,32 @@ namespace Tests
 			}
 		}
 
+		// The city event's marker is reused for an ordinary map once the event has left the list.
+		[Fact]
+		public void AMarkerThatShowedACityEventKeepsTheMapThatFollows()
+		{
+			string maps = File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/QuestService.getMaps.json"));
+			Game.Start();
+			Game.Answer("QuestService.getMaps", maps.Replace("\"hideCountdown\": 86400", "\"hideCountdown\": 60"));
+			try
+			{
+				Game.Home();
+				Player.Click(Quest);
+				Assert.NotNull(Player.Find("MainScene/questPanel/mapPanel/map_3/countdown"));
+				Game.Home();
+				Game.Answer("QuestService.getMaps", maps.Replace("\"id\": \"3\", \"mapType\": \"cityEvent\"", "\"id\": \"4\", \"mapType\": \"normal\""));
+				Player.Click(Quest);
+				Player.Run(70);
+				Assert.NotNull(Player.Find("MainScene/questPanel/mapPanel/map_4"));
+				Assert.Null(Player.Find("MainScene/questPanel/mapPanel/map_4/countdown"));
+			}
+			finally
+			{
+				Game.Forget("QuestService.getMaps");
+				Game.Home();
+			}
+		}
+
 		[Fact]
 		public void AnEndedCityEventsResultSwitchesToItsRanksAndCloses()
 		{
