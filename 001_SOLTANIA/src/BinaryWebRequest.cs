@@ -73,8 +73,8 @@ public class BinaryWebRequest<T>
 			HttpWebResponse response = request.EndGetResponse(ar) as HttpWebResponse;
 			if (response.StatusCode != HttpStatusCode.OK)
 			{
-				response.Close();
 				Finish((int)response.StatusCode);
+				response.Close();
 				return;
 			}
 			responseStream = response.GetResponseStream();
