@@ -65,7 +65,7 @@ public class ArenaEntrance : MonoBehaviour
 		}
 	}
 
-	private void OnDestory()
+	private void OnDestroy()
 	{
 		base.CancelInvoke("doExpire");
 	}
