@@ -51,9 +51,17 @@ namespace Tests
 					Assert.NotNull(Player.Find("MainScene/" + screens[i]));
 					Game.Home();
 				}
+
+				// A null entry before the events: each item still shows its own event.
+				string sample = File.ReadAllText(Path.Combine(Game.Repo, "stubs/GameServer/data/GameService.getEventCenterInfo.json"));
+				Game.Answer("GameService.getEventCenterInfo", sample.Replace("\"EventItems\": [", "\"EventItems\": [null,"));
+				Player.Click("MainScene/homePanel/ecBtn");
+				Player.Click(Center + "table/eventItemPrefab(Clone)#3");
+				Assert.Equal("Finish daily quests for points and rewards.", Game.Label(Center + "desText"));
 			}
 			finally
 			{
+				Game.Forget("GameService.getEventCenterInfo");
 				Game.Home();
 			}
 		}
