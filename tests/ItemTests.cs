@@ -179,6 +179,17 @@ namespace Tests
 			Game.Answer("ItemService.useItemEx", "{\"success\": true, \"added\": [{\"type\": 1, \"subtype\": 2, \"count\": 3}, {\"type\": 1, \"subtype\": 42, \"count\": 1}]}");
 			try
 			{
+				// Too few gems to buy the missing refill: the prompt answers no as it closes.
+				bool? answered = null;
+				int gems = PlayerInfoProxy.Instance().data.gems;
+				PlayerInfoProxy.Instance().data.gems = 0;
+				ApplicationFacade.Instance.SendNotification("module_use_item_prompt", new UseItemConfirmationVO(string.Empty, 2, 1, true, ok => answered = ok));
+				Player.Settle();
+				Player.Click("MainScene/useItemPromptPanel/BuyAndUseButton");
+				PlayerInfoProxy.Instance().data.gems = gems;
+				Assert.False(answered);
+				Game.Home();
+
 				// The prompt's buy and use of the energy refill, which the player holds none of: the answer's count
 				// replaces the held one and its player has the energy refilled.
 				ApplicationFacade.Instance.SendNotification("module_use_item_prompt", new UseItemConfirmationVO(string.Empty, 2, 1, true));
