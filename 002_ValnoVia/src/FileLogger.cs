@@ -118,10 +118,11 @@ public class FileLogger : Logger {
     /// Persist the lastLogIndex
     /// </summary>
     private void SaveIndex() {
-        StreamWriter sw = new StreamWriter(IndexPath, false);
-        XmlSerializer xmlSerializer = new XmlSerializer(typeof(int));
-        xmlSerializer.Serialize(sw, _fileIndex);
-        sw.Close();
+        using (StreamWriter sw = new StreamWriter(IndexPath, false)) {
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(int));
+            xmlSerializer.Serialize(sw, _fileIndex);
+            sw.Close();
+        }
     }
 
     /// <summary>
