@@ -162,10 +162,12 @@ public class PrivetorFatalServerLogger : MonoBehaviour
         yield return upload;
         if (string.IsNullOrEmpty(upload.error))
         {
+            upload.Dispose();
             yield break;
         }
 
         PrivetorLogger.Error("Error upload log: " + upload.error);
+        upload.Dispose();
 
         StreamWriter writer = FileWriter;
         writer.BaseStream.Seek(0, SeekOrigin.End);
