@@ -71,6 +71,7 @@ namespace ValnoVia.KPush
 			}else {
 				Debug.Log("json call error:" + wreq.error );
 			}
+			wreq.Dispose();
 
 		}
 
