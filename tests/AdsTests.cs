@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J20: interstitial ads (InterstitialAdsMediator, InterstitialAdsProxy, InterstitialAdsView) at the moments the
+	// Interstitial ads (InterstitialAdsMediator, InterstitialAdsProxy, InterstitialAdsView) at the moments the
 	// screens name, and their trigger rules.
 	public class AdsTests
 	{

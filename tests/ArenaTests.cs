@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J8: PvP from the tool bar's Arena button: the arena lobby, a small arena's rivals, refresh and ranking, the versus
+	// PvP from the tool bar's Arena button: the arena lobby, a small arena's rivals, refresh and ranking, the versus
 	// screen, the fight and the PvP result, as PVPProxy and VersusProxy carry them to and from the server stand-in.
 	public class ArenaTests
 	{

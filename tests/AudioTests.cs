@@ -9,7 +9,7 @@ using Trigger = GameStateAudioTriggerModel.eTriggerType;
 
 namespace Tests
 {
-	// J19: audio: the music each module's game state chooses and a click's sound, posted to the Fabric stand-in (which
+	// Audio: the music each module's game state chooses and a click's sound, posted to the Fabric stand-in (which
 	// logs each event), the settings' switches that silence them; AudioEventTranslate's mapping; the game-state rules.
 	public class AudioTests
 	{

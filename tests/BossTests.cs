@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J7: boss fights, from the quest map's boss button (BossListPanelMediator, BossProxy, VersusAnimMediator,
+	// Boss fights, from the quest map's boss button (BossListPanelMediator, BossProxy, VersusAnimMediator,
 	// BossFightingPanelMediator and its fight, PvEResultMediator).
 	public class BossTests
 	{

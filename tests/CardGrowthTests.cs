@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J4: card growth from the tool bar's Upgrade button: enhance (a base card and its materials), evolve (two copies),
+	// Card growth from the tool bar's Upgrade button: enhance (a base card and its materials), evolve (two copies),
 	// foil (and its tutorial), sell, the upgrade animation and the results; the material and sell selection rules.
 	public class CardGrowthTests
 	{

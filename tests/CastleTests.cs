@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J13: the castle siege from the tool bar's Castles button: the world map of the stand-in's castles, a destination
+	// The castle siege from the tool bar's Castles button: the world map of the stand-in's castles, a destination
 	// reached by the shortest route (CastleSiege.Dijkstra), the march, the castle entered, claimed and its boss fought,
 	// as CastleSiegeProxy carries them to and from the server stand-in.
 	public class CastleTests

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J14: chat (the chat bar and panel, KBChatProxy on the chat socket, the server stand-in's relay).
+	// Chat (the chat bar and panel, KBChatProxy on the chat socket, the server stand-in's relay).
 	public class ChatTests
 	{
 		const string Panel = "MainScene/chatPanel/";

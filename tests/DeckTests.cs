@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J3: cards and decks from the tool bar's Deck button: the deck manager, the deck editor (a card swiped from the
+	// Cards and decks from the tool bar's Deck button: the deck manager, the deck editor (a card swiped from the
 	// card page into the squad), saving, the squad rules, sorting, the card browser (lock, detail), gallery, collection.
 	public class DeckTests
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J15: events and rewards: the event center from the home screen's banner and the screen each event opens (login
+	// Events and rewards: the event center from the home screen's banner and the screen each event opens (login
 	// reward, mini game, daily quests, achievements, friend rewards), the login reward after sign-in, and the Google quest
 	// reward that the Google service asks for; the monthly card's daily gems on the daily quest screen.
 	public class EventTests

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J5: the gacha panel from the tool bar's Summon button, summons through GachaProxy and the price check.
+	// The gacha panel from the tool bar's Summon button, summons through GachaProxy and the price check.
 	public class GachaTests
 	{
 		const string Panel = "MainScene/gachaPanel/itemTable/";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J12: the guild from the tool bar's Guild button (gate, guild list, founding one, crest, main page, members, leaderboard, chest
+	// The guild from the tool bar's Guild button (gate, guild list, founding one, crest, main page, members, leaderboard, chest
 	// gifts) and the guild boss raid from the quest map.
 	public class GuildTests
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J10: the private inventory and the vault from the shop's side bar, using items, and ItemProxy's counts.
+	// The private inventory and the vault from the shop's side bar, using items, and ItemProxy's counts.
 	public class ItemTests
 	{
 		const string Shop = "MainScene/toolBarPanel/train/template(Clone)#7";

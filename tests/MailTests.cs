@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J11: mail and gift box, opened from the home screen's button chain: the inbox (InboxPanelMediator and
+	// Mail and gift box, opened from the home screen's button chain: the inbox (InboxPanelMediator and
 	// InboxProxy) lists, reads, blocks, deletes, sends and takes attachments; the gift box collects gifts.
 	public class MailTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J2: the module stack that every screen change goes through.
+	// The module stack that every screen change goes through.
 	public class ModuleStackTests
 	{
 		class Recorder : Mediator

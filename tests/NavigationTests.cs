@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J2: navigation and the common popups: the module stack with the tool bar and back, the confirm
+	// Navigation and the common popups: the module stack with the tool bar and back, the confirm
 	// dialog, the player info popup and the error commands, in the running game.
 	public class NavigationTests
 	{

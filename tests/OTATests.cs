@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J18: resources downloaded at the start (OTA): the GDS answer's resource versions list the initial bundles that
+	// Resources downloaded at the start (OTA): the GDS answer's resource versions list the initial bundles that
 	// Unity's cache does not hold at that version, the download screen fetches them from the stand-in's CDN, and
 	// the next start lists nothing.
 	public class OTATests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J6: quests and city events, from the tool bar's Quest button (QuestPanelMediator, QuestingMediator, QuestProxy).
+	// Quests and city events, from the tool bar's Quest button (QuestPanelMediator, QuestingMediator, QuestProxy).
 	public class QuestTests
 	{
 		const string Quest = "MainScene/toolBarPanel/train/template(Clone)#2";

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J16: settings and account: the settings from the player info, their music and sound switches, another
+	// Settings and account: the settings from the player info, their music and sound switches, another
 	// language, help, the sign-up's checks and the server's refusals, and PlayerPrefsProxy's kept settings.
 	public class SettingsTests
 	{

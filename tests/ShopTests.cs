@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J9: the shop, the payment panel and its purchases through KPayMgr on the billing stand-in (unpaid unless a
+	// The shop, the payment panel and its purchases through KPayMgr on the billing stand-in (unpaid unless a
 	// test sets it to paid).
 	public class ShopTests
 	{

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J1: the start as the player opens it (LoadingScene, then MainScene through ApplicationFacade and
+	// The start as the player opens it (LoadingScene, then MainScene through ApplicationFacade and
 	// StartupCommand), against the server stand-in.
 	public class StartTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J1: the string table the server sends in GameService.upgrade, as DataStr reads it.
+	// The string table the server sends in GameService.upgrade, as DataStr reads it.
 	public class StringTableTests
 	{
 		[Fact]

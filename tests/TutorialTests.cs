@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J17: the tutorial (FTE): a new player's story board and faction choice, then FTEConfig's stages led by the
+	// The tutorial (FTE): a new player's story board and faction choice, then FTEConfig's stages led by the
 	// overlay (FTEMediator, FTEContextView, FTEProxy's stages and steps) to UserService.completeFTE.
 	public class TutorialTests
 	{
