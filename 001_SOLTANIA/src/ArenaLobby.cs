@@ -247,7 +247,7 @@ public class ArenaLobby : MonoBehaviour
                         UseItemConfirmationVO vo = new UseItemConfirmationVO(
                             string.Empty,
                             3,
-                            mCurrentArena.costValue - (int)itemCount,
+                            mCurrentArena.costValue - itemCount,
                             false,
                             delegate(bool ok)
                         {

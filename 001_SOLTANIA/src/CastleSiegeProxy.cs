@@ -52,7 +52,7 @@ public class CastleSiegeProxy : LocalStorageProxy
 		{
 			if (gvo.castleGDS != null)
 			{
-                castleSiegeEventID = (int)gvo.newEventId;
+                castleSiegeEventID = gvo.newEventId;
                 WriteToCacheFile("castlesiege",castleSiegeGdsPathName, JsonWriter.Serialize(gvo.castleGDS));
 				PlayerPrefs.SetInt("CastleSiegeEventID", castleSiegeEventID);
 				PlayerPrefs.Save();

@@ -147,7 +147,7 @@ public class FriendRewardsView : MonoBehaviour
 
             m_myCodeLb.text = vo.myFriendCode;
             m_acceptedLb.text = vo.availableUserCount.ToString();
-            m_acceptTipLb.text = string.Format(DataStr.getString("friendcode.invite.invitenumber2"), (int)vo.levelLimit);
+            m_acceptTipLb.text = string.Format(DataStr.getString("friendcode.invite.invitenumber2"), vo.levelLimit);
 
             if (vo.collectItems != null && vo.collectItems.Length > 0)
             {

@@ -286,7 +286,7 @@ public class GDSProxy : PureMVC.Patterns.Proxy
 
         if (gdsVO.card.ContainsKey(sid))
         {
-            return (GDS_CardVO)gdsVO.card[sid];
+            return gdsVO.card[sid];
         }
 
         return null;
@@ -341,7 +341,7 @@ public class GDSProxy : PureMVC.Patterns.Proxy
 
         if (gdsVO.grow.ContainsKey(sid))
         {
-            return (GDS_GrowVO)gdsVO.grow[sid];
+            return gdsVO.grow[sid];
         }
 
         return null;
@@ -353,7 +353,7 @@ public class GDSProxy : PureMVC.Patterns.Proxy
 
         if (gdsVO.rare.ContainsKey(sid))
         {
-            return (GDS_RareVO) gdsVO.rare[sid];
+            return gdsVO.rare[sid];
         }
 
         return null;
@@ -366,7 +366,7 @@ public class GDSProxy : PureMVC.Patterns.Proxy
 
         if (gdsVO.evolveLevel.ContainsKey(sid))
         {
-            return (GDS_CardEvloveLevelVO)gdsVO.evolveLevel[sid];
+            return gdsVO.evolveLevel[sid];
         }
         return null;
     }
@@ -376,7 +376,7 @@ public class GDSProxy : PureMVC.Patterns.Proxy
          string sid = key.ToString();
          if (gdsVO.specialEnhance.ContainsKey(sid))
          {
-             return (GDS_SpecialEnhanceVO)gdsVO.specialEnhance[sid];
+             return gdsVO.specialEnhance[sid];
          }
          return null;   
     }

@@ -162,7 +162,7 @@ public class GachaItemView : MonoBehaviour
             bool gotCost = false;
             for (int k = 0; k < data.cost.Length; k++)
             {
-                GachaCostVO cost = (GachaCostVO)data.cost[k];
+                GachaCostVO cost = data.cost[k];
                 int needCount = Int32.Parse(cost.costCount);
                 int curentCount = playerInfoProxy.GetResourceByName(cost.costType);
                 if (!currentCosts.ContainsKey(cost.costType))
@@ -208,7 +208,7 @@ public class GachaItemView : MonoBehaviour
 
         SetCostInfo(currentCosts);
 
-        int starCols = Math.Abs((int) vo.stars);
+        int starCols = Math.Abs(vo.stars);
         for ( int k=0; k< stars.Length; k++ )
         {
             stars[k].gameObject.SetActive(k < starCols);

@@ -229,7 +229,7 @@ public class GachaPanelMediator : ModuleMediator
                 if (gachaPanelView.gachaRecentView != null)
                 {
                     GachaEventsVO eventsVo = (GachaEventsVO)notification.Body;
-                    GachaEventsVO newEventData = (GachaEventsVO)eventsVo;
+                    GachaEventsVO newEventData = eventsVo;
                     gachaPanelView.gachaRecentView.gameObject.SetActive(true);
                     gachaPanelView.gachaRecentView.SetContent(newEventData);
                 }

@@ -156,7 +156,7 @@ public class GachaProxy : PureMVC.Patterns.Proxy
         Dictionary<string, object> eventParams = new Dictionary<string, object>();
         eventParams["uid"] = PlayerInfoProxy.Instance().data.uid;
         eventParams["gachaId"] = vo.curGachaId;
-        FacebookSNS.Instance().CallAppEventLogEvent("gacha_plays", (float)1, eventParams);
+        FacebookSNS.Instance().CallAppEventLogEvent("gacha_plays", 1.0f, eventParams);
     }
 
 

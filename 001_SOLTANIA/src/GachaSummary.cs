@@ -55,7 +55,7 @@ public class GachaSummary : MonoBehaviour
 		cardHP.text = item.HP.ToString ();
 		cardATK.text = item.ATK.ToString ();
 		cardCost.text = item.cost.ToString ();
-		cardRarity.text = StringCommon.GetRarityName ((int)item.star);
+		cardRarity.text = StringCommon.GetRarityName (item.star);
 		focusData = item;
 	}
 	

@@ -60,7 +60,7 @@ public class GiftBoxItem : MonoBehaviour
 			GDS_CardVO gds_card = GDSProxy.Instance.gds_GetCard (item.id);
 			if (gds_card != null) {
 				int gds_version =GDSProxy.Instance.GetOTAResVersion (gds_card.imgID.ToString (), "0");
-				ota_icon.SetCardRes (gds_card.imgID.ToString (), Card.CardSizeT.SIZE_126_126, (int)gds_version, AssetPoolId.CARD_126, false);
+				ota_icon.SetCardRes (gds_card.imgID.ToString (), Card.CardSizeT.SIZE_126_126, gds_version, AssetPoolId.CARD_126, false);
 				itemName.text = DataStr.getString ("card.name." + item.id);
 			}
 			break;

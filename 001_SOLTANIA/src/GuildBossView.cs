@@ -597,11 +597,11 @@ public class GuildBossView : BaseFighting {
         // be found after yielding.
         yield return null;
 
-        MeshBackgroundRoot = (GameObject)GameObject.Find("MeshBackgroundRoot");
+        MeshBackgroundRoot = GameObject.Find("MeshBackgroundRoot");
 
         if (MeshBackgroundRoot != null)
         {
-            Camera cam = (Camera)MeshBackgroundRoot.GetComponentInChildren<Camera>();
+            Camera cam = MeshBackgroundRoot.GetComponentInChildren<Camera>();
             if (cam != null)
             {
                 // The added MeshBackground reports its events to OnBattleEvent, which is how

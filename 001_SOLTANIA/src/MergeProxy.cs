@@ -47,7 +47,7 @@ public class MergeProxy : PureMVC.Patterns.Proxy {
 
         foreach (DeckItemVO v in allCards)
         {
-            if (v != null && IsCardInDeck((int)v.gid))
+            if (v != null && IsCardInDeck(v.gid))
             {
                 v.parted = 1;
             }

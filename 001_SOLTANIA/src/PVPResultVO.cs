@@ -50,7 +50,7 @@ public class PVPBaseVO
     public string strMonthDate(string s)
     {
         DateTime df = DateTime.ParseExact(s, "yyyy-MM-dd HH:mm:ss", null);
-        return ((string)M_KEY[df.Month]) + " " + df.Day;
+        return M_KEY[df.Month] + " " + df.Day;
     }
     /// <summary>
     /// Formats seconds as hours:minutes:seconds with hours wrapped at 24. For example, 90061 is 25

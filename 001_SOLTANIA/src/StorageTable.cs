@@ -167,7 +167,7 @@ public class StorageTable : MonoBehaviour
         {
             if (item.data != null)
             {
-                items.Add((int)item.data.gid);
+                items.Add(item.data.gid);
             }
         }
         return items;    

@@ -24,7 +24,7 @@ public class VIPWeeklyGift : MonoBehaviour
 	
 	public void SetContent(VIPGiftPacksData weeklyGift)
 	{
-		int count = (int)weeklyGift.Packs.Length;
+		int count = weeklyGift.Packs.Length;
 		for(int i = 0; i < count; i++)
 		{
 			GameObject go	= Object.Instantiate(PackPrefab) as GameObject;

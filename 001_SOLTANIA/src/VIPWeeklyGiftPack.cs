@@ -34,7 +34,7 @@ public class VIPWeeklyGiftPack : MonoBehaviour
 			
 		}
 		
-		int count = Mathf.Min( MAX_ITEMS, (int)items.Length);
+		int count = Mathf.Min( MAX_ITEMS, items.Length);
 		for(int i = 0; i < count; i++)
 		{
 			GameObject go	= Object.Instantiate(ItemsPrefab) as GameObject;
