@@ -130,7 +130,7 @@ public class ApplicationProxy : Proxy
             ApplicationVO.appUrl = getURL(uvo.appUrl);
             ApplicationVO.cdnUrl = getURL(uvo.cdnUrl);
             DServerBinaryConnection.instance.apiServer = ApplicationVO.apiServer;
-            SendNotification("load_percent", (object)60);
+            SendNotification("load_percent", GameConstant.LOAD_PERCENT_GETURL);
         }
         getServerTime(false);
     }

@@ -83,7 +83,7 @@ public class ChatBarMessagesContainer : UIPanel
 		}
 		for (int i = 0; i < messageItems.Count; i++)
 		{
-			messageItems[messageItems.Count - 1 - i].transform.localPosition = new Vector3(0f, i * -30f);
+			messageItems[messageItems.Count - 1 - i].transform.localPosition = new Vector3(0f, i * -MESSAGE_ITEM_SPACING);
 		}
 	}
 }

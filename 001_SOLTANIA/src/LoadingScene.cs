@@ -335,7 +335,7 @@ public class LoadingScene : MonoBehaviour
                 sceneLoaded = true;
                 // Registers with MainContainer only after the additive load has completed.
                 MainContainer.loadingScene = this;
-                setPercent(50);
+                setPercent(GameConstant.LOAD_PERCENT_MAINSCENE);
             }
         }
     }

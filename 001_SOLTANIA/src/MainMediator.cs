@@ -147,18 +147,18 @@ public class MainMediator : GameModuleMediator, IActionHandler
                 if (curStaus == PRE_STATUS.PRE_INIT)
                 {
                     curStaus = PRE_STATUS.PRE_SIGN_OK;
-                    SendNotification("load_percent", 65);
+                    SendNotification("load_percent", GameConstant.LOAD_PERCENT_GETTIME);
                     signIn();
                 }
                 break;
             case "pre_sign_up":
                 curStaus = PRE_STATUS.PRE_SIGN_OK;
-                SendNotification("load_percent", 70);
+                SendNotification("load_percent", GameConstant.LOAD_PERCENT_PRE_SIGN_UP_OK);
                 appProxy.getGDSAndString();
                 break;
 
             case "PRE_GDS_STRING_OK":
-                SendNotification("load_percent", 101);
+                SendNotification("load_percent", GameConstant.LOAD_PERCENT_PRE_GDS_STRING_OK);
                 break;
             
             case "pre_loading_finished":
