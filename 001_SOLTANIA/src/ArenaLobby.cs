@@ -240,13 +240,13 @@ public class ArenaLobby : MonoBehaviour
                 {
                     ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy(
                         "ItemProxy") as ItemProxy;
-                    int itemCount = itemProxy.GetItemCount(3);
+                    int itemCount = itemProxy.GetItemCount(UseItemConfirmationVO.arenaTicketID);
 
                     if (mCurrentArena.costValue > itemCount)
                     {
                         UseItemConfirmationVO vo = new UseItemConfirmationVO(
                             string.Empty,
-                            3,
+                            UseItemConfirmationVO.arenaTicketID,
                             mCurrentArena.costValue - itemCount,
                             false,
                             delegate(bool ok)
@@ -441,7 +441,7 @@ public class ArenaLobby : MonoBehaviour
 
                     ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy(
                         "ItemProxy") as ItemProxy;
-                    int itemCount = itemProxy.GetItemCount(3);
+                    int itemCount = itemProxy.GetItemCount(UseItemConfirmationVO.arenaTicketID);
 
                     if (mCurrentArena.costValue > itemCount)
                     {

@@ -86,7 +86,7 @@ public class ArenaRivalListItem : MonoBehaviour {
         if (vo.costType == 1)
         {
             ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-            int ticketCount = itemProxy.GetItemCount(3);
+            int ticketCount = itemProxy.GetItemCount(UseItemConfirmationVO.arenaTicketID);
             if (vo.costValue > ticketCount)
             {
                 lb_cost.color = Color.red;

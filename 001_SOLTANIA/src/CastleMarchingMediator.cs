@@ -125,7 +125,7 @@ public class CastleMarchingMediator : GameModuleMediator
 			}
 			else if (move.baseStatus == 2)
 			{
-				UseItemConfirmationVO useItemVo = new UseItemConfirmationVO(string.Empty, 2, 1, true, null, UseItemConfirmationVO.UseItemType.NormalType);
+				UseItemConfirmationVO useItemVo = new UseItemConfirmationVO(string.Empty, UseItemConfirmationVO.apItemID, 1, true, null, UseItemConfirmationVO.UseItemType.NormalType);
 				SendNotification("module_use_item_prompt", useItemVo);
 				OnViewEvent("EndItemAnim");
 			}

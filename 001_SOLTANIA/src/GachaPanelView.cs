@@ -224,7 +224,7 @@ public class GachaPanelView : MonoBehaviour
 
         fpCount.text = vo.playerInfo.friendPoint.ToString();
         ItemProxy itemProxy = (ItemProxy)ApplicationFacade.Instance.RetrieveProxy("ItemProxy");
-        ItemVO curItem = itemProxy.FindItem(4);
+        ItemVO curItem = itemProxy.FindItem(UseItemConfirmationVO.gachaTicketID);
         string curItemCount = curItem == null ? "0" : curItem.itemCount.ToString();
         ticketsCount.text = curItemCount;
 

@@ -133,7 +133,7 @@ public class GuildBossMediator : GameModuleMediator {
 						SendNotification("showConfirmation", confirmVO);
 						return;
 					}
-					UseItemConfirmationVO vo = new UseItemConfirmationVO(string.Empty, 1, 1,
+					UseItemConfirmationVO vo = new UseItemConfirmationVO(string.Empty, UseItemConfirmationVO.bpItemID, 1,
 					                                    true, 
 					                                    delegate(bool yes) 
 					                                    {

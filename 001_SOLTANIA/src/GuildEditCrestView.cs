@@ -288,7 +288,7 @@ public class GuildEditCrestView : MonoBehaviour {
 
 			ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy(ItemProxy.NAME) as ItemProxy;
 
-			if (itemProxy != null && itemProxy.GetItemCount(14) < 1) {
+			if (itemProxy != null && itemProxy.GetItemCount(UseItemConfirmationVO.crestItemID) < 1) {
 				moneyCount.color = Color.red;
 			} else {
 				moneyCount.color = Color.white;

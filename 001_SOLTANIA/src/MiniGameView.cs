@@ -245,7 +245,7 @@ public class MiniGameView : MonoBehaviour
     {
         int seed = 0;
         ItemProxy proxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-        seed = proxy.GetItemCount(12) ;
+        seed = proxy.GetItemCount(UseItemConfirmationVO.miniGameToken) ;
 
         if (refreshSeed)
         {

@@ -259,7 +259,7 @@ public class PlayerInfoMediator : ModuleMediator
 				return;
 			}
 			
-			UseItemConfirmationVO vo101 = new UseItemConfirmationVO(string.Empty, 5, 1, false, UseItemCallBack, UseItemConfirmationVO.UseItemType.NormalType);
+			UseItemConfirmationVO vo101 = new UseItemConfirmationVO(string.Empty, UseItemConfirmationVO.nameItemID, 1, false, UseItemCallBack, UseItemConfirmationVO.UseItemType.NormalType);
 
 			SendNotification("module_use_item_prompt", vo101);
 			break;
@@ -297,17 +297,17 @@ public class PlayerInfoMediator : ModuleMediator
 	void OnArenaTicket()
 	{
 		ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-		ItemVO vo = itemProxy.FindItem(3);
+		ItemVO vo = itemProxy.FindItem(UseItemConfirmationVO.arenaTicketID);
 		int owned = vo == null ? 0 : vo.itemCount;
 		
-		UseItemConfirmationVO vo0 = new UseItemConfirmationVO(string.Empty, 3, owned + 1, 
+		UseItemConfirmationVO vo0 = new UseItemConfirmationVO(string.Empty, UseItemConfirmationVO.arenaTicketID, owned + 1, 
 			false, 
 			delegate(bool ok)
 			{
 				if(ok)
 				{
 					ItemProxy proxy = Facade.RetrieveProxy("ItemProxy") as ItemProxy;
-					proxy.BuyItems(3, 1);
+					proxy.BuyItems(UseItemConfirmationVO.arenaTicketID, 1);
 				}
 			}, UseItemConfirmationVO.UseItemType.PlayInfoType);
 		SendNotification("module_use_item_prompt", vo0);
@@ -316,15 +316,15 @@ public class PlayerInfoMediator : ModuleMediator
 	void OnGochaTicket()
 	{
 		ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-		ItemVO vo = itemProxy.FindItem(4);
+		ItemVO vo = itemProxy.FindItem(UseItemConfirmationVO.gachaTicketID);
 		int owned = vo == null ? 0 : vo.itemCount;
 
-		UseItemConfirmationVO vo0 = new UseItemConfirmationVO(string.Empty, 4, owned + 1, false, 
+		UseItemConfirmationVO vo0 = new UseItemConfirmationVO(string.Empty, UseItemConfirmationVO.gachaTicketID, owned + 1, false, 
 			delegate(bool ok) {
 				if(ok)
 				{
 					ItemProxy proxy = Facade.RetrieveProxy("ItemProxy") as ItemProxy;
-					proxy.BuyItems(4, 1);
+					proxy.BuyItems(UseItemConfirmationVO.gachaTicketID, 1);
 				}
 			}, UseItemConfirmationVO.UseItemType.PlayInfoType);
 		SendNotification("module_use_item_prompt", vo0);

@@ -140,7 +140,7 @@ public class PlayerInfoProxy : Proxy
             // This prompt differs from the one in PreUseBP only in its second argument, 2 instead
             // of 1.
             UseItemConfirmationVO data = new UseItemConfirmationVO(string.Empty,
-                                     2,
+                                     UseItemConfirmationVO.apItemID,
                                      1,
                                      true,
                                      null,
@@ -173,7 +173,7 @@ public class PlayerInfoProxy : Proxy
             else
             {
                 UseItemConfirmationVO data = new UseItemConfirmationVO(string.Empty,
-                                         1,
+                                         UseItemConfirmationVO.bpItemID,
                                          1,
                                          true,
                                          null,

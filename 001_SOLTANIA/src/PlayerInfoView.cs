@@ -140,9 +140,9 @@ public class PlayerInfoView : MonoBehaviour
 		gold.text = info.gold.ToString();
 		fp.text = info.friendPoint.ToString();
 		ItemProxy ip = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-		ItemVO tempVo = ip.FindItem(4);
+		ItemVO tempVo = ip.FindItem(UseItemConfirmationVO.gachaTicketID);
 		gachaTickets.text = tempVo == null ? "0" : tempVo.itemCount.ToString();
-		tempVo = ip.FindItem(3);
+		tempVo = ip.FindItem(UseItemConfirmationVO.arenaTicketID);
 		arenaTickets.text = tempVo == null ? "0" : tempVo.itemCount.ToString();
 
 		if (isOtherPlayer)
@@ -284,9 +284,9 @@ public class PlayerInfoView : MonoBehaviour
 	public void refreshTwoTicketItem()
 	{
 		ItemProxy ip = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-		ItemVO tempVo = ip.FindItem(3);			
+		ItemVO tempVo = ip.FindItem(UseItemConfirmationVO.arenaTicketID);			
 		arenaTickets.text = tempVo == null ? "0" : tempVo.itemCount.ToString();			
-		tempVo = ip.FindItem(4);			
+		tempVo = ip.FindItem(UseItemConfirmationVO.gachaTicketID);			
 		gachaTickets.text = tempVo == null ? "0" : tempVo.itemCount.ToString();
 	}
 	

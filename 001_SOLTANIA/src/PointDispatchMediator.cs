@@ -74,12 +74,12 @@ public class PointDispatchMediator : ModuleMediator
                     playerProxy.ResetPoint();
             };
 
-            UseItemConfirmationVO useItemVO = new UseItemConfirmationVO(string.Empty, 17, 1, false, confirmCallback, UseItemConfirmationVO.UseItemType.NormalType);
+            UseItemConfirmationVO useItemVO = new UseItemConfirmationVO(string.Empty, UseItemConfirmationVO.pointResetItemID, 1, false, confirmCallback, UseItemConfirmationVO.UseItemType.NormalType);
             useItemVO.bForceConfirm = true;
             ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
             if (itemProxy != null)
             {
-                if (itemProxy.GetItemCount(17) < 1)
+                if (itemProxy.GetItemCount(UseItemConfirmationVO.pointResetItemID) < 1)
                 {
                     useItemVO.buttonText = DataStr.getString("confirmDialog.buyAnduse");
                 }

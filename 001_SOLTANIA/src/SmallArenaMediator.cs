@@ -165,7 +165,7 @@ public class SmallArenaMediator : ModuleMediator, IActionHandler
 			} 
 			break;
 		case "ac_use_item_1day":
-			UseItemConfirmationVO uvo = new UseItemConfirmationVO(string.Empty, 9, 1 , true, delegate (bool ok) {
+			UseItemConfirmationVO uvo = new UseItemConfirmationVO(string.Empty, UseItemConfirmationVO.streak_1day_ItemId, 1 , true, delegate (bool ok) {
 				if(ok)
                 {
                     ((PVPProxy)Facade.RetrieveProxy("PVPProxy")).EnterSmallArena(mBigArenaId, mSmallArenaId);

@@ -93,7 +93,7 @@ public class VersusAnimMediator : ModuleMediator
 				if (rival.costType == 1)
 				{
 					ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-					int count = itemProxy.GetItemCount(3);
+					int count = itemProxy.GetItemCount(UseItemConfirmationVO.arenaTicketID);
 					// If item 3 is short, a forced buy-and-use prompt asks for the missing count;
 					// costValue 5 with 2 held asks for 3. The battle starts only if the player
 					// confirms.
@@ -105,7 +105,7 @@ public class VersusAnimMediator : ModuleMediator
 					{
 						var evt = new UseItemConfirmationVO(
 							string.Empty,
-							3,
+							UseItemConfirmationVO.arenaTicketID,
 							rival.costValue - count,
 							false,
 							(bool ok) => { if(ok) { StartBattleAni (); } },
@@ -269,7 +269,7 @@ public class VersusAnimMediator : ModuleMediator
 		{
 			// Otherwise a use-item prompt for one of item 1 starts the battle when the player
 			// confirms.
-			UseItemConfirmationVO useItemConfirmation = new UseItemConfirmationVO (string.Empty , 1, 1, true, (yes)=> { if(yes) { StartBattleAni (); } }, UseItemConfirmationVO.UseItemType.NormalType);
+			UseItemConfirmationVO useItemConfirmation = new UseItemConfirmationVO (string.Empty , UseItemConfirmationVO.bpItemID, 1, true, (yes)=> { if(yes) { StartBattleAni (); } }, UseItemConfirmationVO.UseItemType.NormalType);
 			useItemConfirmation.questType = this.data_.questType;
 			useItemConfirmation.bIsInBattle = true;
 			SendNotification ("module_use_item_prompt", useItemConfirmation);
