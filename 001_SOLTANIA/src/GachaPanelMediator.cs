@@ -229,9 +229,8 @@ public class GachaPanelMediator : ModuleMediator
                 if (gachaPanelView.gachaRecentView != null)
                 {
                     GachaEventsVO eventsVo = (GachaEventsVO)notification.Body;
-                    GachaEventsVO newEventData = eventsVo;
                     gachaPanelView.gachaRecentView.gameObject.SetActive(true);
-                    gachaPanelView.gachaRecentView.SetContent(newEventData);
+                    gachaPanelView.gachaRecentView.SetContent(eventsVo);
                 }
                 break;
             case "item_list_updated":

@@ -286,14 +286,12 @@ public class HomePanelMediator : GameModuleMediator
 
             if (player1.firstEventCenterPop && EventCenterProxy.firstEventCenterPop == true)
             {
-                EventCenterProxy evCenpro = ApplicationFacade.Instance.RetrieveProxy("EventCenterProxy") as EventCenterProxy;
-                evCenpro.GetEventCenter();
+                ecpro.GetEventCenter();
                 EventCenterProxy.firstEventCenterPop = false;
             }
         }
 
-        PlayerPrefsProxy hero = ApplicationFacade.Instance.RetrieveProxy("PlayerPrefsProxy") as PlayerPrefsProxy;
-        if (!hero.IsFoilEntered)
+        if (!zet.IsFoilEntered)
         {
             SendNotification("set_side_bar_tip", new SideButtonTipVO("upgrade", SideButtonTipVO.Type.New));
         }
@@ -302,7 +300,7 @@ public class HomePanelMediator : GameModuleMediator
             SendNotification("hideSideToolBarTip", "upgrade");
         }
 
-        if (hero.ShowNewAchieve && player1.recommendId != -1)
+        if (zet.ShowNewAchieve && player1.recommendId != -1)
         {
             this.homePanelView.AchievementTips.gameObject.SetActive(true);
             this.homePanelView.AchievementTips.SetContent(player1.achievementDescription);
