@@ -61,14 +61,14 @@ public class Army : MonoBehaviour
         bool isPlayer = manager.GetActor() == "self";
 
         float space = isPlayer? 66 : 74;
-        float ludic = isPlayer ? 0.5f : 0.57f;
+        float scale = isPlayer ? 0.5f : 0.57f;
 
         for (int i = 0; i < 4; i++)
         {
             var soldier = mSoldiers[i];
 
             soldier.transform.localPosition = new Vector3(i * space, 0f, isPlayer? -10 * i : -1);
-            soldier.transform.localScale = new Vector3(ludic, ludic, 1);
+            soldier.transform.localScale = new Vector3(scale, scale, 1);
 
         }
 

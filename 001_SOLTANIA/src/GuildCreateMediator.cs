@@ -73,13 +73,13 @@ public class GuildCreateMediator : GuildModuleMediator
     /// <param name="sender">Sender.</param>
     public override void handleAction(string action, System.Object data, System.Object sender)
     {
-        GuildCreateView count = sender as GuildCreateView;
+        GuildCreateView createView = sender as GuildCreateView;
         GuildProxy pro = Facade.RetrieveProxy("GuildProxy") as GuildProxy;
 
         switch (action)
         {
             case GuildCreateView.AC_CREATE_BTN_CLICKED:
-                pro.createGuild(count.myInfo.name, count.myInfo.desc, count.myInfo.joinType.ToString());
+                pro.createGuild(createView.myInfo.name, createView.myInfo.desc, createView.myInfo.joinType.ToString());
                 break;
             case GuildCreateView.AC_CLOSE_BTN_CLICKED:
                 Pop();

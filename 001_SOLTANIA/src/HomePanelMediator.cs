@@ -254,14 +254,14 @@ public class HomePanelMediator : GameModuleMediator
             EventCenterProxy.showEventList = true;
             EventCenterProxy.ecVersion = player1.eventCenterVersion;
         }
-        PlayerPrefsProxy zet = ApplicationFacade.Instance.RetrieveProxy("PlayerPrefsProxy") as PlayerPrefsProxy;
-        if ((player1 != null && player1.globalPackChanged) || !zet.ShowNewInventory)
+        PlayerPrefsProxy playerPrefsProxy = ApplicationFacade.Instance.RetrieveProxy("PlayerPrefsProxy") as PlayerPrefsProxy;
+        if ((player1 != null && player1.globalPackChanged) || !playerPrefsProxy.ShowNewInventory)
         {
             this.homePanelView.numberTip.SetContent(DataStr.getString("SystemMsg.new"));
         }
         else
             this.homePanelView.numberTip.gameObject.SetActive(false);
-        if (!zet.ShowNewAchieve)
+        if (!playerPrefsProxy.ShowNewAchieve)
         {
             this.homePanelView.achieveTipPrefab.SetContent(DataStr.getString("SystemMsg.new"));
         }
@@ -291,7 +291,7 @@ public class HomePanelMediator : GameModuleMediator
             }
         }
 
-        if (!zet.IsFoilEntered)
+        if (!playerPrefsProxy.IsFoilEntered)
         {
             SendNotification("set_side_bar_tip", new SideButtonTipVO("upgrade", SideButtonTipVO.Type.New));
         }
@@ -300,7 +300,7 @@ public class HomePanelMediator : GameModuleMediator
             SendNotification("hideSideToolBarTip", "upgrade");
         }
 
-        if (zet.ShowNewAchieve && player1.recommendId != -1)
+        if (playerPrefsProxy.ShowNewAchieve && player1.recommendId != -1)
         {
             this.homePanelView.AchievementTips.gameObject.SetActive(true);
             this.homePanelView.AchievementTips.SetContent(player1.achievementDescription);
@@ -309,8 +309,8 @@ public class HomePanelMediator : GameModuleMediator
         {
             this.homePanelView.AchievementTips.gameObject.SetActive(false);
         }
-        AchievementProxy hoxy = ApplicationFacade.Instance.RetrieveProxy("achievement_proxy") as AchievementProxy;
-        hoxy.GetUnClaimeAchievement();
+        AchievementProxy achievementProxy = ApplicationFacade.Instance.RetrieveProxy("achievement_proxy") as AchievementProxy;
+        achievementProxy.GetUnClaimeAchievement();
     }
     
 

@@ -162,12 +162,12 @@ public class VersusAnimView : MonoBehaviour
         }
 
         t = GDSProxy.Instance.GetOTAResVersion(enemyTexName, "0");
-        bool eismyisFoil = false;
+        bool isEnemyFoil = false;
         if (enemyData != null && enemyData.hero != null)
         {
-            eismyisFoil  = enemyData.hero.IsFoil;
+            isEnemyFoil  = enemyData.hero.IsFoil;
         }
-        rightCard.SetCardRes(enemyTexName, Card.CardSizeT.SIZE_640_960, t, AssetPoolId.CARD_640, false, eismyisFoil);
+        rightCard.SetCardRes(enemyTexName, Card.CardSizeT.SIZE_640_960, t, AssetPoolId.CARD_640, false, isEnemyFoil);
         if (enemyData != null && enemyData.hero != null)
         {
             borderRight.spriteName = BorderSpriteName.getSpriteByBorderType2(enemyData.hero.borderType);
