@@ -160,7 +160,7 @@ public class LoadingScene : MonoBehaviour
         TextureHelper.UnloadTexture(bg);
 
         IsInLoadingScreen = false;
-        #region __hhhhhhach__, for chat scene
+        #region for chat scene
         // When disabled while the module stack's top entry is "module_home", a "show_chat"
         // notification is sent.
         var stackProxy = ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
