@@ -205,8 +205,8 @@ public class MergePanelView : MonoBehaviour
             }
         }
 
-        SetMergeEnable();
         CalcTotalCost();
+        SetMergeEnable();
     }
 
     private void AddLeaderCard(CardListItem view)
