@@ -237,8 +237,7 @@ public class UICardPageItem : UIClicker
                         break;
                     case PageEventHandlerResultId.ADD:
                         if (result.arguments != null)
-                            itemIndex =(int)result.arguments.data;
-                        cardPage.AddItem(new UICardPageItemVO(result.arguments.data as DeckItemVO),itemIndex);
+                            cardPage.AddItem(new UICardPageItemVO(result.arguments.data as DeckItemVO),itemIndex);
                         break;
                     case PageEventHandlerResultId.MARK:
                         bool isMark = (bool)result.arguments.data;
