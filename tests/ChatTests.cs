@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -172,6 +173,33 @@ namespace Tests
 			foreach (byte b in Encoding.UTF8.GetBytes("{\"type\":0,\"data\":\"\"}\r\n"))
 				record = current.AppendToBuffer(b) ?? record;
 			Assert.Equal("{\"type\":0,\"data\":\"\"}", record);
+		}
+
+		// A second connect while the first connection is up leaves that connection ready.
+		[Fact]
+		public void ConnectingAgainKeepsTheLiveConnectionReady()
+		{
+			TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+			server.Start();
+			KBSocketConnection socket = new KBSocketConnection();
+			socket.displayMessage = message => message;
+			try
+			{
+				int port = ((IPEndPoint)server.LocalEndpoint).Port;
+				socket.Connect("127.0.0.1", port, "10001|Tester");
+				using (TcpClient accepted = server.AcceptTcpClient())
+				{
+					for (int i = 0; i < 100 && !socket.ready; i++)
+						Thread.Sleep(20);
+					socket.Connect("127.0.0.1", port, "10001|Tester");
+					Assert.True(socket.ready);
+				}
+			}
+			finally
+			{
+				socket.Close();
+				server.Stop();
+			}
 		}
 
 		static KBChatProxy ConnectedProxy()

@@ -54,13 +54,19 @@ public class KBSocketConnection
 	
 	public void ClearCache()
 	{
-		dataQueue.Clear();
+		lock (dataQueue)
+		{
+			dataQueue.Clear();
+		}
 	}
 	
 	public void ProcessDataQueue()
 	{
-		for(int i =0; dataQueue.Count >0 && i<HANDLE_MSGCOUNT_PERTIME; i ++ ){
-			RaiseSocketDataEvent(dataQueue.Dequeue());
+		lock (dataQueue)
+		{
+			for(int i =0; dataQueue.Count >0 && i<HANDLE_MSGCOUNT_PERTIME; i ++ ){
+				RaiseSocketDataEvent(dataQueue.Dequeue());
+			}
 		}
 	}
 
@@ -109,11 +115,11 @@ public class KBSocketConnection
 		server = address;
 		this.port = port;
 		loginString = playerData;
-		IsConnectionSuccessful = false;
 		if (isconnecting || this.ready)
 		{
 			return;
 		}
+		IsConnectionSuccessful = false;
 		isconnecting = true;
 		HDebug.Log("==================== CHAT START  CONNECT ===================");
 		try {
@@ -258,8 +264,11 @@ public class KBSocketConnection
 	}
     
     protected void cacheMsg(SocketData data){
-        while(dataQueue.Count > MAX_CACHE){
-            dataQueue.Dequeue();
+        lock (dataQueue)
+        {
+            while(dataQueue.Count > MAX_CACHE){
+                dataQueue.Dequeue();
+            }
         }
         
         object obj = null;
@@ -270,7 +279,10 @@ public class KBSocketConnection
         
         if (OnSocketDataImmediate != null)
 			OnSocketDataImmediate(this, new KBSocketEventArgs(obj));
-        dataQueue.Enqueue(obj);
+        lock (dataQueue)
+        {
+            dataQueue.Enqueue(obj);
+        }
     }
     
     public void Close(){
