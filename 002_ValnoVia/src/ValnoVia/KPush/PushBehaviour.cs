@@ -70,6 +70,11 @@ namespace ValnoVia.KPush
 				}
 			}else {
 				Debug.Log("json call error:" + wreq.error );
+				if( errorCallBack !=null ){
+					ErrorVO error = new ErrorVO();
+					error.message = wreq.error;
+					errorCallBack( error );
+				}
 			}
 			wreq.Dispose();
 
