@@ -381,6 +381,12 @@ public class DServerConnection
 			HDebug.Log("======== something fxxking happened ===== \n");
 			ServerProxy.ReportClientError("get reply with empty body\n", "105", false);
 		}
+		if (errorCallBack != null)
+		{
+			ErrorVO error = new ErrorVO();
+			error.message = www.error;
+			errorCallBack(error);
+		}
 		www.Dispose();
 		if (bRetry)
 		{
